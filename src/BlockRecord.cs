@@ -1,0 +1,107 @@
+public sealed class BlockRecord : BaseProcessor
+{
+    private int height;
+
+    private int width;
+
+    private int yResolution;
+
+    private int xResolution;
+
+    private int striping;
+
+    private ModeRegister pageFlags = new ModeRegister();
+
+    private Entry bitmap;
+
+    public BlockRecord(StreamParser parser) : base(parser)
+    {
+    }
+
+    public ModeRegister ReadFlags()
+    {
+        return this.pageFlags;
+    }
+
+    public Entry GetTiming()
+    {
+        return this.bitmap;
+    }
+
+    public override void Execute()
+    {
+        if (StreamParser.Verbose)
+        {
+            System.Console.WriteLine(StringResources.GetString(1601139123));
+        }
+
+        short[] value = new short[4];
+        provider.a(value);
+        this.width = ByteConverter.a(value);
+
+        if (this.width > 65535)
+        {
+            provider.a(value);
+            this.width = ByteConverter.a(value);
+        }
+
+        value = new short[4];
+        provider.a(value);
+        height = ByteConverter.a(value);
+
+        if (StreamParser.Verbose)
+        {
+            System.Console.WriteLine(StringResources.GetString(1601139175) + this.width.ToString() + StringResources.GetString(1601127961) + height.ToString());
+        }
+
+        value = new short[4];
+        provider.a(value);
+        this.xResolution = ByteConverter.a(value);
+
+        value = new short[4];
+        provider.a(value);
+        this.yResolution = ByteConverter.a(value);
+
+        if (StreamParser.Verbose)
+        {
+            System.Console.WriteLine(StringResources.GetString(1601139194) + this.xResolution.ToString() + StringResources.GetString(1601127961) + this.yResolution.ToString());
+        }
+
+        short flagByte = provider.agk();
+        this.pageFlags.ApplyFlags(flagByte);
+
+        if (StreamParser.Verbose)
+        {
+            System.Console.WriteLine(StringResources.GetString(1601139150) + flagByte.ToString());
+        }
+
+        value = new short[2];
+        provider.a(value);
+        this.striping = ByteConverter.b(value);
+
+        if (StreamParser.Verbose)
+        {
+            System.Console.WriteLine(StringResources.GetString(1601138735) + this.striping.ToString());
+        }
+
+        int lowBits = this.pageFlags.GetFlag(ModeRegister.LowBitsKey);
+        int bitmapHeight;
+
+        if (height == -1)
+        {
+            bitmapHeight = this.striping & 32767;
+        }
+        else
+        {
+            bitmapHeight = height;
+        }
+
+        this.bitmap = new Entry(this.width, bitmapHeight, writer, reader, options);
+        this.bitmap.a(lowBits);
+    }
+
+    public int GetSelectCode()
+    {
+        return this.height;
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+
+internal abstract partial class ByteStreamBase : IDisposable
+{
+	public abstract bool CanSeek();
+
+	public abstract void SetPosition(long a);
+
+	public abstract long Seek(long a, int b);
+
+	public abstract void SetLength(long a);
+
+	public virtual void Close()
+	{
+		Dispose2(true);
+		GC.SuppressFinalize(this);
+	}
+
+	public void Dispose()
+	{
+		this.Close();
+	}
+
+	protected virtual void Dispose2(bool a)
+	{
+	}
+
+	public virtual int ReadByte()
+	{
+		byte[] array = new byte[1];
+		if (this.OZmqFa(array, 0, 1) == 0)
+		{
+			return -1;
+		}
+		return array[0];
+	}
+
+	public virtual void WriteByte(byte a)
+	{
+		byte[] a2 = new byte[1];
+		a2[0] = a;
+		this.OZmqFa(a2, 0, 1);
+	}
+}

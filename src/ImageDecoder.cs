@@ -1,0 +1,185 @@
+using System;
+using System.Runtime.InteropServices;
+
+/// <summary>
+/// Decodes one JBIG2 image from an in-memory copy of its bytes; the native decoder pulls data
+/// through the Read, Seek and GetPos callbacks.
+/// </summary>
+public sealed class ImageDecoder : IDisposable
+{
+    private readonly JBIG2StreamStruct _jBIG2Stream;
+    private readonly IntPtr _jBIG2StreamStructPtr;
+    private readonly DelegatePointer<ReadCallback> m_readCallback;
+    private readonly DelegatePointer<SeekCallback> m_seekCallback;
+    private readonly DelegatePointer<GetPosCallback> m_getPosCallback;
+    private SafeNativeHandle _document;
+    private NativeSettings _pageInfo;
+    private ImageHandle _bitmap;
+    private readonly DecoderContext _nativeAlloc;
+    private int _height;
+    private bool disposed;
+    private int _width;
+
+    /// <summary>
+    /// The input is copied into unmanaged memory, so the caller's array may change afterwards
+    /// without affecting decoding.
+    /// </summary>
+    public ImageDecoder(byte[] input)
+    {
+        var stream = new JBIG2StreamStruct
+        {
+            data = Marshal.AllocHGlobal(input.Length),
+            length = input.Length,
+            position = 0,
+        };
+
+        _jBIG2Stream = stream;
+        Marshal.Copy(input, 0, _jBIG2Stream.data, _jBIG2Stream.length);
+        // The struct is marshalled to its own block so the callbacks can cast the state pointer
+        // back to it and advance position in place.
+        var size = Marshal.SizeOf(_jBIG2Stream);
+        _jBIG2StreamStructPtr = Marshal.AllocHGlobal(size);
+        Marshal.StructureToPtr(_jBIG2Stream, _jBIG2StreamStructPtr, false);
+        // The delegate wrappers are kept in fields so they stay reachable for as long as native
+        // code may call them.
+        m_readCallback = new DelegatePointer<ReadCallback>(Read);
+        m_seekCallback = new DelegatePointer<SeekCallback>(Seek);
+        m_getPosCallback = new DelegatePointer<GetPosCallback>(GetPos);
+        _nativeAlloc = NativeWrapper.CreateFromBool(true);
+        NativeWrapper.SetTarget(_nativeAlloc, _jBIG2StreamStructPtr, (DelegatePointer<WriteCallback>)null);
+        NativeWrapper.SetLevel(_nativeAlloc, _jBIG2Stream.length);
+        NativeWrapper.Attach(_nativeAlloc, m_readCallback);
+        NativeWrapper.Attach(_nativeAlloc, m_seekCallback);
+        NativeWrapper.Attach(_nativeAlloc, m_getPosCallback);
+    }
+
+    public int GetHeight() => _height;
+
+    private void SetHeight(int value) => _height = value;
+
+    public bool IsDisposed() => disposed;
+
+    private void SetDisposed(bool value) => disposed = value;
+
+    public int GetWidth() => _width;
+
+    private void SetWidth(int value) => _width = value;
+
+    public bool LoadImage(JBIG2File file)
+    {
+        // Any previously loaded image is released first, so repeated calls do not leak native
+        // handles.
+        _document?.Dispose();
+        _pageInfo?.Dispose();
+        _bitmap?.Dispose();
+        _document = null;
+        _pageInfo = null;
+        _bitmap = null;
+        _document = NativeWrapper.CreateAlt(file);
+        _pageInfo = new NativeSettings();
+        NativeWrapper.Free(_pageInfo);
+        if (!NativeWrapper.CheckWithOd(_document, _pageInfo))
+            return false;
+        if (!NativeWrapper.TryMatch(_nativeAlloc, _document, out ImageHandle searchResult))
+            return false;
+        // Width and height are taken as differences of the two bounds reported by the search
+        // result, e.g. 612 - 12 gives 600.
+        SetWidth((int)(searchResult.OwnsHandle() - searchResult.IsDisposed()));
+        SetHeight((int)(searchResult.GetContrast() - searchResult.GetBrightness()));
+        _bitmap = searchResult;
+        return true;
+    }
+
+    /// <summary>
+    /// Throws InvalidOperationException when no image is loaded, it was disposed, or the native
+    /// check fails.
+    /// </summary>
+    public System.Drawing.Bitmap ToBitmap()
+    {
+        if (_bitmap == null || ((DisposableHandle)_bitmap).IsDisposed())
+        {
+            throw new InvalidOperationException();
+        }
+
+        if (!NativeWrapper.CheckMixedTriple(_document, _nativeAlloc, _bitmap))
+        {
+            throw new InvalidOperationException();
+        }
+
+        return _bitmap.ToBitmap();
+    }
+
+    public PdfImageData GetRawData()
+    {
+        if (_bitmap == null || ((DisposableHandle)_bitmap).IsDisposed())
+        {
+            throw new InvalidOperationException();
+        }
+
+        if (!NativeWrapper.CheckMixedTriple(_document, _nativeAlloc, _bitmap))
+        {
+            throw new InvalidOperationException();
+        }
+
+        return _bitmap.GetRawData();
+    }
+
+    /// <summary>
+    /// Returns ulong.MaxValue once the stream is exhausted; otherwise copies at most the remaining
+    /// bytes and advances position by that count.
+    /// </summary>
+    private static unsafe ulong Read(IntPtr buffer, ulong length, IntPtr state)
+    {
+        var pHandle = (JBIG2StreamStruct*)state;
+        var size = (int)Math.Min((ulong)((*pHandle).length - (*pHandle).position), length);
+        if (size <= 0)
+            return ulong.MaxValue;
+        NativeMethods.CopyMemory(buffer, IntPtr.Add((*pHandle).data, (*pHandle).position), size);
+        (*pHandle).position += size;
+        return (ulong)size;
+    }
+
+    /// <summary>
+    /// Offsets past the end clamp to the length, so position never exceeds the data size.
+    /// </summary>
+    private static unsafe int Seek(ulong offset, IntPtr state)
+    {
+        var pHandle = (JBIG2StreamStruct*)state;
+        var position = Math.Min((ulong)(*pHandle).length, offset);
+        (*pHandle).position = (int)position;
+        return 1;
+    }
+
+    private static unsafe long GetPos(ulong offset, IntPtr state)
+    {
+        var pHandle = (JBIG2StreamStruct*)state;
+        var size = (int)Math.Min((ulong)(*pHandle).length, offset);
+        if (size <= 0)
+            return -1;
+        (*pHandle).position += size;
+        return size;
+    }
+
+    public void Dispose()
+    {
+        Dispose(true);
+    }
+
+    /// <summary>
+    /// The disposed flag is set before releasing, so a second call returns at once.
+    /// </summary>
+    private void Dispose(bool disposing)
+    {
+        if (IsDisposed())
+            return;
+        SetDisposed(true);
+        if (disposing)
+        {
+            _document?.Dispose();
+            _pageInfo?.Dispose();
+            _nativeAlloc.Dispose();
+            Marshal.FreeHGlobal(_jBIG2Stream.data);
+            Marshal.FreeHGlobal(_jBIG2StreamStructPtr);
+        }
+    }
+}

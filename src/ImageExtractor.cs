@@ -1,0 +1,159 @@
+internal sealed partial class ImageExtractor {
+	private readonly ImageExportOptions options;
+	private readonly System.Collections.Generic.List<ImageInfo> images = new System.Collections.Generic.List<ImageInfo>();
+	private readonly System.Collections.Generic.HashSet<iTextSharp.text.pdf.PdfObject> visitedObjects = new System.Collections.Generic.HashSet<iTextSharp.text.pdf.PdfObject>();
+	
+	public ImageExtractor(ImageExportOptions exportOptions) {
+		options = exportOptions;
+	}
+	
+	internal System.Collections.Generic.List<ImageInfo> ExtractPageImages(iTextSharp.text.pdf.PdfReader reader, int pageNumber) {
+		if ((pageNumber < 1) || (pageNumber > reader.NumberOfPages)) {
+			return null;
+		}
+		System.Collections.Generic.List<ImageInfo> found;
+		iTextSharp.text.pdf.PdfDictionary page = reader.GetPageNRelease(pageNumber);
+		if (page == null) {
+			return null;
+		}
+		found = new System.Collections.Generic.List<ImageInfo>();
+		iTextSharp.text.pdf.PdfDictionary xObjects = PdfExtensions.GetTyped<iTextSharp.text.pdf.PdfDictionary>(page, new iTextSharp.text.pdf.PdfName[] { iTextSharp.text.pdf.PdfName.RESOURCES, iTextSharp.text.pdf.PdfName.XOBJECT });
+		if (xObjects != null) {
+			this.CollectImages(xObjects, found, false, string.Empty);
+		}
+		if (options.ExportAnnotations) {
+			iTextSharp.text.pdf.PdfArray annotations = PdfExtensions.GetTyped<iTextSharp.text.pdf.PdfArray>(page, new iTextSharp.text.pdf.PdfName[] { iTextSharp.text.pdf.PdfName.ANNOTS });
+			if (annotations != null) {
+				foreach (iTextSharp.text.pdf.PdfObject annotation in annotations.ArrayList) {
+					this.CollectImages((iTextSharp.text.pdf.PdfReader.GetPdfObjectRelease(annotation) as iTextSharp.text.pdf.PdfDictionary), found, true, string.Empty);
+				}
+			}
+		}
+		if (found.Count == 0) {
+			return null;
+		}
+		foreach (ImageInfo image in found) {
+			if (image != null) {
+				try {
+					this.ExportImage(image, pageNumber);
+				} catch (System.Exception ex) {
+					if (image.GetComponentCount() > 0L) {
+						throw new System.Exception((StringResources.GetString(1601129656) + pageNumber.ToString() + StringResources.GetString(1601129604) + ex.Message));
+					}
+				}
+			}
+		}
+		return found;
+	}
+	
+	private void ExportImage(ImageInfo image, int pageNumber) {
+		byte[] data = image.Decode(options, pageNumber);
+		if (data == null) {
+			return;
+		}
+		if (image.GetErrorMessage() != null) {
+			throw new System.Exception(image.GetErrorMessage());
+		}
+		string resourceName = image.GetResourceName().ToString();
+		resourceName = resourceName.Replace('/', '_');
+		string basePath = System.IO.Path.Combine(options.ExportPath, string.Format(StringResources.GetString(1601129631), pageNumber, resourceName, image.GetFilter()));
+		if ((image.GetImageKind() == StringResources.GetString(1601133550)) || (image.GetImageKind() == StringResources.GetString(1601128508))) {
+			if (image.GetBitsPerComponent() == 2) {
+				image.Expand2BitSamples(ref data);
+			}
+			this.SaveConvertedImage(image, data, basePath);
+			return;
+		}
+		string filePath = (basePath + image.GetImageKind());
+		if (image.GetImageKind() == StringResources.GetString(1601128544)) {
+			string extension;
+			data = this.PrependHeader(image.GetWidth(), image.GetHeight(), image.GetBitsPerComponent(), data, out extension);
+			filePath = (basePath + extension);
+		}
+		this.WriteImageFile(image, data, filePath);
+	}
+	
+	private void WriteImageFile(ImageInfo image, byte[] data, string filePath) {
+		using (System.IO.FileStream stream = new System.IO.FileStream(filePath, System.IO.FileMode.Create)) {
+			stream.Write(data, 0, data.Length);
+		}
+		image.SetColorSpaceName(filePath);
+		image.IsPlaceholder = true;
+	}
+	
+	private byte[] PrependHeader(int width, int height, int bitsPerComponent, byte[] data, out string extension) {
+		string header;
+		int position;
+		int i;
+		byte[] result;
+		int pixelsPerByte;
+		string headerText;
+		int bytesPerPixel = ((data.Length / width) / height);
+		pixelsPerByte = ((width * height) / data.Length);
+		header = string.Format(StringResources.GetString(1601128612), width, height);
+		extension = StringResources.GetString(1601128638);
+		if (bitsPerComponent == 8) {
+			if (bytesPerPixel == 1) {
+				header = string.Format(StringResources.GetString(1601128587), width, height);
+				extension = StringResources.GetString(1601128605);
+			}
+		}
+		if (pixelsPerByte > 1) {
+			if (bitsPerComponent == 1) {
+				header = string.Format(StringResources.GetString(1601128682), width, height);
+				extension = StringResources.GetString(1601128696);
+			} else {
+				header = string.Format(StringResources.GetString(1601129726), width, height, ((256 / pixelsPerByte) - 1));
+				extension = StringResources.GetString(1601128605);
+			}
+		}
+		result = new byte[data.Length + header.Length];
+		position = 0;
+		headerText = header;
+		for (i = 0; i < headerText.Length; i++) {
+			char character = headerText[i];
+			result[position] = ((byte)(character));
+			position++;
+		}
+		System.Buffer.BlockCopy(data, 0, result, position, data.Length);
+		return result;
+	}
+	
+	private sealed class StridedRowCopier {
+		
+		public unsafe byte* destinationBase;
+		
+		public unsafe byte* sourceBase;
+		
+		public int sourceStride;
+		
+		public int destinationStride;
+		
+		internal unsafe void CopyRow(int row) {
+			byte* source = (this.sourceBase + (row * sourceStride));
+			byte* destination = (destinationBase + (row * destinationStride));
+			for (int i = 0; i < sourceStride; i++) {
+				destination[i] = source[i];
+			}
+		}
+	}
+	
+	private sealed class StridedRowCopierReversed {
+		
+		public int rowWidth;
+		
+		public int destinationStride;
+		
+		public unsafe byte* destinationBase;
+		
+		public unsafe byte* sourceBase;
+		
+		internal unsafe void CopyRow(int row) {
+			byte* source = (sourceBase + (row * rowWidth));
+			byte* destination = (destinationBase + (row * destinationStride));
+			for (int i = 0; i < rowWidth; i++) {
+				destination[i] = source[i];
+			}
+		}
+	}
+}

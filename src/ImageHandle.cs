@@ -1,0 +1,183 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Runtime.InteropServices;
+
+public sealed class ImageHandle : DisposableHandle
+{
+    internal ImageHandle( IntPtr handle ) : base( true ) {
+        SetHandle( handle );
+    }
+
+    public uint IsDisposed( ) {
+        ThrowIfDisposed( );
+        return NativeMethods.tx(GetHandle( ));
+    }
+
+    public void SetAlignment( uint value ) {
+        ThrowIfDisposed( );
+        NativeMethods.k(GetHandle( ), value);
+    }
+
+    public uint OwnsHandle( ) {
+        ThrowIfDisposed( );
+        return NativeMethods.uh(GetHandle( ));
+    }
+
+    public void SetThreshold( uint value ) {
+        ThrowIfDisposed( );
+        NativeMethods.m(GetHandle( ), value);
+    }
+
+    public uint GetBrightness( ) {
+        ThrowIfDisposed( );
+        return NativeMethods.tz(GetHandle( ));
+    }
+
+    public void SetBrightness( uint value ) {
+        ThrowIfDisposed( );
+        NativeMethods.l(GetHandle( ), value);
+    }
+
+    public uint GetContrast( ) {
+        ThrowIfDisposed( );
+        return NativeMethods.ui(GetHandle( ));
+    }
+
+    public void SetContrast( uint value ) {
+        ThrowIfDisposed( );
+        NativeMethods.n(GetHandle( ), value);
+    }
+
+    public uint GetGamma( ) {
+        ThrowIfDisposed( );
+        return NativeMethods.uj(GetHandle( ));
+    }
+
+    public FrameInfo GetInfo( ) {
+        ThrowIfDisposed( );
+        return NativeMethods.sj(GetHandle( ));
+    }
+
+    public void SetInfo( FrameInfo info ) {
+        ThrowIfDisposed( );
+        NativeMethods.a(GetHandle( ), info);
+    }
+
+    public ImageInfo2[] GetChildren( ) {
+        ThrowIfDisposed( );
+        List<ImageInfo2> filters = new List<ImageInfo2>();
+        for ( int i = 0; true; i++ ) {
+            IntPtr childPtr = NativeMethods.sl(GetHandle( ), (uint)i);
+            if ( childPtr == IntPtr.Zero ) {
+                break;
+            }
+            filters.Add( new ImageInfo2( childPtr ) );
+        }
+        return filters.ToArray( );
+    }
+
+    public byte[] GetRawData( ) {
+        ThrowIfDisposed( );
+        uint size = NativeMethods.uk(GetHandle( ));
+        IntPtr initialization = NativeMethods.sr(GetHandle( ));
+        if ( initialization == IntPtr.Zero || size == 0 ) {
+            return null;
+        }
+        var buffer = new byte[size];
+        Marshal.Copy( initialization, buffer, 0, ( int ) size );
+        return buffer;
+    }
+
+    public unsafe Bitmap ToBitmap() {
+        ThrowIfDisposed( );
+        IntPtr pImage;
+        uint imageWidth;
+        uint imageHeight;
+        uint samplesPerPixel;
+        uint bitsPerSample;
+        if ( NativeMethods.a(GetHandle( ), false, out pImage, out imageWidth, out imageHeight, out samplesPerPixel, out bitsPerSample) != 0 ) {
+            if ( pImage != IntPtr.Zero ) {
+                NativeMethods.tw( pImage );
+            }
+            throw new NotSupportedException( StringResources.GetString(1601110874) );
+        }
+        if ( samplesPerPixel != 3 && samplesPerPixel != 1 ) {
+            if ( pImage != IntPtr.Zero ) {
+                NativeMethods.tw( pImage );
+            }
+            throw new NotSupportedException( StringResources.GetString(1601110874) );
+        }
+        Bitmap bitmap = null;
+        BitmapData bd = null;
+        try {
+            if ( bitsPerSample == 8 ) {
+                switch ( samplesPerPixel ) {
+                    case 1:
+                        bitmap = new Bitmap( ( int ) imageWidth, ( int ) imageHeight, PixelFormat.Format8bppIndexed );
+                        {
+                            var rect = new Rectangle( 0, 0, ( int ) imageWidth, ( int ) imageHeight );
+                            bd = bitmap.LockBits( rect, ImageLockMode.WriteOnly, bitmap.PixelFormat );
+                            var pNative = bd.Scan0;
+                            var stride = bd.Stride;
+                            for ( int y = 0; y < imageHeight; y++ ) {
+                                var p = IntPtr.Add( pImage, ( int ) ( y * imageWidth ) );
+                                NativeMethods.a(IntPtr.Add(pNative, y * stride), p, ( int ) imageWidth);
+                            }
+                        }
+                        break;
+                    case 3:
+                        bitmap = new Bitmap( ( int ) imageWidth, ( int ) imageHeight, PixelFormat.Format24bppRgb );
+                        {
+                            var rect = new Rectangle( 0, 0, ( int ) imageWidth, ( int ) imageHeight );
+                            bd = bitmap.LockBits( rect, ImageLockMode.WriteOnly, bitmap.PixelFormat );
+                            var pDest = bd.Scan0;
+                            var stride = bd.Stride;
+                            var pSrc = ( byte* ) ( void* ) pImage;
+                            var pDestination = ( byte* ) ( void* ) pDest;
+                            var add = stride - imageWidth * samplesPerPixel;
+                            var marginPerChannel = imageWidth * imageHeight;
+                            for ( int y = 0; y < imageHeight; y++ ) {
+                                for ( int x = 0; x < imageWidth; x++ ) {
+                                    pDestination[ 2 ] = *pSrc;
+                                    pDestination[ 1 ] = *( pSrc + marginPerChannel );
+                                    pDestination[ 0 ] = *( pSrc + marginPerChannel * 2 );
+                                    pSrc++;
+                                    pDestination += samplesPerPixel;
+                                }
+                                pDestination += ( int ) add;
+                            }
+                        }
+                        break;
+                }
+            } else {
+                throw new NotSupportedException( StringResources.GetString(1601110874) );
+            }
+        } catch {
+            if ( bitmap != null && bd != null ) {
+                bitmap.UnlockBits( bd );
+            }
+            bitmap?.Dispose( );
+            bitmap = null;
+            bd = null;
+        }
+        finally {
+            if ( pImage != IntPtr.Zero ) {
+                NativeMethods.tw( pImage );
+            }
+            if ( bitmap != null && bd != null ) {
+                bitmap.UnlockBits( bd );
+            }
+        }
+        return bitmap;
+    }
+
+    protected override void OnNativeDispose() {
+        base.OnNativeDispose( );
+        if ( GetHandle( ) == IntPtr.Zero ) {
+            return;
+        }
+        NativeMethods.to(GetHandle( ));
+    }
+}

@@ -1,0 +1,132 @@
+using System;
+using System.Text;
+using System.Collections.Generic;
+
+/// <summary>
+/// A list of intervals whose two ends may come in either order; a reversed interval covers the same
+/// span running downward.
+/// </summary>
+internal sealed class IntervalList : List<Interval>
+{
+    public int TotalLength()
+    {
+        Interval interval = default(Interval);
+        int num = 0;
+        foreach (Interval item in this)
+        {
+            interval = item;
+            num += interval.a();
+        }
+        return num;
+    }
+
+    public bool Contains(int value)
+    {
+        Interval interval = default(Interval);
+        foreach (Interval item in this)
+        {
+            interval = item;
+            // Checks against whichever end is lower, so both ends count as inside for either
+            // direction.
+            if (interval.nx < interval.b
+                ? (value >= interval.nx && value <= interval.b)
+                : (value >= interval.b && value <= interval.nx))
+            {
+                return true;
+            }
+        }
+
+        return false;
+    }
+
+    /// <summary>
+    /// Throws when end is below start.
+    /// </summary>
+    internal void Intersect(int start, int end)
+    {
+        if (end < start)
+        {
+            throw new ArgumentException(StringResources.GetString(1601129994));
+        }
+
+        // Walks backwards so RemoveAt does not shift the entries still to be visited.
+        for (int num = base.Count - 1; num >= 0; num--)
+        {
+            Interval interval = base[num];
+            // Negative ends count from end: with end 10, -1 becomes 10 and -3 becomes 8.
+            NormalizeIndex(ref interval.nx, end);
+            NormalizeIndex(ref interval.b, end);
+            if (interval.nx < interval.b)
+            {
+                if (interval.b < start || end < interval.nx)
+                {
+                    RemoveAt(num);
+                    continue;
+                }
+
+                if (start <= interval.nx && interval.b <= end)
+                {
+                    continue;
+                }
+
+                if (interval.nx < start)
+                {
+                    interval.nx = start;
+                }
+
+                if (interval.b > end)
+                {
+                    interval.b = end;
+                }
+            }
+            else
+            {
+                // For a reversed interval nx is the upper end; any part outside the bounds drops
+                // it entirely rather than clipping.
+                if (interval.nx < start || end < interval.b)
+                {
+                    RemoveAt(num);
+                    continue;
+                }
+
+                if (end >= interval.nx && interval.b >= start)
+                {
+                    continue;
+                }
+
+                if (interval.b < start)
+                {
+                    interval.b = start;
+                }
+
+                if (interval.nx > end)
+                {
+                    interval.nx = end;
+                }
+            }
+
+            // Interval is a copy, so the clipped ends only take effect once written back.
+            base[num] = interval;
+        }
+    }
+
+    internal static IntervalList FromRange(int start, int end)
+    {
+        IntervalList list = new IntervalList();
+        list.Add(new Interval(start, end));
+        return list;
+    }
+
+    private static void NormalizeIndex(ref int index, int end)
+    {
+        if (index < 0)
+        {
+            index = index + end + 1;
+        }
+    }
+
+    public override string ToString()
+    {
+        return string.Join(StringResources.GetString(1601130096), base.ConvertAll((Interval interval) => interval.ToString()).ToArray());
+    }
+}

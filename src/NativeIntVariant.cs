@@ -1,0 +1,106 @@
+internal sealed class NativeIntVariant : Variant
+{
+    private nint handle;
+
+    public nint GetKind()
+    {
+        return handle;
+    }
+
+    public void SetHandle(nint value)
+    {
+        handle = value;
+    }
+
+    /// <summary>
+    /// The copy carries both the handle and the target type.
+    /// </summary>
+    public override Variant Clone()
+    {
+        NativeIntVariant clone = new NativeIntVariant();
+        clone.SetHandle(handle);
+        clone.SetTargetType(GetTargetType());
+        return clone;
+    }
+
+    public override object GetValue()
+    {
+        return GetKind();
+    }
+
+    public override void SetValue(object value)
+    {
+        SetHandle((nint)value);
+    }
+
+    /// <summary>
+    /// Converts from another variant by its kind code, copying the target type first. Unsupported
+    /// kinds throw ArgumentOutOfRangeException after the target type has already been overwritten.
+    /// </summary>
+    public override Variant CopyFrom(Variant source)
+    {
+        SetTargetType(source.GetTargetType());
+        switch (source.GetKind())
+        {
+            case 22:
+                SetHandle(((NativeIntVariant)source).GetKind());
+                break;
+            case 23:
+                // Values narrower than a pointer pass through int before widening to nint.
+                SetHandle((nint)(int)((DateTimeValue)source).a());
+                break;
+            case 20:
+                SetHandle((nint)(int)((Int16Variant)source).a());
+                break;
+            case 15:
+                SetHandle((nint)((FloatHolder)source).a());
+                break;
+            case 18:
+                SetHandle((nint)(int)((CharValue2)source).a());
+                break;
+            case 9:
+                SetHandle((nint)(int)((ByteVariant)source).a());
+                break;
+            case 21:
+                // Values go through long, so on a 32-bit process a result beyond the int range can
+                // overflow or be truncated depending on checked context.
+                SetHandle((nint)(long)((DecimalHolder)source).a());
+                break;
+            case 26:
+                SetHandle((nint)((Int64Value2)source).GetKind());
+                break;
+            case 17:
+                SetHandle((nint)(long)((ULongValue)source).GetKind());
+                break;
+            case 7:
+                SetHandle((nint)((ValueNode)source).GetKind());
+                break;
+            case 24:
+                SetHandle((nint)(long)((BooleanHolder)source).a());
+                break;
+            case 10:
+                // Convert.ToInt64 throws for values that are not convertible or do not fit in a
+                // long.
+                SetHandle(new System.IntPtr(System.Convert.ToInt64(((ConvertibleNumber)source).a())));
+                break;
+            case 11:
+                SetHandle((nint)(long)((Int64Value)source).a());
+                break;
+            case 12:
+                {
+                    ValueHolder holder = (ValueHolder)source;
+                    SetHandle(holder.aad());
+                    break;
+                }
+            case 8:
+            case 13:
+            case 14:
+            case 16:
+            case 19:
+            case 25:
+            default:
+                throw new System.ArgumentOutOfRangeException();
+        }
+        return this;
+    }
+}

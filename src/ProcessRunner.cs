@@ -1,0 +1,322 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+public sealed class ProcessRunner : ScanReaderBase
+{
+	private bool immediate;
+
+	private Lc regionFlags = new Lc();
+
+	private Mc tableFlags = new Mc();
+
+	private short[] adaptiveX = new short[2];
+
+	private short[] adaptiveY = new short[2];
+
+	public ProcessRunner(StreamParser parser, bool immediate)
+		: base(parser)
+	{
+		this.immediate = immediate;
+	}
+
+	public override void Execute()
+	{
+		if (StreamParser.Verbose)
+		{
+			Console.WriteLine(StringResources.GetString(1601139743));
+		}
+		base.Execute();
+		ReadRegionHeader();
+
+		short[] instanceBytes = new short[4];
+		provider.a(instanceBytes);
+		long instanceCount = ByteConverter.a(instanceBytes);
+		if (StreamParser.Verbose)
+		{
+			Console.WriteLine(StringResources.GetString(1601139779) + instanceCount.ToString());
+		}
+
+		int referredCount = handler.c();
+		int[] referredIds = handler.a();
+		List<BaseProcessor> dictionaries = new List<BaseProcessor>();
+		long symbolCount = 0L;
+		if (StreamParser.Verbose)
+		{
+			Console.WriteLine(StringResources.GetString(1601139806) + referredCount.ToString());
+		}
+
+		for (int i = 0; i < referredCount; i++)
+		{
+			BaseProcessor segment = provider.FindRecordByKind(referredIds[i]);
+			int kind = segment.GetHandler().wr();
+			if (kind == 0)
+			{
+				dictionaries.Add(segment);
+				symbolCount += ((NameRecord)segment).ww();
+			}
+		}
+
+		long codeLength = 0L;
+		for (int power = 1; power < symbolCount; power <<= 1)
+		{
+			codeLength++;
+		}
+
+		int index = 0;
+		Entry[] symbols = new Entry[symbolCount];
+		foreach (BaseProcessor dictionary in dictionaries)
+		{
+			if (dictionary.GetHandler().wr() == 0)
+			{
+				Entry[] dictionarySymbols = ((NameRecord)dictionary).wx();
+				for (int j = 0; j < dictionarySymbols.Length; j++)
+				{
+					if (index >= symbols.Length)
+					{
+						throw new InvalidDataException();
+					}
+					symbols[index] = dictionarySymbols[j];
+					index++;
+				}
+			}
+		}
+
+		long[,] firstSTable = null;
+		long[,] deltaSTable = null;
+		long[,] deltaTTable = null;
+		long[,] refDWTable = null;
+		long[,] refDHTable = null;
+		long[,] refDXTable = null;
+		long[,] refDYTable = null;
+		long[,] refSizeTable = null;
+
+		bool useHuffman = regionFlags.a(StringResources.GetString(1601140014)) != 0;
+		if (useHuffman)
+		{
+			int selection = tableFlags.a(StringResources.GetString(1601140110));
+			if (selection == 0)
+			{
+				firstSTable = CodeTableDecoder.CodeTableSix;
+			}
+			else if (selection == 1)
+			{
+				firstSTable = CodeTableDecoder.CodeTableSeven;
+			}
+
+			selection = tableFlags.a(StringResources.GetString(1601140125));
+			if (selection == 0)
+			{
+				deltaSTable = CodeTableDecoder.CodeTableEight;
+			}
+			else if (selection == 1)
+			{
+				deltaSTable = CodeTableDecoder.CodeTableNine;
+			}
+			else if (selection == 2)
+			{
+				deltaSTable = CodeTableDecoder.CodeTableTen;
+			}
+
+			selection = tableFlags.a(StringResources.GetString(1601140204));
+			if (selection == 0)
+			{
+				deltaTTable = CodeTableDecoder.CodeTableEleven;
+			}
+			else if (selection == 1)
+			{
+				deltaTTable = CodeTableDecoder.CodeTableTwelve;
+			}
+			else if (selection == 2)
+			{
+				deltaTTable = CodeTableDecoder.CodeTableThirteen;
+			}
+
+			selection = tableFlags.a(StringResources.GetString(1601140163));
+			if (selection == 0)
+			{
+				refDWTable = CodeTableDecoder.CodeTableFourteen;
+			}
+			else if (selection == 1)
+			{
+				refDWTable = CodeTableDecoder.CodeTableFifteen;
+			}
+
+			selection = tableFlags.a(StringResources.GetString(1601140177));
+			if (selection == 0)
+			{
+				refDHTable = CodeTableDecoder.CodeTableFourteen;
+			}
+			else if (selection == 1)
+			{
+				refDHTable = CodeTableDecoder.CodeTableFifteen;
+			}
+
+			selection = tableFlags.a(StringResources.GetString(1601139751));
+			if (selection == 0)
+			{
+				refDXTable = CodeTableDecoder.CodeTableFourteen;
+			}
+			else if (selection == 1)
+			{
+				refDXTable = CodeTableDecoder.CodeTableFifteen;
+			}
+
+			selection = tableFlags.a(StringResources.GetString(1601139765));
+			if (selection == 0)
+			{
+				refDYTable = CodeTableDecoder.CodeTableFourteen;
+			}
+			else if (selection == 1)
+			{
+				refDYTable = CodeTableDecoder.CodeTableFifteen;
+			}
+
+			if (tableFlags.a(StringResources.GetString(1601139723)) == 0)
+			{
+				refSizeTable = CodeTableDecoder.CodeTableOne;
+			}
+		}
+
+		long[][] runCodeTable = new long[36][];
+		long[][] symbolCodeTable = new long[symbolCount + 1L][];
+		if (useHuffman)
+		{
+			provider.d();
+			for (int i = 0; i < 32; i++)
+			{
+				runCodeTable[i] = new long[] { i, provider.a(4L), 0L, 0L };
+			}
+			runCodeTable[32] = new long[] { 259L, provider.a(4L), 2L, 0L };
+			runCodeTable[33] = new long[] { 515L, provider.a(4L), 3L, 0L };
+			runCodeTable[34] = new long[] { 523L, provider.a(4L), 7L, 0L };
+			runCodeTable[35] = new long[] { 0L, 0L, CodeTableDecoder.TerminatorMarker };
+			runCodeTable = CodeTableDecoder.AssignCodes(runCodeTable, 35);
+
+			for (int i = 0; i <= symbolCount; i++)
+			{
+				symbolCodeTable[i] = new long[] { i, 0L, 0L, 0L };
+			}
+
+			int position = 0;
+			while (position < symbolCount)
+			{
+				long code = reader.a(runCodeTable).a();
+				if (code > 512L)
+				{
+					code -= 512L;
+					for (; code != 0L && position < symbolCount; code--)
+					{
+						symbolCodeTable[position++][1] = 0L;
+					}
+				}
+				else if (code > 256L)
+				{
+					if (position == 0)
+					{
+						throw new InvalidDataException();
+					}
+					code -= 256L;
+					for (; code != 0L && position < symbolCount; position++, code--)
+					{
+						symbolCodeTable[position][1] = symbolCodeTable[position - 1][1];
+					}
+				}
+				else
+				{
+					symbolCodeTable[position++][1] = code;
+				}
+			}
+			symbolCodeTable[symbolCount][1] = 0L;
+			symbolCodeTable[symbolCount][2] = CodeTableDecoder.TerminatorMarker;
+			symbolCodeTable = CodeTableDecoder.AssignCodes(symbolCodeTable, (int)symbolCount);
+			provider.d();
+		}
+		else
+		{
+			symbolCodeTable = null;
+			writer.a((int)codeLength);
+			writer.a();
+		}
+
+		bool refine = regionFlags.a(StringResources.GetString(1601140024)) != 0;
+		long stripSizeLog = regionFlags.a(StringResources.GetString(1601139976));
+		int cornerMode = regionFlags.a(StringResources.GetString(1601140048));
+		int operatorMode = regionFlags.a(StringResources.GetString(1601140033));
+		bool transposed = regionFlags.a(StringResources.GetString(1601140082)) != 0;
+		int defaultPixel = regionFlags.a(StringResources.GetString(1601140067));
+		int offsetValue = regionFlags.a(StringResources.GetString(1601140133));
+		int refinementTemplate = regionFlags.a(StringResources.GetString(1601140154));
+		if (refine)
+		{
+			writer.b(refinementTemplate, (Filter)null);
+		}
+
+		Entry region = new Entry(originX, originY, writer, reader, options);
+		region.a(useHuffman, refine, instanceCount, stripSizeLog, symbolCount, symbolCodeTable, codeLength, symbols,
+			cornerMode, operatorMode, transposed, defaultPixel, offsetValue,
+			firstSTable, deltaSTable, deltaTTable, refDWTable, refDHTable, refDXTable, refDYTable, refSizeTable,
+			refinementTemplate, this.adaptiveX, this.adaptiveY, provider);
+
+		if (this.immediate)
+		{
+			Entry page = provider.FindBlockByOffset(handler.d()).rs();
+			if (StreamParser.Verbose)
+			{
+				Console.WriteLine(page + StringResources.GetString(1601129648) + region);
+			}
+			int combination = statusBits.a(Gc.a);
+			page.a(region, (long)extentX, (long)extentY, (long)combination);
+		}
+		else
+		{
+			region.b(GetHandler().b());
+			provider.a(region);
+		}
+		provider.d();
+	}
+
+	private void ReadRegionHeader()
+	{
+		short[] flagBytes = new short[2];
+		provider.a(flagBytes);
+		int value = ByteConverter.b(flagBytes);
+		regionFlags.lcZmqFa(value);
+		if (StreamParser.Verbose)
+		{
+			Console.WriteLine(StringResources.GetString(1601139902) + value.ToString());
+		}
+
+		if (regionFlags.a(StringResources.GetString(1601140014)) != 0)
+		{
+			short[] tableBytes = new short[2];
+			provider.a(tableBytes);
+			value = ByteConverter.b(tableBytes);
+			this.tableFlags.lcZmqFa(value);
+			if (StreamParser.Verbose)
+			{
+				Console.WriteLine(StringResources.GetString(1601139939) + value.ToString());
+			}
+		}
+
+		bool refine = regionFlags.a(StringResources.GetString(1601140024)) != 0;
+		int refinementTemplate = regionFlags.a(StringResources.GetString(1601140154));
+		if (refine && refinementTemplate == 0)
+		{
+			this.adaptiveX[0] = base.ReadFlags();
+			this.adaptiveY[0] = base.ReadFlags();
+			this.adaptiveX[1] = base.ReadFlags();
+			this.adaptiveY[1] = base.ReadFlags();
+		}
+	}
+
+	public Lc GetOptions()
+	{
+		return regionFlags;
+	}
+
+	public Mc GetSettings()
+	{
+		return tableFlags;
+	}
+}
