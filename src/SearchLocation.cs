@@ -1,0 +1,7 @@
+public enum SearchLocation
+{
+    MachineKey,
+    ClassesRoot,
+    SecondaryMachineKey,
+    LegacyMachineKey
+}
