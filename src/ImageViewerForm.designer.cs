@@ -438,7 +438,7 @@ public sealed class ImageViewerForm : Form
             try
             {
                 System.Drawing.Imaging.ImageFormat format = (System.Drawing.Imaging.ImageFormat)converter.
-                     ConvertFromString(Path.GetExtension(savefile.FileName).Substring(1));
+                     ConvertFromString(Path.GetExtension(savefile.FileName).Substring(1).Replace("jpg", "jpeg"));
                 this.pictureBox.Image.Save(savefile.FileName, format);
             }
             catch (Exception ex)
