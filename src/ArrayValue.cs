@@ -4,6 +4,10 @@ internal sealed partial class ArrayValue : Variant
 {
     private Array array;
 
+    public ArrayValue() : base(5)
+    {
+    }
+
     public Array GetKind()
     {
         return array;
@@ -15,7 +19,7 @@ internal sealed partial class ArrayValue : Variant
     }
 
     [global::System.Runtime.CompilerServices.SpecialName]
-    public override object Value()
+    public override object GetValue()
     {
         return GetKind();
     }

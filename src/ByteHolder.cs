@@ -2,6 +2,10 @@ internal sealed class ByteHolder : Variant
 {
     private bool flag;
 
+    public ByteHolder() : base(19)
+    {
+    }
+
     public bool GetKind()
     {
         return this.flag;
@@ -12,12 +16,9 @@ internal sealed class ByteHolder : Variant
         this.flag = value;
     }
 
-    public override object Value
+    public override object GetValue()
     {
-        get
-        {
-            return this.GetKind();
-        }
+        return this.GetKind();
     }
 
     public override void SetValue(object value)
@@ -35,22 +36,22 @@ internal sealed class ByteHolder : Variant
                 this.SetFlag(((ByteHolder)other).GetKind());
                 break;
             case 15:
-                this.SetFlag(System.Convert.ToBoolean(((FloatHolder)other).a()));
+                this.SetFlag(System.Convert.ToBoolean(((FloatHolder)other).GetKind()));
                 break;
             case 26:
                 this.SetFlag(System.Convert.ToBoolean(((Int64Value2)other).GetKind()));
                 break;
             case 20:
-                this.SetFlag(System.Convert.ToBoolean(((Int16Variant)other).a()));
+                this.SetFlag(System.Convert.ToBoolean(((Int16Variant)other).GetKind()));
                 break;
             case 21:
-                this.SetFlag(System.Convert.ToBoolean(((DecimalHolder)other).a()));
+                this.SetFlag(System.Convert.ToBoolean(((DecimalHolder)other).GetKind()));
                 break;
             case 17:
                 this.SetFlag(System.Convert.ToBoolean(((ULongValue)other).GetKind()));
                 break;
             case 9:
-                this.SetFlag(System.Convert.ToBoolean(((ByteVariant)other).a()));
+                this.SetFlag(System.Convert.ToBoolean(((ByteVariant)other).GetKind()));
                 break;
             case 22:
                 this.SetFlag(System.Convert.ToBoolean((object)((NativeIntVariant)other).GetKind()));
@@ -62,13 +63,13 @@ internal sealed class ByteHolder : Variant
                 this.SetFlag(System.Convert.ToBoolean(((ValueNode)other).GetKind()));
                 break;
             case 18:
-                this.SetFlag(System.Convert.ToBoolean(((CharValue2)other).a()));
+                this.SetFlag(System.Convert.ToBoolean(((CharValue2)other).GetKind()));
                 break;
             case 23:
-                this.SetFlag(System.Convert.ToBoolean(((DateTimeValue)other).a()));
+                this.SetFlag(System.Convert.ToBoolean(((DateTimeValue)other).GetKind()));
                 break;
             case 10:
-                this.SetFlag(System.Convert.ToBoolean((object)((ConvertibleNumber)other).a()));
+                this.SetFlag(System.Convert.ToBoolean((object)((ConvertibleNumber)other).GetKind()));
                 break;
             default:
                 throw new System.ArgumentOutOfRangeException();

@@ -9,6 +9,10 @@ internal sealed partial class FieldValue : UnsupportedValueNode
 
     private UnsupportedValueNode parentValue;
 
+    public FieldValue() : base(6)
+    {
+    }
+
     public FieldValue(FieldInfo field, object target) : this()
     {
         SetFieldInfo(field);

@@ -2,6 +2,10 @@ internal sealed class Int32Holder : UnsupportedValueNode
 {
     private int number;
 
+    public Int32Holder() : base(3)
+    {
+    }
+
     public int GetNumber()
     {
         return this.number;

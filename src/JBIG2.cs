@@ -8,6 +8,10 @@ internal sealed class CharValue : Variant
 {
     private char value;
 
+    public CharValue() : base(4)
+    {
+    }
+
     public char GetKind()
     {
         return this.value;
@@ -19,7 +23,7 @@ internal sealed class CharValue : Variant
     }
 
     [SpecialName]
-    public override object GetBoxedValue() => ((object)this.GetKind());
+    public override object GetValue() => ((object)this.GetKind());
 
     [SpecialName]
     public override void SetValue(object value) => this.SetValue(Convert.ToChar(value));
@@ -114,6 +118,10 @@ internal sealed class ArrayElement : TypedEntry
 
     private int[] indices;
 
+    public ArrayElement() : base(13)
+    {
+    }
+
     public Array GetKind()
     {
         return this.array;
@@ -141,7 +149,7 @@ internal sealed class ArrayElement : TypedEntry
     public override object GetValue() => GetKind().GetValue(GetIndices());
 
     [SpecialName]
-    public override void SetValue2(object value) => GetKind().SetValue(value, GetIndices());
+    public override void SetValue(object value) => GetKind().SetValue(value, GetIndices());
 
     /// <summary>
     /// Copies both target types: the entry's own, kept in the TypedEntry base, and the Variant one.

@@ -2,6 +2,10 @@ internal sealed class NativeIntVariant : Variant
 {
     private nint handle;
 
+    public NativeIntVariant() : base(22)
+    {
+    }
+
     public nint GetKind()
     {
         return handle;
@@ -47,24 +51,24 @@ internal sealed class NativeIntVariant : Variant
                 break;
             case 23:
                 // Values narrower than a pointer pass through int before widening to nint.
-                SetHandle((nint)(int)((DateTimeValue)source).a());
+                SetHandle((nint)(int)((DateTimeValue)source).GetKind());
                 break;
             case 20:
-                SetHandle((nint)(int)((Int16Variant)source).a());
+                SetHandle((nint)(int)((Int16Variant)source).GetKind());
                 break;
             case 15:
-                SetHandle((nint)((FloatHolder)source).a());
+                SetHandle((nint)((FloatHolder)source).GetKind());
                 break;
             case 18:
-                SetHandle((nint)(int)((CharValue2)source).a());
+                SetHandle((nint)(int)((CharValue2)source).GetKind());
                 break;
             case 9:
-                SetHandle((nint)(int)((ByteVariant)source).a());
+                SetHandle((nint)(int)((ByteVariant)source).GetKind());
                 break;
             case 21:
                 // Values go through long, so on a 32-bit process a result beyond the int range can
                 // overflow or be truncated depending on checked context.
-                SetHandle((nint)(long)((DecimalHolder)source).a());
+                SetHandle((nint)(long)((DecimalHolder)source).GetKind());
                 break;
             case 26:
                 SetHandle((nint)((Int64Value2)source).GetKind());
@@ -76,15 +80,15 @@ internal sealed class NativeIntVariant : Variant
                 SetHandle((nint)((ValueNode)source).GetKind());
                 break;
             case 24:
-                SetHandle((nint)(long)((BooleanHolder)source).a());
+                SetHandle((nint)(long)((BooleanHolder)source).GetKind());
                 break;
             case 10:
                 // Convert.ToInt64 throws for values that are not convertible or do not fit in a
                 // long.
-                SetHandle(new System.IntPtr(System.Convert.ToInt64(((ConvertibleNumber)source).a())));
+                SetHandle(new System.IntPtr(System.Convert.ToInt64(((ConvertibleNumber)source).GetKind())));
                 break;
             case 11:
-                SetHandle((nint)(long)((Int64Value)source).a());
+                SetHandle((nint)(long)((Int64Value)source).GetKind());
                 break;
             case 12:
                 {

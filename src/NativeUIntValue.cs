@@ -4,6 +4,10 @@ internal sealed class NativeUIntValue : Variant
 {
     private UIntPtr value;
 
+    public NativeUIntValue() : base(14)
+    {
+    }
+
     public new UIntPtr GetKind()
     {
         return this.value;
@@ -42,13 +46,13 @@ internal sealed class NativeUIntValue : Variant
         default:
             throw new ArgumentOutOfRangeException();
         case 15:
-            this.SetValue((UIntPtr)((ulong)((FloatHolder)a).a()));
+            this.SetValue((UIntPtr)((ulong)((FloatHolder)a).GetKind()));
             break;
         case 9:
-            this.SetValue((UIntPtr)((uint)((ByteVariant)a).a()));
+            this.SetValue((UIntPtr)((uint)((ByteVariant)a).GetKind()));
             break;
         case 21:
-            this.SetValue((UIntPtr)((DecimalHolder)a).a());
+            this.SetValue((UIntPtr)((DecimalHolder)a).GetKind());
             break;
         case 26:
             this.SetValue((UIntPtr)((ulong)((Int64Value2)a).GetKind()));
@@ -60,22 +64,22 @@ internal sealed class NativeUIntValue : Variant
             this.SetValue((UIntPtr)((ValueNode)a).GetKind());
             break;
         case 24:
-            this.SetValue((UIntPtr)((ulong)((BooleanHolder)a).a()));
+            this.SetValue((UIntPtr)((ulong)((BooleanHolder)a).GetKind()));
             break;
         case 10:
             // Convert.ToUInt64 throws on negative or too-large values instead of wrapping.
-            this.SetValue(new UIntPtr(Convert.ToUInt64(((ConvertibleNumber)a).a())));
+            this.SetValue(new UIntPtr(Convert.ToUInt64(((ConvertibleNumber)a).GetKind())));
             break;
         case 11:
             // The cast to ulong is unchecked by default, so a negative value wraps to a large
             // pointer value.
-            this.SetValue((UIntPtr)((ulong)((Int64Value)a).a()));
+            this.SetValue((UIntPtr)((ulong)((Int64Value)a).GetKind()));
             break;
         case 14:
             this.SetValue(((NativeUIntValue)a).GetKind());
             break;
         case 23:
-            this.SetValue((UIntPtr)((uint)((DateTimeValue)a).a()));
+            this.SetValue((UIntPtr)((uint)((DateTimeValue)a).GetKind()));
             break;
         }
         return this;

@@ -7,9 +7,13 @@ internal abstract class TypedEntry : UnsupportedValueNode
 {
     private Type targetType;
 
-    public abstract object GetValue();
+    protected TypedEntry(int kind) : base(kind)
+    {
+    }
 
-    public abstract void SetValue2(object value);
+    public abstract override object GetValue();
+
+    public abstract override void SetValue(object value);
 
     /// <summary>
     /// Subclasses decide compatibility; GetKind returns null until SetTargetType is called.

@@ -4,6 +4,10 @@ internal sealed class ULongValue : Variant
 {
     private ulong _value;
 
+    public ULongValue() : base(17)
+    {
+    }
+
 
     public new ulong GetKind()
     {
@@ -77,25 +81,25 @@ internal sealed class ULongValue : Variant
         switch (box.GetKind())
         {
             case 19:
-                SetValue((ulong)Convert.ToByte(((ByteHolder)box).get()));
+                SetValue((ulong)Convert.ToByte(((ByteHolder)box).GetKind()));
                 break;
             case 23:
-                SetValue((ulong)((DateTimeValue)box).get());
+                SetValue((ulong)((DateTimeValue)box).GetKind());
                 break;
             case 20:
-                SetValue((ulong)((Int16Variant)box).get());
+                SetValue((ulong)((Int16Variant)box).GetKind());
                 break;
             case 15:
-                SetValue((ulong)((FloatHolder)box).get());
+                SetValue((ulong)((FloatHolder)box).GetKind());
                 break;
             case 18:
-                SetValue((ulong)((CharValue2)box).get());
+                SetValue((ulong)((CharValue2)box).GetKind());
                 break;
             case 9:
-                SetValue((ulong)((ByteVariant)box).get());
+                SetValue((ulong)((ByteVariant)box).GetKind());
                 break;
             case 21:
-                SetValue((ulong)((DecimalHolder)box).get());
+                SetValue((ulong)((DecimalHolder)box).GetKind());
                 break;
             case 26:
                 SetValue((ulong)((Int64Value2)box).GetKind());
@@ -104,7 +108,7 @@ internal sealed class ULongValue : Variant
                 SetValue(((ULongValue)box).GetKind());
                 break;
             case 10:
-                SetValue(Convert.ToUInt64((object)((ConvertibleNumber)box).get()));
+                SetValue(Convert.ToUInt64((object)((ConvertibleNumber)box).GetKind()));
                 break;
             case 7:
                 SetValue(Convert.ToUInt64(((ValueNode)box).GetKind()));
@@ -118,10 +122,10 @@ internal sealed class ULongValue : Variant
                 SetValue((ulong)((NativeUIntValue)box).GetKind());
                 break;
             case 24:
-                SetValue((ulong)((BooleanHolder)box).get());
+                SetValue((ulong)((BooleanHolder)box).GetKind());
                 break;
             case 11:
-                SetValue((ulong)((Int64Value)box).get());
+                SetValue((ulong)((Int64Value)box).GetKind());
                 break;
             case 8:
             case 12:

@@ -2,6 +2,10 @@ internal sealed class ValueNode : Variant
 {
     private object value;
 
+    public ValueNode() : base(7)
+    {
+    }
+
     public object GetKind()
     {
         return this.value;

@@ -9,7 +9,11 @@ abstract class Variant
     readonly int kind;
     Type targetType;
 
+    public abstract object GetValue();
+
     public abstract void SetValue(object value);
+
+    public abstract Variant Clone();
 
     public abstract Variant CopyFrom( Variant source );
 
@@ -143,6 +147,10 @@ sealed class ArrayElement2 : TypedEntry
     Array array;
     long index;
 
+    public ArrayElement2() : base( 1 )
+    {
+    }
+
     public Array GetKind()
     {
         return array;
@@ -168,7 +176,7 @@ sealed class ArrayElement2 : TypedEntry
         return array.GetValue( index );
     }
 
-    public override void SetValue2( object value )
+    public override void SetValue( object value )
     {
         array.SetValue( value, index );
     }
@@ -187,7 +195,7 @@ sealed class ArrayElement2 : TypedEntry
         return this;
     }
 
-    public override Variant Value()
+    public override Variant Clone()
     {
         ArrayElement2 copy = new ArrayElement2( );
         copy.SetArray( array );

@@ -1,0 +1,37 @@
+using System;
+
+/// <summary>
+/// Kind 11: a long (Int64Value2, kind 26, is another kind).
+/// </summary>
+internal sealed class Int64Value : Variant
+{
+    private long value;
+
+    public Int64Value() : base(11)
+    {
+    }
+
+    public new long GetKind() => this.value;
+
+    public override object GetValue() => this.value;
+
+    public override void SetValue(object value) => this.value = Convert.ToInt64(value);
+
+    /// <summary>
+    /// Takes the source's target type, then its value through SetValue.
+    /// </summary>
+    public override Variant CopyFrom(Variant source)
+    {
+        SetTargetType(source.GetTargetType());
+        SetValue(source.GetValue());
+        return this;
+    }
+
+    public override Variant Clone()
+    {
+        var copy = new Int64Value();
+        copy.value = this.value;
+        copy.SetTargetType(GetTargetType());
+        return copy;
+    }
+}
