@@ -35,7 +35,7 @@ public abstract class BaseProcessor
     /// </summary>
     protected short ReadFlags()
     {
-        short value = this.provider.ReadByteValue();
+        short value = this.provider.ReadByte();
         short result = value;
         bool flag = (value & 128) != 0;
         if (flag)

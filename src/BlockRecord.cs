@@ -36,18 +36,18 @@ public sealed class BlockRecord : BaseProcessor
         }
 
         short[] value = new short[4];
-        provider.a(value);
-        this.width = ByteConverter.a(value);
+        provider.ReadBytes(value);
+        this.width = ByteConverter.ToInt32(value);
 
         if (this.width > 65535)
         {
-            provider.a(value);
-            this.width = ByteConverter.a(value);
+            provider.ReadBytes(value);
+            this.width = ByteConverter.ToInt32(value);
         }
 
         value = new short[4];
-        provider.a(value);
-        height = ByteConverter.a(value);
+        provider.ReadBytes(value);
+        height = ByteConverter.ToInt32(value);
 
         if (StreamParser.Verbose)
         {
@@ -55,19 +55,19 @@ public sealed class BlockRecord : BaseProcessor
         }
 
         value = new short[4];
-        provider.a(value);
-        this.xResolution = ByteConverter.a(value);
+        provider.ReadBytes(value);
+        this.xResolution = ByteConverter.ToInt32(value);
 
         value = new short[4];
-        provider.a(value);
-        this.yResolution = ByteConverter.a(value);
+        provider.ReadBytes(value);
+        this.yResolution = ByteConverter.ToInt32(value);
 
         if (StreamParser.Verbose)
         {
             System.Console.WriteLine(StringResources.GetString(1601139194) + this.xResolution.ToString() + StringResources.GetString(1601127961) + this.yResolution.ToString());
         }
 
-        short flagByte = provider.agk();
+        short flagByte = provider.ReadByte();
         this.pageFlags.ApplyFlags(flagByte);
 
         if (StreamParser.Verbose)
@@ -76,8 +76,8 @@ public sealed class BlockRecord : BaseProcessor
         }
 
         value = new short[2];
-        provider.a(value);
-        this.striping = ByteConverter.b(value);
+        provider.ReadBytes(value);
+        this.striping = ByteConverter.ToInt16(value);
 
         if (StreamParser.Verbose)
         {

@@ -47,7 +47,7 @@ public sealed class CodeTableDecoder {
 		int code = 0;
 		for (row = 0; table[row, 2] != TerminatorMarker; row++) {
 			while (bitCount < table[row, 1]) {
-				int bit = reader.aag();
+				int bit = reader.ReadBit();
 				code = ((code << 1) | bit);
 				bitCount++;
 			}
@@ -55,10 +55,10 @@ public sealed class CodeTableDecoder {
 				if (table[row, 2] == InvalidMarker) {
 					return new FlaggedValue(-1, false);
 				} else if (table[row, 2] == Marker32) {
-					int offset = reader.a(32L);
+					int offset = reader.ReadBits(32L);
 					return new FlaggedValue((table[row, 0] - offset), true);
 				} else if (table[row, 2] > 0L) {
-					int offset = reader.a(table[row, 2]);
+					int offset = reader.ReadBits(table[row, 2]);
 					return new FlaggedValue((table[row, 0] + offset), true);
 				} else {
 					return new FlaggedValue(table[row, 0], true);
@@ -74,7 +74,7 @@ public sealed class CodeTableDecoder {
 		int code = 0;
 		for (row = 0; table[row][2] != TerminatorMarker; row++) {
 			while (bitCount < table[row][1]) {
-				int bit = reader.aag();
+				int bit = reader.ReadBit();
 				code = ((code << 1) | bit);
 				bitCount++;
 			}
@@ -82,10 +82,10 @@ public sealed class CodeTableDecoder {
 				if (table[row][2] == InvalidMarker) {
 					return new FlaggedValue(-1, false);
 				} else if (table[row][2] == Marker32) {
-					int offset = reader.a(32L);
+					int offset = reader.ReadBits(32L);
 					return new FlaggedValue((table[row][0] - offset), true);
 				} else if (table[row][2] > 0L) {
-					int offset = reader.a(table[row][2]);
+					int offset = reader.ReadBits(table[row][2]);
 					return new FlaggedValue((table[row][0] + offset), true);
 				} else {
 					return new FlaggedValue(table[row][0], true);

@@ -39,12 +39,12 @@ public sealed class NameRecord : BaseProcessor
 		long classStart;
 		long delta;
 		int importedCount = 0;
-		int recordCount = handler.c();
-		int[] recordIds = handler.a();
+		int recordCount = handler.GetReferredSegmentCount();
+		int[] recordIds = handler.GetReferredSegments();
 		for (index = 0L; index < recordCount; index++)
 		{
 			BaseProcessor record = provider.FindRecordByKind(recordIds[index]);
-			if (record.GetHandler().wr() == 0)
+			if (record.GetHandler().GetSegmentType() == 0)
 			{
 				importedCount += ((NameRecord)record).segmentCount;
 			}
@@ -66,7 +66,7 @@ public sealed class NameRecord : BaseProcessor
 		for (index = 0L; index < recordCount; index++)
 		{
 			BaseProcessor record = provider.FindRecordByKind(recordIds[index]);
-			if (record.GetHandler().wr() == 0)
+			if (record.GetHandler().GetSegmentType() == 0)
 			{
 				lastImported = (NameRecord)record;
 				for (long importIndex = 0L; importIndex < lastImported.segmentCount; importIndex++)
@@ -79,11 +79,11 @@ public sealed class NameRecord : BaseProcessor
 		long[,] widthTable = null;
 		long[,] sizeTable = null;
 		long[,] aggregateTable = null;
-		bool huffman = headerFlags.a(StringResources.GetString(1601140571)) != 0;
-		int heightSelection = headerFlags.a(StringResources.GetString(1601140660));
-		int widthSelection = headerFlags.a(StringResources.GetString(1601140619));
-		int sizeSelection = headerFlags.a(StringResources.GetString(1601140634));
-		int aggregateSelection = headerFlags.a(StringResources.GetString(1601140716));
+		bool huffman = headerFlags.GetFlag(StringResources.GetString(1601140571)) != 0;
+		int heightSelection = headerFlags.GetFlag(StringResources.GetString(1601140660));
+		int widthSelection = headerFlags.GetFlag(StringResources.GetString(1601140619));
+		int sizeSelection = headerFlags.GetFlag(StringResources.GetString(1601140634));
+		int aggregateSelection = headerFlags.GetFlag(StringResources.GetString(1601140716));
 		if (huffman)
 		{
 			if (heightSelection == 0)
@@ -111,8 +111,8 @@ public sealed class NameRecord : BaseProcessor
 				aggregateTable = CodeTableDecoder.CodeTableOne;
 			}
 		}
-		int contextUsed = headerFlags.a(StringResources.GetString(1601140677));
-		int template = headerFlags.a(StringResources.GetString(1601140279));
+		int contextUsed = headerFlags.GetFlag(StringResources.GetString(1601140677));
+		int template = headerFlags.GetFlag(StringResources.GetString(1601140279));
 		if (!huffman)
 		{
 			if (contextUsed != 0 && lastImported != null)
@@ -126,8 +126,8 @@ public sealed class NameRecord : BaseProcessor
 			writer.a(codeLength);
 			writer.a();
 		}
-		int refinementAggregate = headerFlags.a(StringResources.GetString(1601140645));
-		int refinementTemplate = headerFlags.a(StringResources.GetString(1601140229));
+		int refinementAggregate = headerFlags.GetFlag(StringResources.GetString(1601140645));
+		int refinementTemplate = headerFlags.GetFlag(StringResources.GetString(1601140229));
 		if (refinementAggregate != 0)
 		{
 			if (contextUsed != 0 && lastImported != null)
@@ -146,7 +146,7 @@ public sealed class NameRecord : BaseProcessor
 		{
 			if (huffman)
 			{
-				delta = reader.a(heightTable).GetValue();
+				delta = reader.DecodeSymbol(heightTable).GetValue();
 			}
 			else
 			{
@@ -169,7 +169,7 @@ public sealed class NameRecord : BaseProcessor
 				FlaggedValue value;
 				if (huffman)
 				{
-					value = reader.a(widthTable);
+					value = reader.DecodeSymbol(widthTable);
 				}
 				else
 				{
@@ -203,7 +203,7 @@ public sealed class NameRecord : BaseProcessor
 					long instanceCount;
 					if (huffman)
 					{
-						instanceCount = reader.a(aggregateTable).GetValue();
+						instanceCount = reader.DecodeSymbol(aggregateTable).GetValue();
 					}
 					else
 					{
@@ -216,10 +216,10 @@ public sealed class NameRecord : BaseProcessor
 						long offsetY;
 						if (huffman)
 						{
-							symbolId = provider.a((long)codeLength);
-							offsetX = reader.a(CodeTableDecoder.CodeTableFifteen).GetValue();
-							offsetY = reader.a(CodeTableDecoder.CodeTableFifteen).GetValue();
-							provider.d();
+							symbolId = provider.ReadBits((long)codeLength);
+							offsetX = reader.DecodeSymbol(CodeTableDecoder.CodeTableFifteen).GetValue();
+							offsetY = reader.DecodeSymbol(CodeTableDecoder.CodeTableFifteen).GetValue();
+							provider.ConsumeRemainingBits();
 							writer.a();
 						}
 						else
@@ -240,7 +240,7 @@ public sealed class NameRecord : BaseProcessor
 					else
 					{
 						Entry aggregate = new Entry(width, height, writer, reader, options);
-						aggregate.a(huffman, true, instanceCount, 0L, importedCount + index, (long[,])null, (long)codeLength, symbols, 0, 0, false, 1, 0, CodeTableDecoder.CodeTableSix, CodeTableDecoder.CodeTableEight, CodeTableDecoder.CodeTableEleven, CodeTableDecoder.CodeTableFifteen, CodeTableDecoder.CodeTableFifteen, CodeTableDecoder.CodeTableFifteen, CodeTableDecoder.CodeTableFifteen, CodeTableDecoder.CodeTableOne, refinementTemplate, refinementPixelX, refinementPixelY, provider);
+						aggregate.a(huffman, true, instanceCount, 0L, importedCount + index, (long[][])null, (long)codeLength, symbols, 0, 0, false, 1, 0, CodeTableDecoder.CodeTableSix, CodeTableDecoder.CodeTableEight, CodeTableDecoder.CodeTableEleven, CodeTableDecoder.CodeTableFifteen, CodeTableDecoder.CodeTableFifteen, CodeTableDecoder.CodeTableFifteen, CodeTableDecoder.CodeTableFifteen, CodeTableDecoder.CodeTableOne, refinementTemplate, refinementPixelX, refinementPixelY, provider);
 						symbols[importedCount + index] = aggregate;
 					}
 				}
@@ -256,8 +256,8 @@ public sealed class NameRecord : BaseProcessor
 			{
 				continue;
 			}
-			long bitmapSize = reader.a(sizeTable).GetValue();
-			provider.d();
+			long bitmapSize = reader.DecodeSymbol(sizeTable).GetValue();
+			provider.ConsumeRemainingBits();
 			Entry collective = new Entry(totalWidth, height, writer, reader, options);
 			if (bitmapSize == 0)
 			{
@@ -265,7 +265,7 @@ public sealed class NameRecord : BaseProcessor
 				long lowestBit = (8 - remainder) % 8;
 				long columns = (int)Math.Ceiling((double)totalWidth / 8.0);
 				short[] data = new short[height * (totalWidth + 7 >> 3)];
-				provider.a(data);
+				provider.ReadBytes(data);
 				short[,] bytes = new short[height, columns];
 				int position = 0;
 				for (int row = 0; row < height; row++)
@@ -328,7 +328,7 @@ public sealed class NameRecord : BaseProcessor
 			long runLength;
 			if (huffman)
 			{
-				runLength = reader.a(CodeTableDecoder.CodeTableOne).GetValue();
+				runLength = reader.DecodeSymbol(CodeTableDecoder.CodeTableOne).GetValue();
 			}
 			else
 			{
@@ -355,7 +355,7 @@ public sealed class NameRecord : BaseProcessor
 			}
 			exported = !exported;
 		}
-		int contextRetained = headerFlags.a(StringResources.GetString(1601140696));
+		int contextRetained = headerFlags.GetFlag(StringResources.GetString(1601140696));
 		if (!huffman && contextRetained == 1)
 		{
 			filter = filter.aaf();
@@ -364,21 +364,21 @@ public sealed class NameRecord : BaseProcessor
 				refinementFilter = refinementFilter.aaf();
 			}
 		}
-		provider.d();
+		provider.ConsumeRemainingBits();
 	}
 
 	private void ReadHeader()
 	{
 		short[] flagBytes = new short[2];
-		provider.a(flagBytes);
-		int flags = ByteConverter.b(flagBytes);
-		headerFlags.lcZmqFa(flags);
+		provider.ReadBytes(flagBytes);
+		int flags = ByteConverter.ToInt16(flagBytes);
+		headerFlags.ApplyFlags(flags);
 		if (StreamParser.Verbose)
 		{
 			Console.WriteLine(StringResources.GetString(1601139150) + flags);
 		}
-		int huffman = headerFlags.a(StringResources.GetString(1601140571));
-		int template = headerFlags.a(StringResources.GetString(1601140279));
+		int huffman = headerFlags.GetFlag(StringResources.GetString(1601140571));
+		int template = headerFlags.GetFlag(StringResources.GetString(1601140279));
 		if (huffman == 0)
 		{
 			if (template == 0)
@@ -398,8 +398,8 @@ public sealed class NameRecord : BaseProcessor
 				pixelY[0] = ReadFlags();
 			}
 		}
-		int refinementAggregate = headerFlags.a(StringResources.GetString(1601140645));
-		int refinementTemplate = headerFlags.a(StringResources.GetString(1601140229));
+		int refinementAggregate = headerFlags.GetFlag(StringResources.GetString(1601140645));
+		int refinementTemplate = headerFlags.GetFlag(StringResources.GetString(1601140229));
 		if (refinementAggregate != 0 && refinementTemplate == 0)
 		{
 			refinementPixelX[0] = ReadFlags();
@@ -408,15 +408,15 @@ public sealed class NameRecord : BaseProcessor
 			refinementPixelY[1] = ReadFlags();
 		}
 		short[] exportedBytes = new short[4];
-		provider.a(exportedBytes);
-		int exportedCount = (segmentCount = ByteConverter.a(exportedBytes));
+		provider.ReadBytes(exportedBytes);
+		int exportedCount = (segmentCount = ByteConverter.ToInt32(exportedBytes));
 		if (StreamParser.Verbose)
 		{
 			Console.WriteLine(StringResources.GetString(1601140475) + exportedCount);
 		}
 		short[] newBytes = new short[4];
-		provider.a(newBytes);
-		int newCount = (blockCount = ByteConverter.a(newBytes));
+		provider.ReadBytes(newBytes);
+		int newCount = (blockCount = ByteConverter.ToInt32(newBytes));
 		if (exportedCount < 0 || newCount < 0)
 		{
 			throw new InvalidDataException("Symbol count out of range");

@@ -1,11 +1,15 @@
 public sealed class PendingItemProcessor : BaseProcessor
 {
+    public PendingItemProcessor(StreamParser parser) : base(parser)
+    {
+    }
+
     public override void Execute()
     {
         // Calls agk once per item count reported by the handler.
-        for (int i = 0; i < this.GetHandler().e(); i++)
+        for (int i = 0; i < this.GetHandler().GetDataLength(); i++)
         {
-            base.provider.agk();
+            base.provider.ReadByte();
             continue;
         }
     }

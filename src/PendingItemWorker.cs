@@ -1,10 +1,14 @@
 public sealed class PendingItemWorker : BaseProcessor
 {
+    public PendingItemWorker(StreamParser parser) : base(parser)
+    {
+    }
+
     public override void Execute()
     {
-        for (int i = 0; i < this.GetHandler().e(); i++)
+        for (int i = 0; i < this.GetHandler().GetDataLength(); i++)
         {
-            base.provider.agk();
+            base.provider.ReadByte();
             continue;
         }
     }

@@ -30,15 +30,15 @@ public sealed class ProcessRunner : ScanReaderBase
 		ReadRegionHeader();
 
 		short[] instanceBytes = new short[4];
-		provider.a(instanceBytes);
-		long instanceCount = ByteConverter.a(instanceBytes);
+		provider.ReadBytes(instanceBytes);
+		long instanceCount = ByteConverter.ToInt32(instanceBytes);
 		if (StreamParser.Verbose)
 		{
 			Console.WriteLine(StringResources.GetString(1601139779) + instanceCount.ToString());
 		}
 
-		int referredCount = handler.c();
-		int[] referredIds = handler.a();
+		int referredCount = handler.GetReferredSegmentCount();
+		int[] referredIds = handler.GetReferredSegments();
 		List<BaseProcessor> dictionaries = new List<BaseProcessor>();
 		long symbolCount = 0L;
 		if (StreamParser.Verbose)
@@ -49,11 +49,11 @@ public sealed class ProcessRunner : ScanReaderBase
 		for (int i = 0; i < referredCount; i++)
 		{
 			BaseProcessor segment = provider.FindRecordByKind(referredIds[i]);
-			int kind = segment.GetHandler().wr();
+			int kind = segment.GetHandler().GetSegmentType();
 			if (kind == 0)
 			{
 				dictionaries.Add(segment);
-				symbolCount += ((NameRecord)segment).ww();
+				symbolCount += ((NameRecord)segment).GetSegmentCount();
 			}
 		}
 
@@ -67,9 +67,9 @@ public sealed class ProcessRunner : ScanReaderBase
 		Entry[] symbols = new Entry[symbolCount];
 		foreach (BaseProcessor dictionary in dictionaries)
 		{
-			if (dictionary.GetHandler().wr() == 0)
+			if (dictionary.GetHandler().GetSegmentType() == 0)
 			{
-				Entry[] dictionarySymbols = ((NameRecord)dictionary).wx();
+				Entry[] dictionarySymbols = ((NameRecord)dictionary).GetSegments();
 				for (int j = 0; j < dictionarySymbols.Length; j++)
 				{
 					if (index >= symbols.Length)
@@ -91,10 +91,10 @@ public sealed class ProcessRunner : ScanReaderBase
 		long[,] refDYTable = null;
 		long[,] refSizeTable = null;
 
-		bool useHuffman = regionFlags.a(StringResources.GetString(1601140014)) != 0;
+		bool useHuffman = regionFlags.GetFlag(StringResources.GetString(1601140014)) != 0;
 		if (useHuffman)
 		{
-			int selection = tableFlags.a(StringResources.GetString(1601140110));
+			int selection = tableFlags.GetFlag(StringResources.GetString(1601140110));
 			if (selection == 0)
 			{
 				firstSTable = CodeTableDecoder.CodeTableSix;
@@ -104,7 +104,7 @@ public sealed class ProcessRunner : ScanReaderBase
 				firstSTable = CodeTableDecoder.CodeTableSeven;
 			}
 
-			selection = tableFlags.a(StringResources.GetString(1601140125));
+			selection = tableFlags.GetFlag(StringResources.GetString(1601140125));
 			if (selection == 0)
 			{
 				deltaSTable = CodeTableDecoder.CodeTableEight;
@@ -118,7 +118,7 @@ public sealed class ProcessRunner : ScanReaderBase
 				deltaSTable = CodeTableDecoder.CodeTableTen;
 			}
 
-			selection = tableFlags.a(StringResources.GetString(1601140204));
+			selection = tableFlags.GetFlag(StringResources.GetString(1601140204));
 			if (selection == 0)
 			{
 				deltaTTable = CodeTableDecoder.CodeTableEleven;
@@ -132,7 +132,7 @@ public sealed class ProcessRunner : ScanReaderBase
 				deltaTTable = CodeTableDecoder.CodeTableThirteen;
 			}
 
-			selection = tableFlags.a(StringResources.GetString(1601140163));
+			selection = tableFlags.GetFlag(StringResources.GetString(1601140163));
 			if (selection == 0)
 			{
 				refDWTable = CodeTableDecoder.CodeTableFourteen;
@@ -142,7 +142,7 @@ public sealed class ProcessRunner : ScanReaderBase
 				refDWTable = CodeTableDecoder.CodeTableFifteen;
 			}
 
-			selection = tableFlags.a(StringResources.GetString(1601140177));
+			selection = tableFlags.GetFlag(StringResources.GetString(1601140177));
 			if (selection == 0)
 			{
 				refDHTable = CodeTableDecoder.CodeTableFourteen;
@@ -152,7 +152,7 @@ public sealed class ProcessRunner : ScanReaderBase
 				refDHTable = CodeTableDecoder.CodeTableFifteen;
 			}
 
-			selection = tableFlags.a(StringResources.GetString(1601139751));
+			selection = tableFlags.GetFlag(StringResources.GetString(1601139751));
 			if (selection == 0)
 			{
 				refDXTable = CodeTableDecoder.CodeTableFourteen;
@@ -162,7 +162,7 @@ public sealed class ProcessRunner : ScanReaderBase
 				refDXTable = CodeTableDecoder.CodeTableFifteen;
 			}
 
-			selection = tableFlags.a(StringResources.GetString(1601139765));
+			selection = tableFlags.GetFlag(StringResources.GetString(1601139765));
 			if (selection == 0)
 			{
 				refDYTable = CodeTableDecoder.CodeTableFourteen;
@@ -172,7 +172,7 @@ public sealed class ProcessRunner : ScanReaderBase
 				refDYTable = CodeTableDecoder.CodeTableFifteen;
 			}
 
-			if (tableFlags.a(StringResources.GetString(1601139723)) == 0)
+			if (tableFlags.GetFlag(StringResources.GetString(1601139723)) == 0)
 			{
 				refSizeTable = CodeTableDecoder.CodeTableOne;
 			}
@@ -182,14 +182,14 @@ public sealed class ProcessRunner : ScanReaderBase
 		long[][] symbolCodeTable = new long[symbolCount + 1L][];
 		if (useHuffman)
 		{
-			provider.d();
+			provider.ConsumeRemainingBits();
 			for (int i = 0; i < 32; i++)
 			{
-				runCodeTable[i] = new long[] { i, provider.a(4L), 0L, 0L };
+				runCodeTable[i] = new long[] { i, provider.ReadBits(4L), 0L, 0L };
 			}
-			runCodeTable[32] = new long[] { 259L, provider.a(4L), 2L, 0L };
-			runCodeTable[33] = new long[] { 515L, provider.a(4L), 3L, 0L };
-			runCodeTable[34] = new long[] { 523L, provider.a(4L), 7L, 0L };
+			runCodeTable[32] = new long[] { 259L, provider.ReadBits(4L), 2L, 0L };
+			runCodeTable[33] = new long[] { 515L, provider.ReadBits(4L), 3L, 0L };
+			runCodeTable[34] = new long[] { 523L, provider.ReadBits(4L), 7L, 0L };
 			runCodeTable[35] = new long[] { 0L, 0L, CodeTableDecoder.TerminatorMarker };
 			runCodeTable = CodeTableDecoder.AssignCodes(runCodeTable, 35);
 
@@ -201,7 +201,7 @@ public sealed class ProcessRunner : ScanReaderBase
 			int position = 0;
 			while (position < symbolCount)
 			{
-				long code = reader.a(runCodeTable).a();
+				long code = reader.DecodeSymbol(runCodeTable).GetValue();
 				if (code > 512L)
 				{
 					code -= 512L;
@@ -230,7 +230,7 @@ public sealed class ProcessRunner : ScanReaderBase
 			symbolCodeTable[symbolCount][1] = 0L;
 			symbolCodeTable[symbolCount][2] = CodeTableDecoder.TerminatorMarker;
 			symbolCodeTable = CodeTableDecoder.AssignCodes(symbolCodeTable, (int)symbolCount);
-			provider.d();
+			provider.ConsumeRemainingBits();
 		}
 		else
 		{
@@ -239,14 +239,14 @@ public sealed class ProcessRunner : ScanReaderBase
 			writer.a();
 		}
 
-		bool refine = regionFlags.a(StringResources.GetString(1601140024)) != 0;
-		long stripSizeLog = regionFlags.a(StringResources.GetString(1601139976));
-		int cornerMode = regionFlags.a(StringResources.GetString(1601140048));
-		int operatorMode = regionFlags.a(StringResources.GetString(1601140033));
-		bool transposed = regionFlags.a(StringResources.GetString(1601140082)) != 0;
-		int defaultPixel = regionFlags.a(StringResources.GetString(1601140067));
-		int offsetValue = regionFlags.a(StringResources.GetString(1601140133));
-		int refinementTemplate = regionFlags.a(StringResources.GetString(1601140154));
+		bool refine = regionFlags.GetFlag(StringResources.GetString(1601140024)) != 0;
+		long stripSizeLog = regionFlags.GetFlag(StringResources.GetString(1601139976));
+		int cornerMode = regionFlags.GetFlag(StringResources.GetString(1601140048));
+		int operatorMode = regionFlags.GetFlag(StringResources.GetString(1601140033));
+		bool transposed = regionFlags.GetFlag(StringResources.GetString(1601140082)) != 0;
+		int defaultPixel = regionFlags.GetFlag(StringResources.GetString(1601140067));
+		int offsetValue = regionFlags.GetFlag(StringResources.GetString(1601140133));
+		int refinementTemplate = regionFlags.GetFlag(StringResources.GetString(1601140154));
 		if (refine)
 		{
 			writer.b(refinementTemplate, (Filter)null);
@@ -260,47 +260,47 @@ public sealed class ProcessRunner : ScanReaderBase
 
 		if (this.immediate)
 		{
-			Entry page = provider.FindBlockByOffset(handler.d()).rs();
+			Entry page = provider.FindBlockByOffset(handler.GetPageAssociation()).GetTiming();
 			if (StreamParser.Verbose)
 			{
 				Console.WriteLine(page + StringResources.GetString(1601129648) + region);
 			}
-			int combination = statusBits.a(Gc.a);
+			int combination = statusBits.GetFlag(Gc.a);
 			page.a(region, (long)extentX, (long)extentY, (long)combination);
 		}
 		else
 		{
-			region.b(GetHandler().b());
-			provider.a(region);
+			region.b(GetHandler().GetSegmentNumber());
+			provider.AddEntry(region);
 		}
-		provider.d();
+		provider.ConsumeRemainingBits();
 	}
 
 	private void ReadRegionHeader()
 	{
 		short[] flagBytes = new short[2];
-		provider.a(flagBytes);
-		int value = ByteConverter.b(flagBytes);
-		regionFlags.lcZmqFa(value);
+		provider.ReadBytes(flagBytes);
+		int value = ByteConverter.ToInt16(flagBytes);
+		regionFlags.ApplyFlags(value);
 		if (StreamParser.Verbose)
 		{
 			Console.WriteLine(StringResources.GetString(1601139902) + value.ToString());
 		}
 
-		if (regionFlags.a(StringResources.GetString(1601140014)) != 0)
+		if (regionFlags.GetFlag(StringResources.GetString(1601140014)) != 0)
 		{
 			short[] tableBytes = new short[2];
-			provider.a(tableBytes);
-			value = ByteConverter.b(tableBytes);
-			this.tableFlags.lcZmqFa(value);
+			provider.ReadBytes(tableBytes);
+			value = ByteConverter.ToInt16(tableBytes);
+			this.tableFlags.ApplyFlags(value);
 			if (StreamParser.Verbose)
 			{
 				Console.WriteLine(StringResources.GetString(1601139939) + value.ToString());
 			}
 		}
 
-		bool refine = regionFlags.a(StringResources.GetString(1601140024)) != 0;
-		int refinementTemplate = regionFlags.a(StringResources.GetString(1601140154));
+		bool refine = regionFlags.GetFlag(StringResources.GetString(1601140024)) != 0;
+		int refinementTemplate = regionFlags.GetFlag(StringResources.GetString(1601140154));
 		if (refine && refinementTemplate == 0)
 		{
 			this.adaptiveX[0] = base.ReadFlags();

@@ -19,26 +19,26 @@ public abstract class ScanReaderBase : BaseProcessor
     public override void Execute()
     {
         short[] buffer = new short[4];
-        this.provider.a(buffer);
-        this.originX = ByteConverter.a(buffer);
+        this.provider.ReadBytes(buffer);
+        this.originX = ByteConverter.ToInt32(buffer);
         buffer = new short[4];
-        this.provider.a(buffer);
-        this.originY = ByteConverter.a(buffer);
+        this.provider.ReadBytes(buffer);
+        this.originY = ByteConverter.ToInt32(buffer);
         if (StreamParser.Verbose)
         {
             Console.WriteLine(StringResources.GetString(1601139175) + this.originX.ToString() + StringResources.GetString(1601127961) + this.originY.ToString());
         }
         buffer = new short[4];
-        this.provider.a(buffer);
-        this.extentX = ByteConverter.a(buffer);
+        this.provider.ReadBytes(buffer);
+        this.extentX = ByteConverter.ToInt32(buffer);
         buffer = new short[4];
-        this.provider.a(buffer);
-        this.extentY = ByteConverter.a(buffer);
+        this.provider.ReadBytes(buffer);
+        this.extentY = ByteConverter.ToInt32(buffer);
         if (StreamParser.Verbose)
         {
             Console.WriteLine(StringResources.GetString(1601140578) + this.extentX.ToString() + StringResources.GetString(1601141948) + this.extentY.ToString());
         }
-        short flags = this.provider.agk();
+        short flags = this.provider.ReadByte();
         this.statusBits.ApplyFlags((int)flags);
         if (StreamParser.Verbose)
         {

@@ -95,6 +95,24 @@ public sealed partial class StreamParser
         ReadSegments();
     }
 
+    /// <summary>
+    /// Reads the eight-byte file id; false when the data does not start with it.
+    /// </summary>
+    private bool CheckHeader()
+    {
+        short[] expected = new short[] { 151, 74, 66, 50, 13, 10, 26, 10 };
+        short[] header = new short[8];
+        reader.ReadBytes(header);
+        for (int i = 0; i < expected.Length; i++)
+        {
+            if (header[i] != expected[i])
+            {
+                return false;
+            }
+        }
+        return true;
+    }
+
     public CodeTableDecoder GetSectionReader()
     {
         return codeTableDecoder;
@@ -478,7 +496,7 @@ public sealed partial class StreamParser
 
     public Entry GetPageEntry(int page)
     {
-        return FindBlockByOffset(1).GetEntry();
+        return FindBlockByOffset(1).GetTiming();
     }
 
     public bool IsPageCountKnown()

@@ -625,7 +625,7 @@ sealed class ImageFileReader
         if ( block == null ) {
             return null;
         }
-        Entry entry = block.rs( );
+        Entry entry = block.GetTiming( );
         if ( entry == null ) {
             return null;
         }
