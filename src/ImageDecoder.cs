@@ -15,7 +15,7 @@ public sealed class ImageDecoder : IDisposable
     private SafeNativeHandle _document;
     private NativeSettings _pageInfo;
     private ImageHandle _bitmap;
-    private readonly DecoderContext _nativeAlloc;
+    private DecoderContext _nativeAlloc;
     private int _height;
     private bool disposed;
     private int _width;
@@ -45,12 +45,6 @@ public sealed class ImageDecoder : IDisposable
         m_readCallback = new DelegatePointer<ReadCallback>(Read);
         m_seekCallback = new DelegatePointer<SeekCallback>(Seek);
         m_getPosCallback = new DelegatePointer<GetPosCallback>(GetPos);
-        _nativeAlloc = NativeWrapper.CreateFromBool(true);
-        NativeWrapper.SetTarget(_nativeAlloc, _jBIG2StreamStructPtr, (DelegatePointer<WriteCallback>)null);
-        NativeWrapper.SetLevel(_nativeAlloc, _jBIG2Stream.length);
-        NativeWrapper.Attach(_nativeAlloc, m_readCallback);
-        NativeWrapper.Attach(_nativeAlloc, m_seekCallback);
-        NativeWrapper.Attach(_nativeAlloc, m_getPosCallback);
     }
 
     public int GetHeight() => _height;
@@ -65,7 +59,7 @@ public sealed class ImageDecoder : IDisposable
 
     private void SetWidth(int value) => _width = value;
 
-    public bool LoadImage(JBIG2File file)
+    public bool LoadImage(ImageType file)
     {
         // Any previously loaded image is released first, so repeated calls do not leak native
         // handles.
@@ -75,6 +69,16 @@ public sealed class ImageDecoder : IDisposable
         _document = null;
         _pageInfo = null;
         _bitmap = null;
+        // Each attempt reads from the start of the data on a fresh stream: a failed header read
+        // has consumed the previous one, and the caller retries other formats on this decoder.
+        _nativeAlloc?.Dispose();
+        Marshal.StructureToPtr(_jBIG2Stream, _jBIG2StreamStructPtr, false);
+        _nativeAlloc = NativeWrapper.CreateFromBool(true);
+        NativeWrapper.SetTarget(_nativeAlloc, _jBIG2StreamStructPtr, (DelegatePointer<WriteCallback>)null);
+        NativeWrapper.SetLevel(_nativeAlloc, _jBIG2Stream.length);
+        NativeWrapper.Attach(_nativeAlloc, m_readCallback);
+        NativeWrapper.Attach(_nativeAlloc, m_seekCallback);
+        NativeWrapper.Attach(_nativeAlloc, m_getPosCallback);
         _document = NativeWrapper.CreateAlt(file);
         _pageInfo = new NativeSettings();
         NativeWrapper.Free(_pageInfo);
@@ -84,7 +88,7 @@ public sealed class ImageDecoder : IDisposable
             return false;
         // Width and height are taken as differences of the two bounds reported by the search
         // result, e.g. 612 - 12 gives 600.
-        SetWidth((int)(searchResult.OwnsHandle() - searchResult.IsDisposed()));
+        SetWidth((int)(searchResult.OwnsHandle() - searchResult.GetAlignment()));
         SetHeight((int)(searchResult.GetContrast() - searchResult.GetBrightness()));
         _bitmap = searchResult;
         return true;
@@ -109,7 +113,7 @@ public sealed class ImageDecoder : IDisposable
         return _bitmap.ToBitmap();
     }
 
-    public PdfImageData GetRawData()
+    public byte[] GetRawData()
     {
         if (_bitmap == null || ((DisposableHandle)_bitmap).IsDisposed())
         {
@@ -177,7 +181,7 @@ public sealed class ImageDecoder : IDisposable
         {
             _document?.Dispose();
             _pageInfo?.Dispose();
-            _nativeAlloc.Dispose();
+            _nativeAlloc?.Dispose();
             Marshal.FreeHGlobal(_jBIG2Stream.data);
             Marshal.FreeHGlobal(_jBIG2StreamStructPtr);
         }

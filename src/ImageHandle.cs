@@ -10,7 +10,7 @@ public sealed class ImageHandle : DisposableHandle
         SetHandle( handle );
     }
 
-    public uint IsDisposed( ) {
+    public uint GetAlignment( ) {
         ThrowIfDisposed( );
         return NativeMethods.tx(GetHandle( ));
     }
@@ -116,6 +116,9 @@ public sealed class ImageHandle : DisposableHandle
                 switch ( samplesPerPixel ) {
                     case 1:
                         bitmap = new Bitmap( ( int ) imageWidth, ( int ) imageHeight, PixelFormat.Format8bppIndexed );
+                        var palette = bitmap.Palette;
+                        for ( int i = 0; i < 256; i++ ) palette.Entries[ i ] = Color.FromArgb( i, i, i );
+                        bitmap.Palette = palette;
                         {
                             var rect = new Rectangle( 0, 0, ( int ) imageWidth, ( int ) imageHeight );
                             bd = bitmap.LockBits( rect, ImageLockMode.WriteOnly, bitmap.PixelFormat );
@@ -123,7 +126,7 @@ public sealed class ImageHandle : DisposableHandle
                             var stride = bd.Stride;
                             for ( int y = 0; y < imageHeight; y++ ) {
                                 var p = IntPtr.Add( pImage, ( int ) ( y * imageWidth ) );
-                                NativeMethods.a(IntPtr.Add(pNative, y * stride), p, ( int ) imageWidth);
+                                NativeMethods.CopyMemory(IntPtr.Add(pNative, y * stride), p, ( int ) imageWidth);
                             }
                         }
                         break;

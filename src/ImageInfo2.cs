@@ -17,7 +17,7 @@ public sealed class ImageInfo2 : DisposableHandle {
     return NativeMethods.uu(GetHandle( ));
   }
 
-    public IntPtr GetDataPointer( ) {
+    public IntPtr GetData( ) {
       ThrowIfDisposed( );
     return NativeMethods.sx(GetHandle( ));
   }

@@ -200,13 +200,13 @@ public static class NativeWrapper
 {
     private static Encoding encoding = Encoding.UTF8;
 
-    public static SafeNativeHandle CreateHandle(ld options) => new SafeNativeHandle(NativeMethods.a(options));
+    public static SafeNativeHandle CreateHandle(ImageType options) => new SafeNativeHandle(NativeMethods.a(options));
 
     /// <summary>
     /// Every wrapper below checks its arguments for null first and for disposal second, before any
     /// native call, so a bad argument never reaches the native library.
     /// </summary>
-    public static bool CheckTriple(SafeNativeHandle context, ImageHandle image, Gd pix)
+    public static bool CheckTriple(SafeNativeHandle context, ImageHandle image, DecoderContext pix)
     {
         if (context == null)
             throw new ArgumentNullException(StringResources.GetString(1601111021));
@@ -220,7 +220,7 @@ public static class NativeWrapper
         return NativeMethods.b(context.GetHandle(), image.GetHandle(), pix.GetHandle());
     }
 
-    public static bool CheckPair(SafeNativeHandle context, Gd pix)
+    public static bool CheckPair(SafeNativeHandle context, DecoderContext pix)
     {
         if (context == null)
             throw new ArgumentNullException(StringResources.GetString(1601110988));
@@ -231,7 +231,7 @@ public static class NativeWrapper
         return NativeMethods.a(context.GetHandle(), pix.GetHandle());
     }
 
-    public static bool CheckPairAlt(SafeNativeHandle context, Gd pix)
+    public static bool CheckPairAlt(SafeNativeHandle context, DecoderContext pix)
     {
         if (context == null)
             throw new ArgumentNullException(StringResources.GetString(1601110566));
@@ -264,9 +264,9 @@ public static class NativeWrapper
         return NativeMethods.a(context.GetHandle(), settings.GetHandle(), image.GetHandle());
     }
 
-    public static SafeNativeHandle CreateAlt(ld options) => new SafeNativeHandle(NativeMethods.b(options));
+    public static SafeNativeHandle CreateAlt(ImageType options) => new SafeNativeHandle(NativeMethods.b(options));
 
-    public static bool CheckMixedTriple(SafeNativeHandle context, Gd pix, ImageHandle image)
+    public static bool CheckMixedTriple(SafeNativeHandle context, DecoderContext pix, ImageHandle image)
     {
         if (context == null)
             throw new ArgumentNullException(StringResources.GetString(1601110628));
@@ -280,7 +280,7 @@ public static class NativeWrapper
         return NativeMethods.c(context.GetHandle(), pix.GetHandle(), image.GetHandle());
     }
 
-    public static bool CheckPairCompact(SafeNativeHandle context, Gd pix)
+    public static bool CheckPairCompact(SafeNativeHandle context, DecoderContext pix)
     {
         if (context == null)
             throw new ArgumentNullException(StringResources.GetString(1601110603));
@@ -294,7 +294,7 @@ public static class NativeWrapper
     /// <summary>
     /// image is set only when the native call reports a match; otherwise it is null.
     /// </summary>
-    public static bool TryMatch(Gd pix, SafeNativeHandle context, out ImageHandle image)
+    public static bool TryMatch(DecoderContext pix, SafeNativeHandle context, out ImageHandle image)
     {
         if (pix == null)
             throw new ArgumentNullException(StringResources.GetString(1601110621));
@@ -349,7 +349,7 @@ public static class NativeWrapper
     /// index is cast to uint, so a negative index reaches native code as a large value. length is
     /// passed as given and is not checked against data.Length.
     /// </summary>
-    public static bool Transfer(SafeNativeHandle context, int index, byte[] data, uint length, Gd pix)
+    public static bool Transfer(SafeNativeHandle context, int index, byte[] data, uint length, DecoderContext pix)
     {
         if (context == null)
             throw new ArgumentNullException(StringResources.GetString(1601110773));
@@ -462,11 +462,11 @@ public static class NativeWrapper
         return NativeMethods.a(settings.GetHandle(), rowOffsets, columnOffsets, size);
     }
 
-    public static Gd CreateFromBool(bool value) => new Gd(NativeMethods.a(value));
+    public static DecoderContext CreateFromBool(bool value) => new DecoderContext(NativeMethods.a(value));
 
-    public static Gd CreateFromUlong(ulong value, bool flag) => new Gd(NativeMethods.a(value, flag));
+    public static DecoderContext CreateFromUlong(ulong value, bool flag) => new DecoderContext(NativeMethods.a(value, flag));
 
-    public static void Attach(Gd pix, DelegatePointer<Id> callback)
+    public static void Attach(DecoderContext pix, DelegatePointer<ReadCallback> callback)
     {
         if (pix == null)
             throw new ArgumentNullException(StringResources.GetString(1601110492));
@@ -476,7 +476,7 @@ public static class NativeWrapper
         NativeMethods.vl(pix.GetHandle(), callback.FunctionPointer());
     }
 
-    public static void Attach(Gd pix, DelegatePointer<Ld> callback)
+    public static void Attach(DecoderContext pix, DelegatePointer<Ld> callback)
     {
         if (pix == null)
             throw new ArgumentNullException(StringResources.GetString(1601110070));
@@ -486,7 +486,7 @@ public static class NativeWrapper
         NativeMethods.vn(pix.GetHandle(), callback.FunctionPointer());
     }
 
-    public static void Attach(Gd pix, DelegatePointer<Kd> callback)
+    public static void Attach(DecoderContext pix, DelegatePointer<GetPosCallback> callback)
     {
         if (pix == null)
             throw new ArgumentNullException(StringResources.GetString(1601110024));
@@ -496,7 +496,7 @@ public static class NativeWrapper
         NativeMethods.vm(pix.GetHandle(), callback.FunctionPointer());
     }
 
-    public static void Attach(Gd pix, DelegatePointer<Jd> callback)
+    public static void Attach(DecoderContext pix, DelegatePointer<SeekCallback> callback)
     {
         if (pix == null)
             throw new ArgumentNullException(StringResources.GetString(1601110114));
@@ -509,7 +509,7 @@ public static class NativeWrapper
     /// <summary>
     /// A null callback is allowed and is sent to native code as a zero pointer.
     /// </summary>
-    public static void SetTarget(Gd pix, nint target, DelegatePointer<Hd> callback)
+    public static void SetTarget(DecoderContext pix, nint target, DelegatePointer<WriteCallback> callback)
     {
         if (pix == null)
             throw new ArgumentNullException(StringResources.GetString(1601110132));
@@ -521,7 +521,7 @@ public static class NativeWrapper
     /// <summary>
     /// level is widened to ulong, so a negative level arrives as a very large value.
     /// </summary>
-    public static void SetLevel(Gd pix, int level)
+    public static void SetLevel(DecoderContext pix, int level)
     {
         if (pix == null)
             throw new ArgumentNullException(StringResources.GetString(1601110081));
@@ -529,7 +529,7 @@ public static class NativeWrapper
         NativeMethods.a(pix.GetHandle(), (ulong) level);
     }
 
-    public static Gd LoadFromFile(string fileName, bool mustExist)
+    public static DecoderContext LoadFromFile(string fileName, bool mustExist)
     {
         if (fileName == null)
             throw new ArgumentNullException(StringResources.GetString(1601110094));
@@ -540,17 +540,17 @@ public static class NativeWrapper
         // The file name goes to native code as bytes in the current encoding, UTF-8 unless
         // SetEncoding chose another, with an explicit byte length and no terminator added.
         var bytes = GetEncoding().GetBytes(fileName);
-        return new Gd(NativeMethods.a(bytes, (uint) bytes.Length, mustExist));
+        return new DecoderContext(NativeMethods.a(bytes, (uint) bytes.Length, mustExist));
     }
 
-    public static Gd LoadFromFileWithSize(string fileName, ulong size, bool mustExist)
+    public static DecoderContext LoadFromFileWithSize(string fileName, ulong size, bool mustExist)
     {
         if (fileName == null)
             throw new ArgumentNullException(StringResources.GetString(1601110150));
         if (mustExist && !File.Exists(fileName))
             throw new FileNotFoundException(StringResources.GetString(1601110107), fileName);
         var bytes = GetEncoding().GetBytes(fileName);
-        return new Gd(NativeMethods.a(bytes, (uint) bytes.Length, size, mustExist));
+        return new DecoderContext(NativeMethods.a(bytes, (uint) bytes.Length, size, mustExist));
     }
 
     public static bool HasFeature() => NativeMethods.vp();

@@ -12,7 +12,7 @@ public sealed class NativeHandle : DisposableHandle
         return NativeMethods.GetUIntA(GetHandle());
     }
 
-    public void SetUIntA(uint value)
+    public void SetBitDepth(uint value)
     {
         ThrowIfDisposed();
         NativeMethods.SetUIntA(GetHandle(), value);
@@ -24,7 +24,7 @@ public sealed class NativeHandle : DisposableHandle
         return NativeMethods.GetUIntB(GetHandle());
     }
 
-    public void SetUIntB(uint value)
+    public void SetDx(uint value)
     {
         ThrowIfDisposed();
         NativeMethods.SetUIntB(GetHandle(), value);
@@ -36,7 +36,7 @@ public sealed class NativeHandle : DisposableHandle
         return NativeMethods.GetUIntC(GetHandle());
     }
 
-    public void SetUIntC(uint value)
+    public void SetDy(uint value)
     {
         ThrowIfDisposed();
         NativeMethods.SetUIntC(GetHandle(), value);
@@ -48,7 +48,7 @@ public sealed class NativeHandle : DisposableHandle
         return NativeMethods.GetUIntD(GetHandle());
     }
 
-    public void SetUIntD(uint value)
+    public void SetHeight(uint value)
     {
         ThrowIfDisposed();
         NativeMethods.SetUIntD(GetHandle(), value);
@@ -60,7 +60,7 @@ public sealed class NativeHandle : DisposableHandle
         return NativeMethods.GetUIntE(GetHandle());
     }
 
-    public void SetUIntE(uint value)
+    public void SetPrecision(uint value)
     {
         ThrowIfDisposed();
         NativeMethods.SetUIntE(GetHandle(), value);
@@ -72,7 +72,7 @@ public sealed class NativeHandle : DisposableHandle
         return NativeMethods.GetFlag(GetHandle()) == 1u;
     }
 
-    public void SetFlag(bool flag)
+    public void SetSigned(bool flag)
     {
         ThrowIfDisposed();
         NativeMethods.SetFlag(GetHandle(), flag ? 1u : 0u);
@@ -84,7 +84,7 @@ public sealed class NativeHandle : DisposableHandle
         return NativeMethods.GetUIntF(GetHandle());
     }
 
-    public void SetUIntF(uint value)
+    public void SetWidth(uint value)
     {
         ThrowIfDisposed();
         NativeMethods.SetUIntF(GetHandle(), value);
