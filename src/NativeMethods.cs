@@ -18,6 +18,7 @@ internal static class NativeMethods
         OK = 0,
         GeneralOutOfRange = 1,
     }
+
     // Codec (opj_codec_t*)
     [DllImport(Library, EntryPoint = "jb2_create_compress", CallingConvention = CallingConvention.Cdecl)]
     public static extern IntPtr a(ImageType format);
