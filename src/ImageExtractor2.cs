@@ -76,33 +76,33 @@ internal sealed class ImageExtractor2
             if (_recursive && !parsedPdfObjects.Add(keyValuePair.Value))
                 continue;
             // Soft masks and masks are skipped so only the visible images are collected.
-            if (!PdfName.SMASK.Equals(keyValuePair.Key) && !PdfName.MASK.Equals(keyValuePair.Key))
+            if (!PdfName.Smask.Equals(keyValuePair.Key) && !PdfName.Mask.Equals(keyValuePair.Key))
             {
                 var pdfObject1 = PdfReader.GetPdfObject(keyValuePair.Value);
-                if (pdfObject1 is PRStream prStream)
+                if (pdfObject1 is PrStream prStream)
                 {
-                    var asName = prStream.GetAsName(PdfName.SUBTYPE);
-                    if (PdfName.IMAGE.Equals(asName))
+                    var asName = prStream.GetAsName(PdfName.Subtype);
+                    if (PdfName.Image.Equals(asName))
                     {
                         // Only indirect references are kept, because direct streams cannot be
                         // rewritten in place through the reader.
-                        if (keyValuePair.Value is PRIndirectReference)
+                        if (keyValuePair.Value is PrIndirectReference)
                         {
                             var str = objPath + keyValuePair.Key?.ToString();
                             imageList.Add(new ImageRef(prStream, str));
                         }
                     }
-                    else if (PdfName.FORM.Equals(asName))
+                    else if (PdfName.Form.Equals(asName))
                     {
-                        var asDict = PdfExtensions.GetTyped<PdfDictionary>(prStream, new[] { PdfName.RESOURCES, PdfName.XOBJECT });
+                        var asDict = PdfExtensions.GetTyped<PdfDictionary>(prStream, new[] { PdfName.Resources, PdfName.Xobject });
                         if (asDict == null)
                             continue;
-                        var newPath = objPath + prStream.GetAsName(PdfName.NAME)?.ToString();
+                        var newPath = objPath + prStream.GetAsName(PdfName.Name)?.ToString();
                         foreach (var keyValuePair2 in asDict)
                         {
                             if (!parsedPdfObjects.Add(keyValuePair2.Value))
                                 continue;
-                            prStream = PdfReader.GetPdfObject(keyValuePair2.Value) as PRStream;
+                            prStream = PdfReader.GetPdfObject(keyValuePair2.Value) as PrStream;
                             if (prStream == null)
                             {
                                 if (!processFormXObject)
@@ -111,17 +111,17 @@ internal sealed class ImageExtractor2
                                 continue;
                             }
 
-                            var pdfName1 = prStream.GetAsName(PdfName.SUBTYPE);
-                            if (PdfName.IMAGE.Equals(pdfName1))
+                            var pdfName1 = prStream.GetAsName(PdfName.Subtype);
+                            if (PdfName.Image.Equals(pdfName1))
                             {
-                                if (!(keyValuePair2.Value is PRIndirectReference))
+                                if (!(keyValuePair2.Value is PrIndirectReference))
                                     continue;
                                 var str = newPath + keyValuePair2.Key;
                                 imageList.Add(new ImageRef(prStream, str));
                             }
                             else
                             {
-                                if (!processFormXObject && !PdfName.FORM.Equals(pdfName1))
+                                if (!processFormXObject && !PdfName.Form.Equals(pdfName1))
                                     continue;
                                 FindImages(prStream, imageList, true, newPath);
                             }
@@ -146,7 +146,7 @@ internal sealed class ImageExtractor2
     /// </summary>
     internal int ExtractPageImages(PdfReader reader, int page, string directoryName)
     {
-        var pageResources = PdfExtensions.GetTyped<PdfDictionary>(reader.GetPageNRelease(page), new[] { PdfName.RESOURCES, PdfName.XOBJECT });
+        var pageResources = PdfExtensions.GetTyped<PdfDictionary>(reader.GetPageNRelease(page), new[] { PdfName.Resources, PdfName.Xobject });
         if (pageResources == null)
             return 0;
         var imageList = new List<ImageRef>();
@@ -159,11 +159,11 @@ internal sealed class ImageExtractor2
             var pdfName = stream.GetAsNumber(PdfName.LENGTH);
             if (pdfName == null)
                 continue;
-            var pdfNameList = CollectObjects(stream, PdfName.FILTER, PdfObject.NAME);
+            var pdfNameList = CollectObjects(stream, PdfName.Filter, PdfObject.NAME);
             // The last filter in the chain decides the extension, and images with no filter get a
             // default name.
             fileExName = pdfNameList.Count > 0
-                ? ((pdfNameList[pdfNameList.Count - 1] as PdfName) ?? PdfName.DEFAULT).ToString()
+                ? ((pdfNameList[pdfNameList.Count - 1] as PdfName) ?? PdfName.Default).ToString()
                 : StringResources.GetString(1601128774);
             if (fileExName == null || unsupportedFilters.Contains(fileExName))
                 continue;
@@ -256,11 +256,11 @@ internal sealed class ImageExtractor2
             // The stream now holds DCT data, so the filter, colour space and length are rewritten
             // and old decode parameters dropped.
             stream.SetData(bytes, false);
-            stream.Put(PdfName.FILTER, PdfName.DCTDECODE);
-            stream.Put(PdfName.COLORSPACE, PdfName.DEVICERGB);
-            stream.Put(PdfName.BITSPERCOMPONENT, new PdfNumber(8));
+            stream.Put(PdfName.Filter, PdfName.Dctdecode);
+            stream.Put(PdfName.Colorspace, PdfName.Devicergb);
+            stream.Put(PdfName.Bitspercomponent, new PdfNumber(8));
             stream.Put(PdfName.LENGTH, new PdfNumber(bytes.Length));
-            stream.Remove(PdfName.DECODEPARMS);
+            stream.Remove(PdfName.Decodeparms);
         }
         else if (fileExName == StringResources.GetString(1601133550))
         {
@@ -293,8 +293,8 @@ internal sealed class ImageExtractor2
 
             var width = image.Width;
             var height = image.Height;
-            var intValue1 = stream.GetAsNumber(PdfName.WIDTH).IntValue;
-            var intValue2 = stream.GetAsNumber(PdfName.HEIGHT).IntValue;
+            var intValue1 = stream.GetAsNumber(PdfName.Width).IntValue;
+            var intValue2 = stream.GetAsNumber(PdfName.Height).IntValue;
             // The replacement must match the stored dimensions exactly, or the page would read the
             // raster with the wrong geometry.
             if (intValue1 != width || intValue2 != height)
@@ -307,18 +307,18 @@ internal sealed class ImageExtractor2
             destination.Close();
             var bytes = deflatedStream.ToArray();
             stream.SetData(bytes, false);
-            stream.Put(PdfName.COLORSPACE, PdfName.DEVICERGB);
-            stream.Put(PdfName.BITSPERCOMPONENT, new PdfNumber(8));
-            stream.Put(PdfName.FILTER, PdfName.FLATEDECODE);
+            stream.Put(PdfName.Colorspace, PdfName.Devicergb);
+            stream.Put(PdfName.Bitspercomponent, new PdfNumber(8));
+            stream.Put(PdfName.Filter, PdfName.Flatedecode);
             stream.Put(PdfName.LENGTH, new PdfNumber(bytes.Length));
             // Predictor 10 tells readers each row begins with a PNG filter byte, as written by
             // GetPixels; Columns must equal the image width.
             var pdfDictionary = new PdfDictionary();
-            pdfDictionary.Put(PdfName.COLUMNS, new PdfNumber(width));
-            pdfDictionary.Put(PdfName.COLORS, new PdfNumber(3));
-            pdfDictionary.Put(PdfName.BITSPERCOMPONENT, new PdfNumber(8));
-            pdfDictionary.Put(PdfName.PREDICTOR, new PdfNumber(10));
-            stream.Put(PdfName.DECODEPARMS, pdfDictionary);
+            pdfDictionary.Put(PdfName.Columns, new PdfNumber(width));
+            pdfDictionary.Put(PdfName.Colors, new PdfNumber(3));
+            pdfDictionary.Put(PdfName.Bitspercomponent, new PdfNumber(8));
+            pdfDictionary.Put(PdfName.Predictor, new PdfNumber(10));
+            stream.Put(PdfName.Decodeparms, pdfDictionary);
         }
 
         return true;
@@ -458,7 +458,7 @@ internal sealed class ImageExtractor2
 
     internal sealed class ImageRef
     {
-        internal PRStream stream;
+        internal PrStream stream;
         internal string name;
         /// <summary>
         /// Stays 0 unless set, which selects raw file embedding for JPEG replacements.
@@ -466,7 +466,7 @@ internal sealed class ImageExtractor2
         internal int quality;
         internal string extension = string.Empty;
 
-        internal ImageRef(PRStream stream, string name, int quality = 0)
+        internal ImageRef(PrStream stream, string name, int quality = 0)
         {
             this.stream = stream;
             this.name = name;

@@ -14,7 +14,6 @@ using System.Runtime.InteropServices;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using System.Text;
-using JBIG2Viewer;
 
 #endregion using
 
@@ -71,7 +70,7 @@ internal sealed class ImageInfo
 		return;
 	}
 
-	internal ImageInfo(PRStream stream)
+	internal ImageInfo(PrStream stream)
 	{
 		this.SetSourceStream(new RawStreamDictionary(stream));
 		return;
@@ -285,7 +284,7 @@ internal sealed class ImageInfo
 		}
 		this.SetPixelFormat(PixelFormat.Format4bppIndexed);
 		this.SetBitsPerComponent(4);
-		this.SetColorSpace(PdfName.DEVICEGRAY);
+		this.SetColorSpace(PdfName.Devicegray);
 		data = expanded;
 	}
 
@@ -324,9 +323,9 @@ internal sealed class ImageInfo
 	{
 		RawStreamDictionary stream = info.GetSourceStream();
 		info.SetImageKind(StringResources.GetString(1601128825));
-		info.SetWidth(PdfExtensions.GetIntOrDefault(stream, PdfName.WIDTH, 0));
-		info.SetHeight(PdfExtensions.GetIntOrDefault(stream, PdfName.HEIGHT, 0));
-		PdfArray asArray = (PdfArray)stream.Get(PdfName.TRIMBOX);
+		info.SetWidth(PdfExtensions.GetIntOrDefault(stream, PdfName.Width, 0));
+		info.SetHeight(PdfExtensions.GetIntOrDefault(stream, PdfName.Height, 0));
+		PdfArray asArray = (PdfArray)stream.Get(PdfName.Trimbox);
 		if (asArray != null)
 		{
 			new PdfRectangle(float.Parse(asArray[0].ToString(), NumberFormatInfo.InvariantInfo), float.Parse(asArray[1].ToString(), NumberFormatInfo.InvariantInfo), float.Parse(asArray[2].ToString(), NumberFormatInfo.InvariantInfo), float.Parse(asArray[3].ToString(), NumberFormatInfo.InvariantInfo));
@@ -335,15 +334,15 @@ internal sealed class ImageInfo
 		{
 			return null;
 		}
-		info.SetBitsPerComponent(PdfExtensions.GetIntOrDefault(stream, PdfName.BITSPERCOMPONENT, 1));
-		IList<PdfObject> pdfObjects = this.GetObjectsOfType(stream, PdfName.FILTER, 4);
-		IList<PdfObject> pdfObjects2 = this.GetObjectsOfType(stream, PdfName.DECODEPARMS, 6);
-		string text = (pdfObjects.Count > 0) ? (pdfObjects[pdfObjects.Count - 1] as PdfName ?? PdfName.DEFAULT).ToString() : StringResources.GetString(1601128774);
+		info.SetBitsPerComponent(PdfExtensions.GetIntOrDefault(stream, PdfName.Bitspercomponent, 1));
+		IList<PdfObject> pdfObjects = this.GetObjectsOfType(stream, PdfName.Filter, 4);
+		IList<PdfObject> pdfObjects2 = this.GetObjectsOfType(stream, PdfName.Decodeparms, 6);
+		string text = (pdfObjects.Count > 0) ? (pdfObjects[pdfObjects.Count - 1] as PdfName ?? PdfName.Default).ToString() : StringResources.GetString(1601128774);
 		info.SetFilter(text.Substring(1));
-		PdfObject directObject = stream.GetDirectObject(PdfName.COLORSPACE);
+		PdfObject directObject = stream.GetDirectObject(PdfName.Colorspace);
 		this.ReadColorSpace(directObject, info);
 		byte[] data;
-		if (PdfName.DEVICECMYK.Equals(info.GetColorSpace()) && text == StringResources.GetString(1601128780))
+		if (PdfName.Devicecmyk.Equals(info.GetColorSpace()) && text == StringResources.GetString(1601128780))
 		{
 			data = stream.GetRawBytes();
 		}
@@ -364,7 +363,7 @@ internal sealed class ImageInfo
 				info.SetPixelFormat(PixelFormat.Format4bppIndexed);
 				break;
 			case 8:
-				if (info.GetColorSpace().Equals(PdfName.DEVICEGRAY))
+				if (info.GetColorSpace().Equals(PdfName.Devicegray))
 				{
 					info.SetPixelFormat(PixelFormat.Format8bppIndexed);
 				}
@@ -388,7 +387,7 @@ internal sealed class ImageInfo
 		}
 		else if (text == StringResources.GetString(1601128780) || text == StringResources.GetString(1601128928) || text == StringResources.GetString(1601128906))
 		{
-			if (PdfName.DEVICECMYK.Equals(info.GetColorSpace()))
+			if (PdfName.Devicecmyk.Equals(info.GetColorSpace()))
 			{
 				info.SetImageKind(StringResources.GetString(1601128508));
 				inverted = this.IsDecodeInverted(stream, inverted);
@@ -431,10 +430,10 @@ internal sealed class ImageInfo
 			if (dictionary != null)
 			{
 				k = PdfExtensions.GetIntOrDefault(dictionary, PdfName.K, 0);
-				inverted = PdfExtensions.GetBoolOrDefault(dictionary, PdfName.BLACKIS1, false);
-				PdfExtensions.GetBoolOrDefault(dictionary, PdfName.ENCODEDBYTEALIGN, false);
-				PdfExtensions.GetBoolOrDefault(dictionary, PdfName.ENDOFBLOCK, true);
-				PdfExtensions.GetBoolOrDefault(dictionary, PdfName.ENDOFLINE, false);
+				inverted = PdfExtensions.GetBoolOrDefault(dictionary, PdfName.Blackis1, false);
+				PdfExtensions.GetBoolOrDefault(dictionary, PdfName.Encodedbytealign, false);
+				PdfExtensions.GetBoolOrDefault(dictionary, PdfName.Endofblock, true);
+				PdfExtensions.GetBoolOrDefault(dictionary, PdfName.Endofline, false);
 			}
 			inverted = this.IsDecodeInverted(stream, inverted);
 			if (options.InvertColors)
@@ -452,7 +451,7 @@ internal sealed class ImageInfo
 			inverted = false;
 			if (dictionary != null)
 			{
-				inverted = PdfExtensions.GetBoolOrDefault(dictionary, PdfName.BLACKIS1, false);
+				inverted = PdfExtensions.GetBoolOrDefault(dictionary, PdfName.Blackis1, false);
 			}
 			inverted = this.IsDecodeInverted(stream, inverted);
 			if (options.InvertColors)
@@ -463,10 +462,10 @@ internal sealed class ImageInfo
 			byte[] globals = new byte[0];
 			if (dictionary != null)
 			{
-				PdfIndirectReference globalsReference = dictionary.GetAsIndirectObject(PdfName.JBIG2GLOBALS);
+				PdfIndirectReference globalsReference = dictionary.GetAsIndirectObject(PdfName.Jbig2Globals);
 				if (globalsReference != null)
 				{
-					PRStream globalsStream = PdfReader.GetPdfObjectRelease(globalsReference) as PRStream;
+					PrStream globalsStream = PdfReader.GetPdfObjectRelease(globalsReference) as PrStream;
 					if (globalsStream != null)
 					{
 						globals = PdfReader.GetStreamBytes(globalsStream);
@@ -495,8 +494,8 @@ internal sealed class ImageInfo
 		}
 		if (options.ExportMask)
 		{
-			PRStream maskStream;
-			if ((maskStream = stream.GetAsStream(PdfName.SMASK) as PRStream) != null || (maskStream = stream.GetAsStream(PdfName.MASK) as PRStream) != null)
+			PrStream maskStream;
+			if ((maskStream = stream.GetAsStream(PdfName.Smask) as PrStream) != null || (maskStream = stream.GetAsStream(PdfName.Mask) as PrStream) != null)
 			{
 				ImageInfo maskInfo = new ImageInfo(maskStream);
 				byte[] maskData = this.DecodeImage(maskInfo, new ImageExportOptions
@@ -664,7 +663,7 @@ internal sealed class ImageInfo
 
 	private bool IsDecodeInverted(PdfDictionary dictionary, bool inverted)
 	{
-		PdfArray decode = dictionary.GetAsArray(PdfName.DECODE);
+		PdfArray decode = dictionary.GetAsArray(PdfName.Decode);
 		if (decode != null)
 		{
 			if (decode.Size == 2 && decode[0].Type == 2)
@@ -683,10 +682,10 @@ internal sealed class ImageInfo
 			return data;
 		}
 		List<PdfObject> decodeParms = new List<PdfObject>();
-		PdfObject parms = PdfReader.GetPdfObjectRelease(stream.Get(PdfName.DECODEPARMS));
+		PdfObject parms = PdfReader.GetPdfObjectRelease(stream.Get(PdfName.Decodeparms));
 		if (parms == null || !parms.IsDictionary() && !parms.IsArray())
 		{
-			parms = PdfReader.GetPdfObjectRelease(stream.Get(PdfName.DP));
+			parms = PdfReader.GetPdfObjectRelease(stream.Get(PdfName.Dp));
 		}
 		if (parms != null)
 		{
@@ -696,7 +695,7 @@ internal sealed class ImageInfo
 			}
 			else if (parms.IsArray())
 			{
-				decodeParms = ((PdfArray)parms).ArrayList;
+				decodeParms = ((PdfArray)parms).ArrayList.ToList();
 			}
 		}
 		for (int i = 0; i < filters.Count; i++)
@@ -710,7 +709,7 @@ internal sealed class ImageInfo
 			}
 			else if (name == StringResources.GetString(1601128780))
 			{
-				data = PdfReader.LZWDecode(data);
+				data = PdfReader.LzwDecode(data);
 				applyPredictor = true;
 			}
 			else if (name == StringResources.GetString(1601130246))
@@ -719,11 +718,11 @@ internal sealed class ImageInfo
 			}
 			else if (name == StringResources.GetString(1601130284) || name == StringResources.GetString(1601130264))
 			{
-				data = PdfReader.ASCIIHexDecode(data);
+				data = PdfReader.AsciiHexDecode(data);
 			}
 			else if (name == StringResources.GetString(1601130354) || name == StringResources.GetString(1601130341))
 			{
-				data = PdfReader.ASCII85Decode(data);
+				data = PdfReader.Ascii85Decode(data);
 			}
 			else if (name == StringResources.GetString(1601128949) || name == StringResources.GetString(1601128912) || name == StringResources.GetString(1601128867) || name == StringResources.GetString(1601128882))
 			{
@@ -832,40 +831,40 @@ internal sealed class ImageInfo
 			return;
 		}
 		PdfArray array = colorSpaceObject as PdfArray;
-		if (PdfName.ICCBASED.Equals(array.GetAsName(0)))
+		if (PdfName.Iccbased.Equals(array.GetAsName(0)))
 		{
-			PRStream iccStream = array.GetDirectObject(1) as PRStream;
-			PdfName alternate = iccStream.GetAsName(PdfName.ALTERNATE);
+			PrStream iccStream = array.GetDirectObject(1) as PrStream;
+			PdfName alternate = iccStream.GetAsName(PdfName.Alternate);
 			if (alternate != null)
 			{
 				info.SetColorSpace(alternate);
 			}
-			if (info.GetColorSpace() == null || !info.GetColorSpace().Equals(PdfName.DEVICEGRAY) && !info.GetColorSpace().Equals(PdfName.DEVICERGB) && !info.GetColorSpace().Equals(PdfName.DEVICECMYK))
+			if (info.GetColorSpace() == null || !info.GetColorSpace().Equals(PdfName.Devicegray) && !info.GetColorSpace().Equals(PdfName.Devicergb) && !info.GetColorSpace().Equals(PdfName.Devicecmyk))
 			{
 				PdfNumber components = iccStream.GetAsNumber(PdfName.N);
-				info.SetColorSpace(PdfName.DEVICERGB);
+				info.SetColorSpace(PdfName.Devicergb);
 				if (components.IntValue == 1)
 				{
-					info.SetColorSpace(PdfName.DEVICEGRAY);
+					info.SetColorSpace(PdfName.Devicegray);
 				}
 				if (components.IntValue == 4)
 				{
-					info.SetColorSpace(PdfName.DEVICECMYK);
+					info.SetColorSpace(PdfName.Devicecmyk);
 				}
 			}
 			return;
 		}
-		if (PdfName.INDEXED.Equals(array.GetAsName(0)))
+		if (PdfName.Indexed.Equals(array.GetAsName(0)))
 		{
 			PdfObject baseObject = array.GetDirectObject(1);
 			info.SetBaseColorSpace(baseObject as PdfName);
 			PdfArray baseArray;
 			if (info.GetBaseColorSpace() == null && (baseArray = baseObject as PdfArray) != null && baseArray.Size == 2)
 			{
-				if (PdfName.ICCBASED.Equals(baseArray.GetAsName(0)) && baseArray.Size == 2)
+				if (PdfName.Iccbased.Equals(baseArray.GetAsName(0)) && baseArray.Size == 2)
 				{
-					PRStream iccStream = baseArray.GetDirectObject(1) as PRStream;
-					info.SetColorSpace(iccStream.GetAsName(PdfName.ALTERNATE) ?? PdfName.DEVICERGB);
+					PrStream iccStream = baseArray.GetDirectObject(1) as PrStream;
+					info.SetColorSpace(iccStream.GetAsName(PdfName.Alternate) ?? PdfName.Devicergb);
 					info.SetIccProfile(PdfReader.GetStreamBytes(iccStream));
 				}
 				else
@@ -875,7 +874,7 @@ internal sealed class ImageInfo
 			}
 			else
 			{
-				info.SetColorSpace(PdfName.DEVICEGRAY);
+				info.SetColorSpace(PdfName.Devicegray);
 			}
 			PdfObject lookup = array.GetDirectObject(3);
 			if (lookup.IsString())
@@ -883,7 +882,7 @@ internal sealed class ImageInfo
 				info.SetPalette(((PdfString)lookup).GetOriginalBytes());
 				return;
 			}
-			PRStream lookupStream = lookup as PRStream;
+			PrStream lookupStream = lookup as PrStream;
 			if (lookupStream != null)
 			{
 				info.SetPalette(PdfReader.GetStreamBytes(lookupStream));
@@ -892,7 +891,7 @@ internal sealed class ImageInfo
 		}
 		else
 		{
-			info.SetColorSpace(PdfName.DEVICERGB);
+			info.SetColorSpace(PdfName.Devicergb);
 		}
 	}
 }

@@ -4,7 +4,7 @@ internal sealed class RawStreamDictionary : iTextSharp.text.pdf.PdfDictionary {
 	private readonly byte[] rawBytes;
 	private int marker;
 	
-	public RawStreamDictionary(iTextSharp.text.pdf.PRStream stream) {
+	public RawStreamDictionary(iTextSharp.text.pdf.PrStream stream) {
 		foreach (System.Collections.Generic.KeyValuePair<iTextSharp.text.pdf.PdfName, iTextSharp.text.pdf.PdfObject> entry in ((iTextSharp.text.pdf.PdfDictionary)(stream))) {
 			Put(entry.Key, entry.Value);
 		}
@@ -13,7 +13,7 @@ internal sealed class RawStreamDictionary : iTextSharp.text.pdf.PdfDictionary {
 	}
 	
 	public RawStreamDictionary(iTextSharp.text.pdf.PdfIndirectReference reference) {
-		iTextSharp.text.pdf.PRStream stream = (iTextSharp.text.pdf.PdfReader.GetPdfObjectRelease(reference) as iTextSharp.text.pdf.PRStream);
+		iTextSharp.text.pdf.PrStream stream = (iTextSharp.text.pdf.PdfReader.GetPdfObjectRelease(reference) as iTextSharp.text.pdf.PrStream);
 		foreach (System.Collections.Generic.KeyValuePair<iTextSharp.text.pdf.PdfName, iTextSharp.text.pdf.PdfObject> entry in ((iTextSharp.text.pdf.PdfDictionary)(stream))) {
 			Put(entry.Key, entry.Value);
 		}
