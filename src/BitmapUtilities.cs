@@ -361,6 +361,70 @@ internal sealed class BitmapUtilities
         return bitmap;
     }
 
+    /// <summary>
+    /// One gray byte per pixel, rows back to back (width times height bytes). An 8bpp indexed
+    /// bitmap is mapped through its palette; every other format is read as 24bpp B, G, R.
+    /// </summary>
+    internal static unsafe byte[] EncodeToJbig(Bitmap bitmap)
+    {
+        int width = bitmap.Width;
+        int height = bitmap.Height;
+        bool indexed = bitmap.PixelFormat == PixelFormat.Format8bppIndexed;
+        byte[] gray = new byte[width * height];
+        BitmapData bitmapData = bitmap.LockBits(new Rectangle(0, 0, width, height), ImageLockMode.ReadOnly, indexed ? PixelFormat.Format8bppIndexed : PixelFormat.Format24bppRgb);
+        ConversionLayout layout = new ConversionLayout();
+        layout.SourceStride = bitmapData.Stride;
+        layout.DestinationStride = width;
+        layout.PixelStep = indexed ? 1 : 3;
+        layout.RowLength = width * layout.PixelStep;
+        try
+        {
+            fixed (byte* destination = gray)
+            {
+                if (indexed)
+                {
+                    PaletteRowConverter converter = new PaletteRowConverter();
+                    converter.Palette = new byte[256];
+                    Color[] entries = bitmap.Palette.Entries;
+                    for (int i = 0; i < entries.Length; i++)
+                    {
+                        converter.Palette[i] = (byte)((38 * entries[i].R + 75 * entries[i].G + 15 * entries[i].B) >> 7);
+                    }
+                    converter.Source = (byte*)bitmapData.Scan0;
+                    converter.Destination = destination;
+                    converter.Layout = layout;
+                    Parallel.For(0, height, converter.CopyIndexedRow);
+                }
+                else
+                {
+                    RgbToGrayConverter converter = new RgbToGrayConverter();
+                    converter.Source = (byte*)bitmapData.Scan0;
+                    converter.Destination = destination;
+                    converter.Layout = layout;
+                    Parallel.For(0, height, converter.ConvertRowToGray);
+                }
+            }
+        }
+        finally
+        {
+            bitmap.UnlockBits(bitmapData);
+        }
+        return gray;
+    }
+
+    /// <summary>
+    /// The same gray bytes made black and white: below threshold 0, otherwise 255.
+    /// </summary>
+    internal static byte[] EncodeToJbig(Bitmap bitmap, int threshold)
+    {
+        byte[] gray = BitmapUtilities.EncodeToJbig(bitmap);
+        for (int i = 0; i < gray.Length; i++)
+        {
+            gray[i] = gray[i] < threshold ? (byte)0 : (byte)255;
+        }
+        return gray;
+    }
+
     private static ImageCodecInfo FindEncoder(string mimeType)
     {
         ImageCodecInfo[] imageEncoders = ImageCodecInfo.GetImageEncoders();

@@ -473,7 +473,7 @@ internal sealed class ImageInfo
 				}
 			}
 			IntPtr handle;
-			data = ((NativeBitmap)Marshal.PtrToStructure(NativeBridge.Instance.ProcessBlock(globals, data, out handle).a, typeof(NativeBitmap))).ToByteArray();
+			data = ((NativeBitmap)Marshal.PtrToStructure(NativeBridge.Instance.ProcessBlock(globals, data, out handle).pixData, typeof(NativeBitmap))).ToByteArray();
 			NativeBridge.Instance.FreeHandle(handle);
 			if (inverted)
 			{

@@ -33,7 +33,7 @@ internal sealed class NativeBridge
 
     [HandleProcessCorruptedStateExceptions]
     [MethodImpl(MethodImplOptions.NoOptimization | MethodImplOptions.NoInlining)]
-    internal kb ProcessBlock(byte[] input, byte[] output, out IntPtr handle)
+    internal JBIG2Image ProcessBlock(byte[] input, byte[] output, out IntPtr handle)
     {
         object[] array = new object[4];
         array[0] = this;
@@ -44,7 +44,7 @@ internal sealed class NativeBridge
         Stream stream = ResourceLoader.Xd();
         try
         {
-            return (kb)runner.acf(stream, "US=H7X/;_h", array);
+            return (JBIG2Image)runner.acf(stream, "US=H7X/;_h", array);
         }
         finally
         {
