@@ -17,12 +17,12 @@ internal sealed partial class ImageExtractor {
 			return null;
 		}
 		found = new System.Collections.Generic.List<ImageInfo>();
-		iTextSharp.text.pdf.PdfDictionary xObjects = PdfExtensions.GetTyped<iTextSharp.text.pdf.PdfDictionary>(page, new iTextSharp.text.pdf.PdfName[] { iTextSharp.text.pdf.PdfName.RESOURCES, iTextSharp.text.pdf.PdfName.XOBJECT });
+		iTextSharp.text.pdf.PdfDictionary xObjects = PdfExtensions.GetTyped<iTextSharp.text.pdf.PdfDictionary>(page, new iTextSharp.text.pdf.PdfName[] { iTextSharp.text.pdf.PdfName.Resources, iTextSharp.text.pdf.PdfName.Xobject });
 		if (xObjects != null) {
 			this.CollectImages(xObjects, found, false, string.Empty);
 		}
 		if (options.ExportAnnotations) {
-			iTextSharp.text.pdf.PdfArray annotations = PdfExtensions.GetTyped<iTextSharp.text.pdf.PdfArray>(page, new iTextSharp.text.pdf.PdfName[] { iTextSharp.text.pdf.PdfName.ANNOTS });
+			iTextSharp.text.pdf.PdfArray annotations = PdfExtensions.GetTyped<iTextSharp.text.pdf.PdfArray>(page, new iTextSharp.text.pdf.PdfName[] { iTextSharp.text.pdf.PdfName.Annots });
 			if (annotations != null) {
 				foreach (iTextSharp.text.pdf.PdfObject annotation in annotations.ArrayList) {
 					this.CollectImages((iTextSharp.text.pdf.PdfReader.GetPdfObjectRelease(annotation) as iTextSharp.text.pdf.PdfDictionary), found, true, string.Empty);
@@ -76,6 +76,103 @@ internal sealed partial class ImageExtractor {
 	private void WriteImageFile(ImageInfo image, byte[] data, string filePath) {
 		using (System.IO.FileStream stream = new System.IO.FileStream(filePath, System.IO.FileMode.Create)) {
 			stream.Write(data, 0, data.Length);
+		}
+		image.SetColorSpaceName(filePath);
+		image.IsPlaceholder = true;
+	}
+	
+	private void CollectImages(iTextSharp.text.pdf.PdfDictionary resources, System.Collections.Generic.List<ImageInfo> found, bool processFormXObject, string path) {
+		if (resources == null) {
+			return;
+		}
+		foreach (System.Collections.Generic.KeyValuePair<iTextSharp.text.pdf.PdfName, iTextSharp.text.pdf.PdfObject> entry in resources) {
+			// With AvoidDuplicateExport, a value already seen on this or an earlier page is skipped.
+			if (options.AvoidDuplicateExport && !visitedObjects.Add(entry.Value)) {
+				continue;
+			}
+			if (iTextSharp.text.pdf.PdfName.Smask.Equals(entry.Key) || iTextSharp.text.pdf.PdfName.Mask.Equals(entry.Key)) {
+				continue;
+			}
+			iTextSharp.text.pdf.PdfObject value = iTextSharp.text.pdf.PdfReader.GetPdfObject(entry.Value);
+			iTextSharp.text.pdf.PrStream stream = (value as iTextSharp.text.pdf.PrStream);
+			if (stream != null) {
+				iTextSharp.text.pdf.PdfName subtype = stream.GetAsName(iTextSharp.text.pdf.PdfName.Subtype);
+				if (iTextSharp.text.pdf.PdfName.Image.Equals(subtype)) {
+					// Only indirect images are kept; ImageInfo reads them through their reference.
+					if (entry.Value is iTextSharp.text.pdf.PrIndirectReference) {
+						found.Add(new ImageInfo((iTextSharp.text.pdf.PdfIndirectReference)(entry.Value), (path + entry.Key)));
+					}
+					continue;
+				}
+				if (iTextSharp.text.pdf.PdfName.Form.Equals(subtype)) {
+					iTextSharp.text.pdf.PdfDictionary formXObjects = PdfExtensions.GetTyped<iTextSharp.text.pdf.PdfDictionary>(stream, new iTextSharp.text.pdf.PdfName[] { iTextSharp.text.pdf.PdfName.Resources, iTextSharp.text.pdf.PdfName.Xobject });
+					this.CollectImages(formXObjects, found, processFormXObject, (path + stream.GetAsName(iTextSharp.text.pdf.PdfName.Name)));
+					continue;
+				}
+			}
+			if (processFormXObject && (value is iTextSharp.text.pdf.PdfDictionary)) {
+				this.CollectImages((iTextSharp.text.pdf.PdfDictionary)(value), found, true, path);
+			}
+		}
+	}
+	
+	private unsafe void SaveConvertedImage(ImageInfo image, byte[] data, string basePath) {
+		string filePath = (basePath + image.GetImageKind());
+		if (image.GetImageKind() == StringResources.GetString(1601128508)) {
+			this.WriteImageFile(image, data, filePath);
+			return;
+		}
+		int width = image.GetWidth();
+		int height = image.GetHeight();
+		System.Drawing.Imaging.PixelFormat format = image.GetPixelFormat();
+		int rowBytes = (((width * System.Drawing.Image.GetPixelFormatSize(format)) + 7) / 8);
+		if (format == System.Drawing.Imaging.PixelFormat.Format24bppRgb) {
+			// PDF samples are R, G, B; the bitmap wants B, G, R.
+			for (int i = 0; (i + 2) < data.Length; i += 3) {
+				byte red = data[i];
+				data[i] = data[i + 2];
+				data[i + 2] = red;
+			}
+		}
+		using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(width, height, format)) {
+			if ((format & System.Drawing.Imaging.PixelFormat.Indexed) != 0) {
+				System.Drawing.Imaging.ColorPalette colors = bitmap.Palette;
+				byte[] palette = image.GetPalette();
+				int entrySize = (iTextSharp.text.pdf.PdfName.Devicegray.Equals(image.GetBaseColorSpace()) ? 1 : 3);
+				for (int i = 0; i < colors.Entries.Length; i++) {
+					if (palette == null) {
+						int level = ((i * 255) / (colors.Entries.Length - 1));
+						colors.Entries[i] = System.Drawing.Color.FromArgb(level, level, level);
+					} else if (((i + 1) * entrySize) <= palette.Length) {
+						int at = (i * entrySize);
+						colors.Entries[i] = System.Drawing.Color.FromArgb(palette[at], palette[at + (entrySize / 2)], palette[at + entrySize - 1]);
+					}
+				}
+				bitmap.Palette = colors;
+			}
+			System.Drawing.Imaging.BitmapData bitmapData = bitmap.LockBits(new System.Drawing.Rectangle(0, 0, width, height), System.Drawing.Imaging.ImageLockMode.WriteOnly, format);
+			try {
+				fixed (byte* source = data) {
+					if (options.FlipVertical) {
+						StridedRowCopierReversed copier = new StridedRowCopierReversed();
+						copier.rowWidth = rowBytes;
+						copier.destinationStride = -bitmapData.Stride;
+						copier.destinationBase = ((byte*)(bitmapData.Scan0) + ((height - 1) * bitmapData.Stride));
+						copier.sourceBase = source;
+						System.Threading.Tasks.Parallel.For(0, height, copier.CopyRow);
+					} else {
+						StridedRowCopier copier = new StridedRowCopier();
+						copier.sourceStride = rowBytes;
+						copier.destinationStride = bitmapData.Stride;
+						copier.destinationBase = (byte*)(bitmapData.Scan0);
+						copier.sourceBase = source;
+						System.Threading.Tasks.Parallel.For(0, height, copier.CopyRow);
+					}
+				}
+			} finally {
+				bitmap.UnlockBits(bitmapData);
+			}
+			bitmap.Save(filePath, System.Drawing.Imaging.ImageFormat.Png);
 		}
 		image.SetColorSpaceName(filePath);
 		image.IsPlaceholder = true;
