@@ -95,7 +95,7 @@ internal static class BitmapConverter
                 {
                     for (j = 0; j < nBitsPerTotalPixel; j++)
                     {
-                        pPixelDest = (int*)mpPixelSource.GetChildren()[j].GetData().ToPointer();
+                        pPixelDest = (int*)mpPixelSource.GetChildren()[j].GetDataPointer().ToPointer();
                         // Channel j begins j bytes into each pixel and then strides by the channel
                         // count.
                         pPixelSource = xData + j;
@@ -115,7 +115,7 @@ internal static class BitmapConverter
                 {
                     for (j = 0; j < nBitsPerTotalPixel; j++)
                     {
-                        pPixelDest = (int*)mpPixelSource.GetChildren()[j].GetData().ToPointer();
+                        pPixelDest = (int*)mpPixelSource.GetChildren()[j].GetDataPointer().ToPointer();
                         // Each plane starts DataLength*height bytes after the previous one.
                         pPixelByteStart = xData + j * (DataLength * height);
 
@@ -218,17 +218,17 @@ internal static class BitmapConverter
                     {
                         // GDI+ stores pixels as BGR(A); swap blue and red planes
                         if (c == 0)
-                            destPtr = image.GetChildren()[2].GetData();
+                            destPtr = image.GetChildren()[2].GetDataPointer();
                         else if (c == 1)
-                            destPtr = image.GetChildren()[1].GetData();
+                            destPtr = image.GetChildren()[1].GetDataPointer();
                         else if (c == 2)
-                            destPtr = image.GetChildren()[0].GetData();
+                            destPtr = image.GetChildren()[0].GetDataPointer();
                         else
-                            destPtr = image.GetChildren()[c].GetData();
+                            destPtr = image.GetChildren()[c].GetDataPointer();
                     }
                     else
                     {
-                        destPtr = image.GetChildren()[c].GetData();
+                        destPtr = image.GetChildren()[c].GetDataPointer();
                     }
 
                     int* pPixelDest = (int*)destPtr.ToPointer();

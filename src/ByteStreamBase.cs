@@ -2,13 +2,21 @@ using System;
 
 internal abstract partial class ByteStreamBase : IDisposable
 {
-	public abstract bool CanSeek();
+	public abstract bool CanRead { get; }
+
+	public abstract bool CanSeek { get; }
+
+	public abstract long Position { get; }
 
 	public abstract void SetPosition(long a);
 
 	public abstract long Seek(long a, int b);
 
 	public abstract void SetLength(long a);
+
+	public abstract int Read(byte[] a, int b, int c);
+
+	public abstract void Write(byte[] a, int b, int c);
 
 	public virtual void Close()
 	{
@@ -28,7 +36,7 @@ internal abstract partial class ByteStreamBase : IDisposable
 	public virtual int ReadByte()
 	{
 		byte[] array = new byte[1];
-		if (this.OZmqFa(array, 0, 1) == 0)
+		if (this.Read(array, 0, 1) == 0)
 		{
 			return -1;
 		}
@@ -39,6 +47,6 @@ internal abstract partial class ByteStreamBase : IDisposable
 	{
 		byte[] a2 = new byte[1];
 		a2[0] = a;
-		this.OZmqFa(a2, 0, 1);
+		this.Write(a2, 0, 1);
 	}
 }

@@ -3,6 +3,10 @@ using System.IO;
 
 internal sealed class ChainedCipher : KeyDerivedCipher
 {
+    public ChainedCipher(byte[] password, byte[] salt) : base(password, salt)
+    {
+    }
+
     public byte[] EncryptWithHeader(ByteStreamBase stream, PacketBase packet)
     {
         byte[] header = new byte[4];
@@ -48,7 +52,7 @@ internal sealed class ChainedCipher : KeyDerivedCipher
     {
         int remaining = count ?? buffer.Length - offset;
         int read;
-        while ((read = stream.OZmqFa(buffer, offset, remaining)) > 0)
+        while ((read = stream.Read(buffer, offset, remaining)) > 0)
         {
             offset += read;
             remaining -= read;

@@ -666,6 +666,35 @@ internal static partial class ConvertExtensions
     public static string ToHexString(this byte[] bytes) => FormatHex(bytes, true, '\0', 0, int.MaxValue);
     public static string ToDelimitedHex(this byte[] bytes, bool upperCase, char separator, int offset, int count) => FormatHex(bytes, upperCase, separator, offset, count);
 
+    /// <summary>
+    /// Two hex digits per byte from offset, for at most count bytes; a separator other than '\0'
+    /// goes between the pairs.
+    /// </summary>
+    private static unsafe string FormatHex(byte[] bytes, bool upperCase, char separator, int offset, int count)
+    {
+        count = Math.Min(count, bytes.Length - offset);
+        if (count <= 0)
+        {
+            return string.Empty;
+        }
+        int step = separator == '\0' ? 2 : 3;
+        var chars = new char[count * step - (step - 2)];
+        int[] codes = HexCodeTables.GetHexCodeTable(upperCase);
+        fixed (char* start = chars)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                char* pair = start + i * step;
+                *(int*)pair = codes[bytes[offset + i]];
+                if (step == 3 && i < count - 1)
+                {
+                    pair[2] = separator;
+                }
+            }
+        }
+        return new string(chars);
+    }
+
     private static class HexPairEncoder
     {
         /// <summary>

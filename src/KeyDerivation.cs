@@ -19,8 +19,8 @@ internal static class KeyDerivation
         int slen=sk.Length;
         if(slen==0) throw new ArgumentException();
         
-        int outlen=R.hZmqFa();
-        int outlenuint=R.hZmqFb();
+        int outlen=R.GetInputBlockSize();
+        int outlenuint=R.GetOutputBlockSize();
         int modOut=slen % outlen;
 
         int len_div_outlen=(slen + (outlen - 1)) / outlen;
@@ -43,9 +43,9 @@ internal static class KeyDerivation
         }
                 XxteaCipher.Encrypt(buf, 0, buf.Length / 4 * 4, clen);
        
-        byte[] tail=new byte[R.hZmqFb() * len_div_outlen];
+        byte[] tail=new byte[R.GetOutputBlockSize() * len_div_outlen];
         for(int i=0;i<len_div_outlen;i++)
-            R.hZmqFa(buf,outlen*i,outlen,tail,outlenuint*i,rng);
+            R.TransformBlock(buf,outlen*i,outlen,tail,outlenuint*i,rng);
         return tail;
     }
 

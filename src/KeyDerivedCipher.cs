@@ -15,7 +15,7 @@ internal abstract class KeyDerivedCipher
                         new BlockCipher()
             });
             cipher.Key = deriveBytes.GetBytes(cipher.KeySize / 8);
-            cipher.IV = deriveBytes.GetBytes(cipher.a() / 8);
+            cipher.IV = deriveBytes.GetBytes(cipher.BlockSize / 8);
             array[i] = cipher;
         }
         this.ciphers = array;

@@ -23,21 +23,21 @@ internal sealed class PkcsDecryptor : CipherBase, IDisposable
         }
         this.transform = a;
         // One buffer of output-block size is reused for every call.
-        this.buffer = new byte[a.OutputBlockSize];
+        this.buffer = new byte[a.GetOutputBlockSize()];
         this.inputBlockSize = this.ComputeInputBlockSize();
         this.maxMessageLength = this.ComputeMaxMessageLength();
     }
 
     private int ComputeInputBlockSize()
     {
-        return this.transform.InputBlockSize;
+        return this.transform.GetInputBlockSize();
     }
 
     private int ComputeMaxMessageLength()
     {
         // Ten bytes are reserved for the block type, the separator and at least eight padding
         // bytes.
-        return this.transform.OutputBlockSize - 10;
+        return this.transform.GetOutputBlockSize() - 10;
     }
 
     public int GetInputBlockSize()
@@ -45,12 +45,12 @@ internal sealed class PkcsDecryptor : CipherBase, IDisposable
         return this.inputBlockSize;
     }
 
-    public int GetMaxMessageLength()
+    public int GetOutputBlockSize()
     {
         return this.maxMessageLength;
     }
 
-    public int Decrypt(byte[] input, int inputOffset, int inputCount, byte[] output, int outputOffset, RandomNumberGenerator random)
+    public int TransformBlock(byte[] input, int inputOffset, int inputCount, byte[] output, int outputOffset, RandomNumberGenerator random)
     {
         return this.DecryptCore(input, inputOffset, inputCount, output, outputOffset, random);
     }
@@ -58,7 +58,7 @@ internal sealed class PkcsDecryptor : CipherBase, IDisposable
     private int DecryptCore(byte[] input, int inputOffset, int inputCount, byte[] output, int outputOffset, RandomNumberGenerator random)
     {
         bool invalid = false;
-        int blockLength = this.transform.OutputBlockSize;
+        int blockLength = this.transform.GetOutputBlockSize();
         byte[] block = this.buffer;
         this.transform.TransformBlock(input, inputOffset, inputCount, block, 0, random);
         // The decrypted block must begin with type 2. Any leading zero is expected to be removed

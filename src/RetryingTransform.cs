@@ -35,20 +35,14 @@ internal sealed class RetryingTransform : CipherBase, IDisposable
         return this.encrypting;
     }
 
-    public int InputBlockSize
+    public int GetInputBlockSize()
     {
-        get
-        {
-            return this.inputBlockSize;
-        }
+        return this.inputBlockSize;
     }
 
-    public int OutputBlockSize
+    public int GetOutputBlockSize()
     {
-        get
-        {
-            return this.outputBlockSize;
-        }
+        return this.outputBlockSize;
     }
 
     private static int ComputeInputBlockSize(int bitLength, bool encrypting)

@@ -139,7 +139,7 @@ internal sealed partial class RsaPkcs1Encryptor : CipherBase, IDisposable
         }
     }
 
-    public int Encrypt(byte[] input, int inputOffset, int inputCount, byte[] output, int outputOffset, RandomNumberGenerator random)
+    public int TransformBlock(byte[] input, int inputOffset, int inputCount, byte[] output, int outputOffset, RandomNumberGenerator random)
     {
         this.EnsureBuffers();
         byte[] padded = this.inputBuffer;
@@ -186,6 +186,19 @@ internal sealed partial class RsaPkcs1Encryptor : CipherBase, IDisposable
         offset += a.GetSecond().a(blob, offset);
         offset += a.GetFirst().a(blob, offset);
         return blob;
+    }
+
+    private static void a(NativeCrypto.NativeKeyHeader header, byte[] buffer, int offset)
+    {
+        GCHandle pinned = GCHandle.Alloc(buffer, GCHandleType.Pinned);
+        try
+        {
+            Marshal.StructureToPtr(header, pinned.AddrOfPinnedObject() + offset, false);
+        }
+        finally
+        {
+            pinned.Free();
+        }
     }
 
     /// <summary>
