@@ -17,7 +17,7 @@ public sealed class ImageInfo2 : DisposableHandle {
     return NativeMethods.uu(GetHandle( ));
   }
 
-    public IntPtr GetData( ) {
+    public IntPtr GetDataPointer( ) {
       ThrowIfDisposed( );
     return NativeMethods.sx(GetHandle( ));
   }

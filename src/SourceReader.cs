@@ -97,7 +97,7 @@ internal sealed class SourceReader : System.IDisposable
     public int PeekChar()
     {
         EnsureOpen();
-        if (!this.stream.CanSeek())
+        if (!this.stream.CanSeek)
         {
             return -1;
         }
@@ -303,7 +303,7 @@ internal sealed class SourceReader : System.IDisposable
         int numBytes = 0;
         long position = 0L;
 
-        if (this.stream.CanSeek())
+        if (this.stream.CanSeek)
         {
             position = this.stream.Position;
         }
@@ -351,7 +351,7 @@ internal sealed class SourceReader : System.IDisposable
             }
             catch
             {
-                if (this.stream.CanSeek())
+                if (this.stream.CanSeek)
                 {
                     this.stream.Seek(position - this.stream.Position, 1);
                 }
