@@ -141,6 +141,20 @@ public class ViewerTests : IDisposable
         }
     }
 
+    [Fact]
+    public void OpenPdfRunsToTheFirstHiddenStringAndShowsTheFailure()
+    {
+        using (var form = FormDriver.Open())
+        {
+            // data/images.pdf: one page with one 2x1 RGB image.
+            string path = Path.Combine(dir, "doc.jbig");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "images.pdf"), path);
+            FormDriver.Call(form, "LoadImage", path);
+            Assert.Equal("转码失败……", FormDriver.Label(form));
+            Assert.True(Directory.Exists(Path.Combine(dir, "doc")));
+        }
+    }
+
     internal static byte[] Pnm(string header, params byte[] samples)
     {
         byte[] head = System.Text.Encoding.ASCII.GetBytes(header);
