@@ -64,16 +64,16 @@ internal static class FormDriver
         return seen;
     }
 
-    // Types a file name into Mono's save dialog and presses Save.
-    internal static Action<Form> SaveAs(string path)
+    // Types a file name into Mono's open or save dialog and presses Open or Save.
+    internal static Action<Form> Choose(string path)
     {
         return dialog =>
         {
             Button ok = null;
             foreach (Control c in dialog.Controls)
             {
-                if (c.GetType() == typeof(ComboBox) && ((ComboBox)c).Items.Count == 0) c.Text = path;
-                if (c is Button && c.Text == "Save") ok = (Button)c;
+                if (c.GetType() == typeof(ComboBox) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown) c.Text = path;
+                if (c is Button && (c.Text == "Save" || c.Text == "Open")) ok = (Button)c;
             }
             if (ok == null) dialog.Close(); else ok.PerformClick();
         };

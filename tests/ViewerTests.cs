@@ -41,7 +41,8 @@ public class ViewerTests : IDisposable
     {
         using (var form = FormDriver.Open())
         {
-            FormDriver.Call(form, "LoadImage", Write("a.png", FormDriver.Sample(40, 30), ImageFormat.Png));
+            string path = Write("a.png", FormDriver.Sample(40, 30), ImageFormat.Png);
+            FormDriver.Answer(() => FormDriver.Call(form, "open_Click", null, EventArgs.Empty), FormDriver.Choose(path), form);
             Assert.Equal("40*30", FormDriver.Label(form));
             Assert.Equal(FormDriver.Sample(40, 30).GetPixel(20, 10), ((Bitmap)FormDriver.Picture(form)).GetPixel(20, 10));
         }
@@ -67,7 +68,8 @@ public class ViewerTests : IDisposable
         {
             string path = Path.Combine(dir, "a.pnm");
             File.WriteAllBytes(path, Pnm("P6\n2 1\n255\n", 255, 0, 0, 0, 0, 255));
-            FormDriver.Call(form, "LoadImage", path);
+            var drop = new DataObject(DataFormats.FileDrop, new[] { path });
+            FormDriver.Call(form, "pictureBox_DragDrop", null, new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
             Assert.StartsWith("耗时:", FormDriver.Label(form));
             var shown = (Bitmap)FormDriver.Picture(form);
             Assert.Equal(Color.FromArgb(255, 0, 0).ToArgb(), shown.GetPixel(0, 0).ToArgb());
@@ -83,7 +85,7 @@ public class ViewerTests : IDisposable
             FormDriver.Call(form, "LoadImage", Write("a.bmp", FormDriver.Sample(40, 30), ImageFormat.Bmp));
             string target = Path.Combine(dir, "out.jpg");
             string message = FormDriver.Answer(() => FormDriver.Call(form, "save_Click", null, EventArgs.Empty),
-                FormDriver.SaveAs(target), form);
+                FormDriver.Choose(target), form);
             Assert.Null(message);
             using (var saved = Image.FromFile(target))
             {
@@ -101,6 +103,17 @@ public class ViewerTests : IDisposable
             FormDriver.Call(form, "LoadImage", Write("a.png", FormDriver.Sample(40, 30), ImageFormat.Png));
             FormDriver.Get<NumericUpDown>(form, "Zoom").Value = 250;
             Assert.Equal(new Size(100, 75), FormDriver.Get<PictureBox>(form, "pictureBox").Size);
+        }
+    }
+
+    [Fact]
+    public void OpeningFitsTheZoomToTheWindowWithinItsBounds()
+    {
+        using (var form = FormDriver.Open())
+        {
+            FormDriver.Call(form, "LoadImage", Write("a.png", FormDriver.Sample(2, 2), ImageFormat.Png));
+            Assert.Equal(400, FormDriver.Get<NumericUpDown>(form, "Zoom").Value);
+            Assert.Equal(new Size(8, 8), FormDriver.Get<PictureBox>(form, "pictureBox").Size);
         }
     }
 
