@@ -15,7 +15,6 @@ internal static class NativeMethods
     /// </summary>
     internal enum ErrorType
     {
-        OK = 0,
         GeneralOutOfRange = 1,
     }
 
