@@ -22,10 +22,8 @@ internal static class BitmapConverter
             throw new ArgumentNullException(StringResources.GetString(1601110974));
 
         FrameInfo colorSpace = FrameInfo.Srgb;
-        // Channel precision is 24 split across the channels, using integer division. Three
-        // channels give 8, one gives 24, and four give 6. A zero channel count throws
-        // DivideByZeroException here.
-        nBitsPerPixel = (uint)24 / (uint)nBitsPerTotalPixel;
+        // Each channel is copied from one full byte, so every channel has 8 bits of precision.
+        nBitsPerPixel = 8;
         // These are the bytes left over after one row's pixels. They are added after each row, so
         // the next row starts on its own boundary.
         skipByteCount = DataLength - (width * nBitsPerTotalPixel);
@@ -167,8 +165,8 @@ internal static class BitmapConverter
                 throw new NotSupportedException();
         }
 
-        // As above, precision is 24 split evenly: 8 bits for three channels and 6 bits for four.
-        uint precision = 24u / (uint)componentCount;
+        // As above, each channel is one full byte: 8 bits of precision.
+        uint precision = 8u;
         BitmapData bitmapData = null;
         try
         {

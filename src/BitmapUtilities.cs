@@ -178,7 +178,7 @@ internal sealed class BitmapUtilities
         }
         copier.BytesPerPixel = Image.GetPixelFormatSize(result.PixelFormat) / 8;
         copier.RowBytes = copier.Width * copier.BytesPerPixel;
-        BitmapData bitmapData = result.LockBits(new Rectangle(0, 0, copier.Width, height), ImageLockMode.ReadOnly, result.PixelFormat);
+        BitmapData bitmapData = result.LockBits(new Rectangle(0, 0, copier.Width, height), ImageLockMode.WriteOnly, result.PixelFormat);
         // Rows are addressed by the GDI+ stride, which can exceed RowBytes because rows are padded
         // to 4 bytes.
         copier.Stride = bitmapData.Stride;

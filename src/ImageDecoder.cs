@@ -157,7 +157,7 @@ public sealed class ImageDecoder : IDisposable
     private static unsafe long GetPos(ulong offset, IntPtr state)
     {
         var pHandle = (JBIG2StreamStruct*)state;
-        var size = (int)Math.Min((ulong)(*pHandle).length, offset);
+        var size = (int)Math.Min((ulong)((*pHandle).length - (*pHandle).position), offset);
         if (size <= 0)
             return -1;
         (*pHandle).position += size;
@@ -181,6 +181,7 @@ public sealed class ImageDecoder : IDisposable
         {
             _document?.Dispose();
             _pageInfo?.Dispose();
+            _bitmap?.Dispose();
             _nativeAlloc?.Dispose();
             Marshal.FreeHGlobal(_jBIG2Stream.data);
             Marshal.FreeHGlobal(_jBIG2StreamStructPtr);

@@ -164,6 +164,7 @@ public sealed class ImageHandle : DisposableHandle
             bitmap?.Dispose( );
             bitmap = null;
             bd = null;
+            throw;
         }
         finally {
             if ( pImage != IntPtr.Zero ) {

@@ -171,7 +171,7 @@ public sealed class ImageViewerForm : Form
             }
             string decrypt = dllpath + sIntPlatform + Path.DirectorySeparatorChar;//固定DLL生存目录
             // 添加释放DLL的操作
-            if (!Directory.Exists(decrypt))
+            if (!File.Exists(Path.Combine(decrypt, "jbig2decoder.dll")))
             {
                 // 如果dll不存在的话
                 Directory.CreateDirectory(decrypt);
@@ -289,7 +289,7 @@ public sealed class ImageViewerForm : Form
             string file = Path.GetFileNameWithoutExtension(imgpath);
             string output = String.Format(@"{0}{1}{2}{1}", dir, Path.DirectorySeparatorChar, file);
             if (Path.GetPathRoot(dir) == dir) // 根目录
-                output = String.Format(@"{0}{1}{2}{1}", dir, file, Path.DirectorySeparatorChar);
+                output = String.Format(@"{0}{1}{2}", dir, file, Path.DirectorySeparatorChar);
             ReinitiImg(this.label, "转换" + Path.GetFileName(imgpath) + "为Tiff文件中...");
             PdfProcessor processor = new PdfProcessor();
             processor.AddProgressHandler(SetWriterWriter);
@@ -315,7 +315,8 @@ public sealed class ImageViewerForm : Form
             try
             {
                 using (FileStream fs = new FileStream(imgpath, FileMode.Open, FileAccess.Read))
-                    SetWorkImg(new Bitmap(Image.FromStream(fs)));
+                using (Image image = Image.FromStream(fs))
+                    SetWorkImg(new Bitmap(image));
                 pictureBox.Image = (Image)GetWorkImg().Clone();
                 ReinitiImg(this.label, string.Format("{0}*{1}", pictureBox.Image.Width, pictureBox.Image.Height));
             }
@@ -353,7 +354,7 @@ public sealed class ImageViewerForm : Form
             string output = String.Format(@"{0}{1}{2}{1}", dir, Path.DirectorySeparatorChar, file);
             string tiffoutput = String.Format(@"{0}{1}{2}", dir, Path.DirectorySeparatorChar, file);
             if (Path.GetPathRoot(dir) == dir)
-                output = String.Format(@"{0}{1}{2}{1}", dir, file, Path.DirectorySeparatorChar); // 根目录
+                output = String.Format(@"{0}{1}{2}", dir, file, Path.DirectorySeparatorChar); // 根目录
 
             watch.Restart();
             PdfProcessor processor = new PdfProcessor();
@@ -480,7 +481,7 @@ public sealed class ImageViewerForm : Form
     private void BinaryValue_Scroll(object sender, EventArgs e)
     {
         SetAlpha(AlphaValue.Value / 100f);
-        this.tools.SetToolTip(this.AlphaValue, string.Format("占{0}%", GetAlpha()));
+        this.tools.SetToolTip(this.AlphaValue, string.Format("占{0}%", AlphaValue.Value));
         Convert_Click(null, null);
     }
 
@@ -520,6 +521,7 @@ public sealed class ImageViewerForm : Form
     private void Convert_Click(object sender, EventArgs e)
     {
         if (GetWorkImg() == null) return;
+        if (pictureBox.Image != null) pictureBox.Image.Dispose();
         pictureBox.Image = new Bitmap(GetWorkImg());
         BitmapProcessor((Bitmap)pictureBox.Image);
         pictureBox.Refresh();

@@ -279,6 +279,7 @@ sealed class PnmCodec
             }
         } catch ( Exception ex ) {
             string err = ex.Message;
+            throw;
         }
     }
 
@@ -532,7 +533,7 @@ sealed class PnmCodec
                 values[valuesCount++] = result;
                 isNumber = false;
             }
-            if ( ( num >= 9 && num <= 13 ) || 32 == num ) {
+            if ( ( ( num >= 9 && num <= 13 ) || 32 == num ) && ( !lineEnd || num == 10 || num == 13 ) ) {
                 break;
             }
             if ( 35 == num ) {

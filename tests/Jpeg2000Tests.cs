@@ -48,6 +48,16 @@ public class Jpeg2000Tests : IDisposable
     }
 
     [Fact]
+    public void ExtractsTheLibraryAgainWhenItsFolderLacksIt()
+    {
+        string library = Path.Combine(System.Windows.Forms.Application.StartupPath, "JBIG2Image_x64_jb2", "jbig2decoder.dll");
+        Open("gray.j2k", "gray.jb2");
+        File.Delete(library);
+        Assert.Equal(new Size(8, 6), Open("gray.j2k", "again.jb2").Size);
+        Assert.True(File.Exists(library));
+    }
+
+    [Fact]
     public void OpensAJp2FileUnderACodestreamNameInItsColours()
     {
         Bitmap shown = Open("color.jp2", "color.jb2");

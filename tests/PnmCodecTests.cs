@@ -20,10 +20,12 @@ public class PnmCodecTests
         Assert.Equal(Color.White.ToArgb(), bitmap.GetPixel(1, 0).ToArgb());
     }
 
-    [Fact]
-    public void CommentsInTheHeaderAreSkipped()
+    [Theory]
+    [InlineData("P2\n#99\n2 1\n15\n15 0\n")]
+    [InlineData("P2\n# version 1 2\n2 1\n15\n15 0\n")]
+    public void CommentsInTheHeaderAreSkipped(string pnm)
     {
-        var bitmap = (Bitmap)PnmCodec.DecodePnm(Latin1("P2\n#99\n2 1\n15\n15 0\n"));
+        var bitmap = (Bitmap)PnmCodec.DecodePnm(Latin1(pnm));
         Assert.Equal(new Size(2, 1), bitmap.Size);
         Assert.Equal(255, bitmap.GetPixel(0, 0).R);
     }
