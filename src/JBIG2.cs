@@ -456,16 +456,15 @@ public static class NativeWrapper
         if (columnOffsets == null)
             throw new ArgumentNullException(StringResources.GetString(1601110393));
         settings.ThrowIfDisposed();
-        // rowOffsets may hold up to size*size entries and columnOffsets up to size; e.g. size 3
-        // allows 9 and 3. Shorter arrays pass the check. The product is uint arithmetic, so a size
+        // rowOffsets needs at least size*size entries and columnOffsets at least size; e.g. size 3
+        // needs 9 and 3. Longer arrays pass the check. The product is uint arithmetic, so a size
         // above 65535 wraps and the bound for rowOffsets shrinks.
         var num1 = size * size;
         var num2 = size;
-        // Only an upper bound is checked here; the native call still receives size, not the array
-        // lengths.
-        if (rowOffsets.Length > num1)
+        // The native call receives size, not the array lengths, so shorter arrays must not reach it.
+        if (rowOffsets.Length < num1)
             throw new ArgumentOutOfRangeException(StringResources.GetString(1601110342), StringResources.GetString(1601110355));
-        if (columnOffsets.Length > num2)
+        if (columnOffsets.Length < num2)
             throw new ArgumentOutOfRangeException(StringResources.GetString(1601110431), StringResources.GetString(1601110500));
         return NativeMethods.a(settings.GetHandle(), rowOffsets, columnOffsets, size);
     }
