@@ -358,10 +358,10 @@ public sealed class NameRecord : BaseProcessor
 		int contextRetained = headerFlags.GetFlag(StringResources.GetString(1601140696));
 		if (!huffman && contextRetained == 1)
 		{
-			filter = filter.aaf();
+			filter = writer.genericContexts.aaf();
 			if (refinementAggregate == 1)
 			{
-				refinementFilter = refinementFilter.aaf();
+				refinementFilter = writer.refinementContexts.aaf();
 			}
 		}
 		provider.ConsumeRemainingBits();
