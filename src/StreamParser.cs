@@ -208,6 +208,9 @@ public sealed partial class StreamParser
                     flag = true;
                     continue;
                 case 62:
+                // Any other type, e.g. a profile or table segment, has its data skipped like an
+                // extension segment's.
+                default:
                     segment = new PendingItemWorker(this);
                     segment.SetHandler(header);
                     break;
