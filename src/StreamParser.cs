@@ -499,7 +499,7 @@ public sealed partial class StreamParser
 
     public Entry GetPageEntry(int page)
     {
-        return FindBlockByOffset(1).GetTiming();
+        return FindBlockByOffset(page).GetTiming();
     }
 
     public bool IsPageCountKnown()
