@@ -53,9 +53,11 @@ internal sealed class IntervalList : List<Interval>
         for (int num = base.Count - 1; num >= 0; num--)
         {
             Interval interval = base[num];
-            // Negative ends count from end: with end 10, -1 becomes 10 and -3 becomes 8.
+            // Negative ends count from end: with end 10, -1 becomes 10 and -3 becomes 8. They are
+            // written back at once, so an interval that needs no clipping keeps them too.
             NormalizeIndex(ref interval.nx, end);
             NormalizeIndex(ref interval.b, end);
+            base[num] = interval;
             if (interval.nx < interval.b)
             {
                 if (interval.b < start || end < interval.nx)
