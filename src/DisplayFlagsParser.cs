@@ -10,7 +10,7 @@ public sealed class DisplayFlagsParser : FlagsParserBase
         this.flagValues[StringResources.GetString(1601142254)] = (value >> 3 & 1);
         if (StreamParser.Verbose)
         {
-            Console.WriteLine(this.flagValues);
+            Console.WriteLine(string.Concat(this.flagValues));
         }
     }
 }

@@ -200,7 +200,7 @@ public sealed class BitPairWriter : FlagsParserBase
         flagValues[StringResources.GetString(1601138688)] = value & 1;
         flagValues[StringResources.GetString(1601138707)] = value >> 1 & 3;
         if (StreamParser.Verbose)
-            Console.WriteLine(flagValues);
+            Console.WriteLine(string.Concat(flagValues));
     }
 }
 
