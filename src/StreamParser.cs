@@ -208,6 +208,9 @@ public sealed partial class StreamParser
                     flag = true;
                     continue;
                 case 62:
+                // Any other type, e.g. a profile or table segment, has its data skipped like an
+                // extension segment's.
+                default:
                     segment = new PendingItemWorker(this);
                     segment.SetHandler(header);
                     break;
@@ -496,7 +499,7 @@ public sealed partial class StreamParser
 
     public Entry GetPageEntry(int page)
     {
-        return FindBlockByOffset(1).GetTiming();
+        return FindBlockByOffset(page).GetTiming();
     }
 
     public bool IsPageCountKnown()
