@@ -1,8 +1,8 @@
 using System;
 
 /// <summary>
-/// The arithmetic (MQ) decoder over the parser's reader, with its integer, symbol id and region
-/// contexts. The arithmetic decoding itself is not part of this source, so every operation throws.
+/// The arithmetic (MQ) decoder over the parser's reader, with its integer and symbol id contexts.
+/// The arithmetic decoding itself is not part of this source, so every operation throws.
 /// </summary>
 public sealed class BlockDecoder
 {
@@ -23,14 +23,6 @@ public sealed class BlockDecoder
     public Filter o;
 
     public Filter s;
-
-    /// <summary>
-    /// The generic and refinement region contexts, set up by a(template, previous) and b(template,
-    /// previous) and updated while decoding.
-    /// </summary>
-    public Filter genericContexts;
-
-    public Filter refinementContexts;
 
     public BlockDecoder(BitReader reader)
     {

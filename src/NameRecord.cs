@@ -358,10 +358,10 @@ public sealed class NameRecord : BaseProcessor
 		int contextRetained = headerFlags.GetFlag(StringResources.GetString(1601140696));
 		if (!huffman && contextRetained == 1)
 		{
-			filter = writer.genericContexts.aaf();
+			filter = filter.aaf();
 			if (refinementAggregate == 1)
 			{
-				refinementFilter = writer.refinementContexts.aaf();
+				refinementFilter = refinementFilter.aaf();
 			}
 		}
 		provider.ConsumeRemainingBits();
