@@ -20,7 +20,7 @@ public sealed class BitReader2 : FlagsParserBase
         flagValues[StringResources.GetString(1601140229)] = value >> 12 & 1;
         if (StreamParser.Verbose)
         {
-            Console.WriteLine(flagValues);
+            Console.WriteLine(string.Concat(flagValues));
         }
     }
 }

@@ -13,7 +13,7 @@ public sealed class Gc : FlagsParserBase
         flagValues[a] = value & 7;
         if (StreamParser.Verbose)
         {
-            Console.WriteLine(flagValues);
+            Console.WriteLine(string.Concat(flagValues));
         }
     }
 }

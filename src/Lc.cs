@@ -19,7 +19,7 @@ public sealed class Lc : FlagsParserBase
         flagValues[StringResources.GetString(1601140154)] = value >> 15 & 1;
         if (StreamParser.Verbose)
         {
-            Console.WriteLine(flagValues);
+            Console.WriteLine(string.Concat(flagValues));
         }
     }
 }

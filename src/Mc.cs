@@ -18,7 +18,7 @@ public sealed class Mc : FlagsParserBase
         flagValues[StringResources.GetString(1601139723)] = value >> 14 & 1;
         if (StreamParser.Verbose)
         {
-            Console.WriteLine(flagValues);
+            Console.WriteLine(string.Concat(flagValues));
         }
     }
 }

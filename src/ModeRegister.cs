@@ -11,7 +11,7 @@ public sealed class ModeRegister : FlagsParserBase
         flagValues[HighBitsKey] = value >> 3 & 3;
         if (StreamParser.Verbose)
         {
-            System.Console.WriteLine(flagValues);
+            System.Console.WriteLine(string.Concat(flagValues));
         }
     }
 }
