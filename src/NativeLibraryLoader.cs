@@ -156,13 +156,6 @@ internal sealed class NativeLibraryLoader
                     return;
                 }
 
-                searchPath = Path.GetFullPath(Directory.GetCurrentDirectory());
-
-                if (Initialize(fileNamePattern, searchPath, archInfo) != IntPtr.Zero)
-                {
-                    return;
-                }
-
                 var sb = new StringBuilder();
                 sb.Append(StringResources.GetString(1601111665) + fileNamePattern + StringResources.GetString(1601111630) + archInfo.GetPreferredName() + StringResources.GetString(1601130967));
 
@@ -176,6 +169,7 @@ internal sealed class NativeLibraryLoader
         }
         catch (Exception)
         {
+            throw;
         }
     }
 
