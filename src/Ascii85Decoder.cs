@@ -4,7 +4,7 @@ using System.IO;
 
 internal static class Ascii85Decoder
 {
-    private static readonly uint[] pows85;
+    private static readonly uint[] pows85 = { 85u * 85 * 85 * 85, 85u * 85 * 85, 85u * 85, 85u, 1u };
 
     public static byte[] Decode(string s)
     {
