@@ -57,5 +57,9 @@ internal sealed class ChainedCipher : KeyDerivedCipher
             offset += read;
             remaining -= read;
         }
+        if (remaining > 0)
+        {
+            throw new EndOfStreamException();
+        }
     }
 }
