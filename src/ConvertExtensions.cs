@@ -228,7 +228,7 @@ internal static partial class ConvertExtensions
     }
 
     [System.Diagnostics.DebuggerStepThrough()]
-    public static string DateTimeOffsetToText(this DateTimeOffset value) => value.ToString(NumberFormatInfo.InvariantInfo);
+    public static string DateTimeOffsetToText(this DateTimeOffset value) => value.ToString(DateTimeFormatInfo.InvariantInfo);
 
     [System.Diagnostics.DebuggerStepThrough()]
     public static string IntToText(this int value) => value.ToString(NumberFormatInfo.InvariantInfo);
@@ -452,7 +452,7 @@ internal static partial class ConvertExtensions
                         if ((current >= '0' && current <= '9') || current == '-' || current == '+' || current == '.')
                         {
                             bool nonZero = current > '0' && current <= '9';
-                            bool seenDot = false;
+                            bool seenDot = current == '.';
                             while (++index < length)
                             {
                                 current = text[index];
@@ -656,9 +656,10 @@ internal static partial class ConvertExtensions
             number = (number - 1) / 26;
         }
 
-        // Letters are stored in the order they are computed, with the lowest place first, and are
-        // not reversed.
-        return new string(letters, 0, ++i);
+        // Letters are computed with the lowest place first, so they are reversed to put the highest
+        // place first.
+        Array.Reverse(letters, 0, ++i);
+        return new string(letters, 0, i);
     }
 
     public static string ToHexPair(this byte value, bool upperCase) => HexPairEncoder.GetHexPair(value, upperCase);
