@@ -21,7 +21,9 @@ static class XxteaCipher
         uint[] work = new uint[ inpLen / 4 ];
         XxteaCipher.ToUInt32Array( inp, pos, inpLen, work, 0 );
         uint[] fillBuff = new uint[ 4 ];
-        XxteaCipher.ToUInt32Array( key, 0, key.Length, fillBuff, 0 );
+        byte[] fullKey = new byte[ 16 ];
+        Buffer.BlockCopy( key, 0, fullKey, 0, key.Length );
+        XxteaCipher.ToUInt32Array( fullKey, 0, fullKey.Length, fillBuff, 0 );
         XxteaCipher.EncryptBlock( work, fillBuff );
         XxteaCipher.ToByteArray( work, 0, work.Length, inp, pos );
     }
