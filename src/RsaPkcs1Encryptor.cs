@@ -36,10 +36,19 @@ internal sealed partial class RsaPkcs1Encryptor : CipherBase, IDisposable
         // Each native result is passed through NativeCrypto.a, so a failure surfaces as an
         // exception from the constructor.
         NativeCrypto.a(NativeCrypto.a(out this.Context, StringResources.GetString(1601134007), 0u));
-        string keyType;
-        byte[] keyBlob = this.GetKeyBlob(b, out keyType);
-        // The key is imported only after the context exists; Create catches any failure here.
-        NativeCrypto.a(NativeCrypto.a(this.Context, IntPtr.Zero, keyType, IntPtr.Zero, out this.KeyHandle, keyBlob, keyBlob.Length, 64u));
+        // The key is imported only after the context exists; a failure here releases the context
+        // before Create catches it.
+        try
+        {
+            string keyType;
+            byte[] keyBlob = this.GetKeyBlob(b, out keyType);
+            NativeCrypto.a(NativeCrypto.a(this.Context, IntPtr.Zero, keyType, IntPtr.Zero, out this.KeyHandle, keyBlob, keyBlob.Length, 64u));
+        }
+        catch
+        {
+            this.Dispose();
+            throw;
+        }
     }
 
     /// <summary>
