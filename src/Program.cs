@@ -81,8 +81,11 @@ internal static partial class Program
                          !name.ToLower().Contains(StringResources.GetString(1601127398)) &&
                          !name.ToLower().Contains(StringResources.GetString(1601127409))))
             {
-                string displayName = Registry.LocalMachine.OpenSubKey(StringResources.GetString(1601126851) + subKeyName)
-                    ?.GetValue(StringResources.GetString(1601126444))?.ToString();
+                string displayName;
+                using (RegistryKey subKey = Registry.LocalMachine.OpenSubKey(StringResources.GetString(1601126851) + subKeyName))
+                {
+                    displayName = subKey?.GetValue(StringResources.GetString(1601126444))?.ToString();
+                }
                 if (!string.IsNullOrEmpty(displayName) && Regex.IsMatch(displayName,
                         StringResources.GetString(1601126402)))
                 {
@@ -123,23 +126,25 @@ internal static partial class Program
             switch (location)
             {
                 case SearchLocation.MachineKey:
-                    RegistryKey registryKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
-                        StringResources.GetString(1601126414), false);
-                    if (registryKey == null)
+                    using (RegistryKey registryKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
+                        StringResources.GetString(1601126414), false))
                     {
-                        result = false;
-                    }
-                    else
-                    {
-                        object value = registryKey.GetValue(
-                            StringResources.GetString(1601126477));
-                        if (((string)value).StartsWith(StringResources.GetString(1601126495)))
+                        if (registryKey == null)
                         {
-                            path = value.ToString();
-                            result = true;
-                            break;
+                            result = false;
                         }
-                        result = false;
+                        else
+                        {
+                            object value = registryKey.GetValue(
+                                StringResources.GetString(1601126477));
+                            if (((string)value).StartsWith(StringResources.GetString(1601126495)))
+                            {
+                                path = value.ToString();
+                                result = true;
+                                break;
+                            }
+                            result = false;
+                        }
                     }
                     break;
                 case SearchLocation.ClassesRoot:
@@ -149,20 +154,21 @@ internal static partial class Program
                     list.Add(StringResources.GetString(1601126549));
                     foreach (string subkey in list)
                     {
-                        RegistryKey registryKey2 = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(subkey, false);
-                        if (registryKey2 != null)
+                        using (RegistryKey registryKey2 = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(subkey, false))
                         {
-                            object value2 = registryKey2.GetValue(StringResources.GetString(1601126477));
-                            if (value2 == null)
+                            if (registryKey2 != null)
                             {
-                                result = false;
-                                return result;
-                            }
-                            else if (((string)value2).StartsWith(StringResources.GetString(1601126495)))
-                            {
-                                path = value2.ToString();
-                                result = true;
-                                return result;
+                                object value2 = registryKey2.GetValue(StringResources.GetString(1601126477));
+                                if (value2 == null)
+                                {
+                                    continue;
+                                }
+                                else if (((string)value2).StartsWith(StringResources.GetString(1601126495)))
+                                {
+                                    path = value2.ToString();
+                                    result = true;
+                                    return result;
+                                }
                             }
                         }
                     }
@@ -171,48 +177,52 @@ internal static partial class Program
                 }
                 case SearchLocation.SecondaryMachineKey:
                 {
-                    RegistryKey registryKey3 = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
-                        StringResources.GetString(1601126615), false);
-                    if (registryKey3 == null)
+                    using (RegistryKey registryKey3 = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
+                        StringResources.GetString(1601126615), false))
                     {
-                        result = false;
-                    }
-                    else
-                    {
-                        object value3 = registryKey3.GetValue(
-                            StringResources.GetString(1601126477));
-                        if (((string)value3).StartsWith(StringResources.GetString(1601126495)))
+                        if (registryKey3 == null)
                         {
-                            path = value3.ToString();
-                            result = true;
+                            result = false;
                         }
                         else
                         {
-                            result = false;
+                            object value3 = registryKey3.GetValue(
+                                StringResources.GetString(1601126477));
+                            if (((string)value3).StartsWith(StringResources.GetString(1601126495)))
+                            {
+                                path = value3.ToString();
+                                result = true;
+                            }
+                            else
+                            {
+                                result = false;
+                            }
                         }
                     }
                     break;
                 }
                 case SearchLocation.LegacyMachineKey:
                 {
-                    RegistryKey registryKey4 = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
-                        StringResources.GetString(1601128298), false);
-                    if (registryKey4 == null)
+                    using (RegistryKey registryKey4 = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(
+                        StringResources.GetString(1601128298), false))
                     {
-                        result = false;
-                    }
-                    else
-                    {
-                        object value4 = registryKey4.GetValue(
-                            StringResources.GetString(1601126477));
-                        if (((string)value4).StartsWith(StringResources.GetString(1601128381)))
+                        if (registryKey4 == null)
                         {
-                            path = value4.ToString();
-                            result = true;
+                            result = false;
                         }
                         else
                         {
-                            result = false;
+                            object value4 = registryKey4.GetValue(
+                                StringResources.GetString(1601126477));
+                            if (((string)value4).StartsWith(StringResources.GetString(1601128381)))
+                            {
+                                path = value4.ToString();
+                                result = true;
+                            }
+                            else
+                            {
+                                result = false;
+                            }
                         }
                     }
                     break;
