@@ -56,6 +56,9 @@ internal sealed partial class ImageExtractor {
 		}
 		string resourceName = image.GetResourceName().ToString();
 		resourceName = resourceName.Replace('/', '_');
+		foreach (char invalidChar in System.IO.Path.GetInvalidFileNameChars()) {
+			resourceName = resourceName.Replace(invalidChar, '_');
+		}
 		string basePath = System.IO.Path.Combine(options.ExportPath, string.Format(StringResources.GetString(1601129631), pageNumber, resourceName, image.GetFilter()));
 		if ((image.GetImageKind() == StringResources.GetString(1601133550)) || (image.GetImageKind() == StringResources.GetString(1601128508))) {
 			if (image.GetBitsPerComponent() == 2) {

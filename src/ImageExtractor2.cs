@@ -181,9 +181,11 @@ internal sealed class ImageExtractor2
     {
         var stream = imageRef.stream;
         string fileExName;
-        // Slashes in the path would create subfolders, so they become underscores in the file
-        // name.
+        // Slashes and other characters a file name cannot hold would leave the folder, so they
+        // become underscores in the file name, as in the export.
         var fileName = imageRef.name.Replace('/', '_');
+        foreach (var invalidChar in Path.GetInvalidFileNameChars())
+            fileName = fileName.Replace(invalidChar, '_');
         fileExName = StringResources.GetString(1601128490);
 
         // Three candidate file types are tried in order; the first existing file wins, and none
