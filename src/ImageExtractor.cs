@@ -203,7 +203,15 @@ internal sealed partial class ImageExtractor {
 				header = string.Format(StringResources.GetString(1601128682), width, height);
 				extension = StringResources.GetString(1601128696);
 			} else {
-				header = string.Format(StringResources.GetString(1601129726), width, height, ((256 / pixelsPerByte) - 1));
+				// One byte a sample: the packed samples of each byte-aligned row are spread out.
+				int rowBytes = (((width * bitsPerComponent) + 7) / 8);
+				byte[] samples = new byte[width * height];
+				for (i = 0; i < samples.Length; i++) {
+					int bit = ((i % width) * bitsPerComponent);
+					samples[i] = (byte)((data[((i / width) * rowBytes) + (bit / 8)] >> ((8 - bitsPerComponent) - (bit % 8))) & ((1 << bitsPerComponent) - 1));
+				}
+				data = samples;
+				header = string.Format(StringResources.GetString(1601129726), width, height, ((1 << bitsPerComponent) - 1));
 				extension = StringResources.GetString(1601128605);
 			}
 		}

@@ -630,6 +630,15 @@ internal sealed class ImageInfo
 					{
 						header = string.Format(StringResources.GetString(1601128664), imageWidth, imageHeight);
 					}
+					// One byte a sample: the packed samples of each byte-aligned row are spread out.
+					int rowBytes = (imageWidth * bits + 7) / 8;
+					byte[] samples = new byte[imageWidth * imageHeight];
+					for (int i = 0; i < samples.Length; i++)
+					{
+						int bit = i % imageWidth * bits;
+						samples[i] = (byte)((data[i / imageWidth * rowBytes + bit / 8] >> (8 - bits - bit % 8)) & ((1 << bits) - 1));
+					}
+					data = samples;
 					extension = StringResources.GetString(1601128605);
 				}
 			}
