@@ -255,11 +255,22 @@ internal sealed class ImageExtractor2
             }
 
             var bytes = memoryStream.ToArray();
+            // The colour space follows the component count of the JPEG's frame header: 1 grey,
+            // 4 CMYK, else RGB.
+            var components = 3;
+            for (var index = 2; index + 9 < bytes.Length && bytes[index] == 0xFF; index += 2 + (bytes[index + 2] << 8 | bytes[index + 3]))
+            {
+                if (bytes[index + 1] >= 0xC0 && bytes[index + 1] <= 0xCF && bytes[index + 1] != 0xC4 && bytes[index + 1] != 0xC8 && bytes[index + 1] != 0xCC)
+                {
+                    components = bytes[index + 9];
+                    break;
+                }
+            }
             // The stream now holds DCT data, so the filter, colour space and length are rewritten
             // and old decode parameters dropped.
             stream.SetData(bytes, false);
             stream.Put(PdfName.Filter, PdfName.Dctdecode);
-            stream.Put(PdfName.Colorspace, PdfName.Devicergb);
+            stream.Put(PdfName.Colorspace, components == 1 ? PdfName.Devicegray : components == 4 ? PdfName.Devicecmyk : PdfName.Devicergb);
             stream.Put(PdfName.Bitspercomponent, new PdfNumber(8));
             stream.Put(PdfName.LENGTH, new PdfNumber(bytes.Length));
             stream.Remove(PdfName.Decodeparms);
