@@ -107,7 +107,7 @@ internal sealed class ImageExtractor2
                             {
                                 if (!processFormXObject)
                                     continue;
-                                FindImages(prStream, imageList, true, newPath);
+                                FindImages(PdfReader.GetPdfObject(keyValuePair2.Value) as PdfDictionary, imageList, true, newPath);
                                 continue;
                             }
 
