@@ -873,7 +873,8 @@ internal sealed class ImageInfo
 				if (PdfName.Iccbased.Equals(baseArray.GetAsName(0)) && baseArray.Size == 2)
 				{
 					PrStream iccStream = baseArray.GetDirectObject(1) as PrStream;
-					info.SetColorSpace(iccStream.GetAsName(PdfName.Alternate) ?? PdfName.Devicergb);
+					info.SetBaseColorSpace(iccStream.GetAsName(PdfName.Alternate) ?? PdfName.Devicergb);
+					info.SetColorSpace(PdfName.Devicegray);
 					info.SetIccProfile(PdfReader.GetStreamBytes(iccStream));
 				}
 				else
