@@ -630,6 +630,15 @@ internal sealed class ImageInfo
 					{
 						header = string.Format(StringResources.GetString(1601128664), imageWidth, imageHeight);
 					}
+					// One byte a sample: the packed samples of each byte-aligned row are spread out.
+					int rowBytes = (imageWidth * bits + 7) / 8;
+					byte[] samples = new byte[imageWidth * imageHeight];
+					for (int i = 0; i < samples.Length; i++)
+					{
+						int bit = i % imageWidth * bits;
+						samples[i] = (byte)((data[i / imageWidth * rowBytes + bit / 8] >> (8 - bits - bit % 8)) & ((1 << bits) - 1));
+					}
+					data = samples;
 					extension = StringResources.GetString(1601128605);
 				}
 			}
@@ -864,7 +873,8 @@ internal sealed class ImageInfo
 				if (PdfName.Iccbased.Equals(baseArray.GetAsName(0)) && baseArray.Size == 2)
 				{
 					PrStream iccStream = baseArray.GetDirectObject(1) as PrStream;
-					info.SetColorSpace(iccStream.GetAsName(PdfName.Alternate) ?? PdfName.Devicergb);
+					info.SetBaseColorSpace(iccStream.GetAsName(PdfName.Alternate) ?? PdfName.Devicergb);
+					info.SetColorSpace(PdfName.Devicegray);
 					info.SetIccProfile(PdfReader.GetStreamBytes(iccStream));
 				}
 				else
