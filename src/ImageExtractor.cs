@@ -55,10 +55,7 @@ internal sealed partial class ImageExtractor {
 			throw new System.Exception(image.GetErrorMessage());
 		}
 		string resourceName = image.GetResourceName().ToString();
-		resourceName = resourceName.Replace('/', '_');
-		foreach (char invalidChar in System.IO.Path.GetInvalidFileNameChars()) {
-			resourceName = resourceName.Replace(invalidChar, '_');
-		}
+		resourceName = ImageInfo.ToFileName(resourceName.Replace('/', '_'));
 		string basePath = System.IO.Path.Combine(options.ExportPath, string.Format(StringResources.GetString(1601129631), pageNumber, resourceName, image.GetFilter()));
 		if ((image.GetImageKind() == StringResources.GetString(1601133550)) || (image.GetImageKind() == StringResources.GetString(1601128508))) {
 			if (image.GetBitsPerComponent() == 2) {
@@ -203,14 +200,7 @@ internal sealed partial class ImageExtractor {
 				header = string.Format(StringResources.GetString(1601128682), width, height);
 				extension = StringResources.GetString(1601128696);
 			} else {
-				// One byte a sample: the packed samples of each byte-aligned row are spread out.
-				int rowBytes = (((width * bitsPerComponent) + 7) / 8);
-				byte[] samples = new byte[width * height];
-				for (i = 0; i < samples.Length; i++) {
-					int bit = ((i % width) * bitsPerComponent);
-					samples[i] = (byte)((data[((i / width) * rowBytes) + (bit / 8)] >> ((8 - bitsPerComponent) - (bit % 8))) & ((1 << bitsPerComponent) - 1));
-				}
-				data = samples;
+				data = ImageInfo.UnpackSamples(data, width, height, bitsPerComponent);
 				header = string.Format(StringResources.GetString(1601129726), width, height, ((1 << bitsPerComponent) - 1));
 				extension = StringResources.GetString(1601128605);
 			}

@@ -183,9 +183,7 @@ internal sealed class ImageExtractor2
         string fileExName;
         // Slashes and other characters a file name cannot hold would leave the folder, so they
         // become underscores in the file name, as in the export.
-        var fileName = imageRef.name.Replace('/', '_');
-        foreach (var invalidChar in Path.GetInvalidFileNameChars())
-            fileName = fileName.Replace(invalidChar, '_');
+        var fileName = ImageInfo.ToFileName(imageRef.name.Replace('/', '_'));
         fileExName = StringResources.GetString(1601128490);
 
         // Three candidate file types are tried in order; the first existing file wins, and none
@@ -255,17 +253,8 @@ internal sealed class ImageExtractor2
             }
 
             var bytes = memoryStream.ToArray();
-            // The colour space follows the component count of the JPEG's frame header: 1 grey,
-            // 4 CMYK, else RGB.
-            var components = 3;
-            for (var index = 2; index + 9 < bytes.Length && bytes[index] == 0xFF; index += 2 + (bytes[index + 2] << 8 | bytes[index + 3]))
-            {
-                if (bytes[index + 1] >= 0xC0 && bytes[index + 1] <= 0xCF && bytes[index + 1] != 0xC4 && bytes[index + 1] != 0xC8 && bytes[index + 1] != 0xCC)
-                {
-                    components = bytes[index + 9];
-                    break;
-                }
-            }
+            // The colour space follows the JPEG's component count: 1 grey, 4 CMYK, else RGB.
+            var components = new iTextSharp.text.Jpeg(bytes).Colorspace;
             // The stream now holds DCT data, so the filter, colour space and length are rewritten
             // and old decode parameters dropped.
             stream.SetData(bytes, false);

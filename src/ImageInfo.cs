@@ -505,11 +505,7 @@ internal sealed class ImageInfo
 				if (maskData != null)
 				{
 					string text2 = info.GetResourceName().ToString();
-					text2 = text2.Replace('/', '_');
-					foreach (char invalidChar in Path.GetInvalidFileNameChars())
-					{
-						text2 = text2.Replace(invalidChar, '_');
-					}
+					text2 = ToFileName(text2.Replace('/', '_'));
 					string exportPath = Path.Combine(options.ExportPath, string.Format(StringResources.GetString(1601128520), index, text2));
 					this.SaveRawImage(maskInfo.GetWidth(), maskInfo.GetHeight(), maskInfo.GetBitsPerComponent(), maskData, exportPath);
 				}
@@ -630,15 +626,7 @@ internal sealed class ImageInfo
 					{
 						header = string.Format(StringResources.GetString(1601128664), imageWidth, imageHeight);
 					}
-					// One byte a sample: the packed samples of each byte-aligned row are spread out.
-					int rowBytes = (imageWidth * bits + 7) / 8;
-					byte[] samples = new byte[imageWidth * imageHeight];
-					for (int i = 0; i < samples.Length; i++)
-					{
-						int bit = i % imageWidth * bits;
-						samples[i] = (byte)((data[i / imageWidth * rowBytes + bit / 8] >> (8 - bits - bit % 8)) & ((1 << bits) - 1));
-					}
-					data = samples;
+					data = UnpackSamples(data, imageWidth, imageHeight, bits);
 					extension = StringResources.GetString(1601128605);
 				}
 			}
@@ -660,6 +648,30 @@ internal sealed class ImageInfo
 		{
 		}
 		return result;
+	}
+
+	// Characters a file name cannot hold become underscores, so a resource name stays one file in
+	// the export folder.
+	internal static string ToFileName(string name)
+	{
+		foreach (char invalidChar in Path.GetInvalidFileNameChars())
+		{
+			name = name.Replace(invalidChar, '_');
+		}
+		return name;
+	}
+
+	// One byte a sample: the packed samples of each byte-aligned row are spread out.
+	internal static byte[] UnpackSamples(byte[] data, int width, int height, int bits)
+	{
+		int rowBytes = (width * bits + 7) / 8;
+		byte[] samples = new byte[width * height];
+		for (int i = 0; i < samples.Length; i++)
+		{
+			int bit = i % width * bits;
+			samples[i] = (byte)((data[i / width * rowBytes + bit / 8] >> (8 - bits - bit % 8)) & ((1 << bits) - 1));
+		}
+		return samples;
 	}
 
 	private void InvertBytes(byte[] data)
