@@ -12,64 +12,64 @@ public sealed class ImageHandle : DisposableHandle
 
     public uint GetAlignment( ) {
         ThrowIfDisposed( );
-        return NativeMethods.tx(GetHandle( ));
+        return NativeMethods.GetImageX0(GetHandle( ));
     }
 
     public void SetAlignment( uint value ) {
         ThrowIfDisposed( );
-        NativeMethods.k(GetHandle( ), value);
+        NativeMethods.SetImageX0(GetHandle( ), value);
     }
 
     public uint OwnsHandle( ) {
         ThrowIfDisposed( );
-        return NativeMethods.uh(GetHandle( ));
+        return NativeMethods.GetImageX1(GetHandle( ));
     }
 
     public void SetThreshold( uint value ) {
         ThrowIfDisposed( );
-        NativeMethods.m(GetHandle( ), value);
+        NativeMethods.SetImageX1(GetHandle( ), value);
     }
 
     public uint GetBrightness( ) {
         ThrowIfDisposed( );
-        return NativeMethods.tz(GetHandle( ));
+        return NativeMethods.GetImageY0(GetHandle( ));
     }
 
     public void SetBrightness( uint value ) {
         ThrowIfDisposed( );
-        NativeMethods.l(GetHandle( ), value);
+        NativeMethods.SetImageY0(GetHandle( ), value);
     }
 
     public uint GetContrast( ) {
         ThrowIfDisposed( );
-        return NativeMethods.ui(GetHandle( ));
+        return NativeMethods.GetImageY1(GetHandle( ));
     }
 
     public void SetContrast( uint value ) {
         ThrowIfDisposed( );
-        NativeMethods.n(GetHandle( ), value);
+        NativeMethods.SetImageY1(GetHandle( ), value);
     }
 
     public uint GetGamma( ) {
         ThrowIfDisposed( );
-        return NativeMethods.uj(GetHandle( ));
+        return NativeMethods.GetImageComponentCount(GetHandle( ));
     }
 
     public FrameInfo GetInfo( ) {
         ThrowIfDisposed( );
-        return NativeMethods.sj(GetHandle( ));
+        return NativeMethods.GetImageColorSpace(GetHandle( ));
     }
 
     public void SetInfo( FrameInfo info ) {
         ThrowIfDisposed( );
-        NativeMethods.a(GetHandle( ), info);
+        NativeMethods.SetImageColorSpace(GetHandle( ), info);
     }
 
     public ImageInfo2[] GetChildren( ) {
         ThrowIfDisposed( );
         List<ImageInfo2> filters = new List<ImageInfo2>();
         for ( int i = 0; true; i++ ) {
-            IntPtr childPtr = NativeMethods.sl(GetHandle( ), (uint)i);
+            IntPtr childPtr = NativeMethods.GetImageComponent(GetHandle( ), (uint)i);
             if ( childPtr == IntPtr.Zero ) {
                 break;
             }
@@ -80,8 +80,8 @@ public sealed class ImageHandle : DisposableHandle
 
     public byte[] GetRawData( ) {
         ThrowIfDisposed( );
-        uint size = NativeMethods.uk(GetHandle( ));
-        IntPtr initialization = NativeMethods.sr(GetHandle( ));
+        uint size = NativeMethods.GetImageIccProfileLen(GetHandle( ));
+        IntPtr initialization = NativeMethods.GetImageIccProfileBuf(GetHandle( ));
         if ( initialization == IntPtr.Zero || size == 0 ) {
             return null;
         }
@@ -97,15 +97,15 @@ public sealed class ImageHandle : DisposableHandle
         uint imageHeight;
         uint samplesPerPixel;
         uint bitsPerSample;
-        if ( NativeMethods.a(GetHandle( ), false, out pImage, out imageWidth, out imageHeight, out samplesPerPixel, out bitsPerSample) != 0 ) {
+        if ( NativeMethods.GetImagePixels(GetHandle( ), false, out pImage, out imageWidth, out imageHeight, out samplesPerPixel, out bitsPerSample) != 0 ) {
             if ( pImage != IntPtr.Zero ) {
-                NativeMethods.tw( pImage );
+                NativeMethods.Free( pImage );
             }
             throw new NotSupportedException( StringResources.GetString(1601110874) );
         }
         if ( samplesPerPixel != 3 && samplesPerPixel != 1 ) {
             if ( pImage != IntPtr.Zero ) {
-                NativeMethods.tw( pImage );
+                NativeMethods.Free( pImage );
             }
             throw new NotSupportedException( StringResources.GetString(1601110874) );
         }
@@ -168,7 +168,7 @@ public sealed class ImageHandle : DisposableHandle
         }
         finally {
             if ( pImage != IntPtr.Zero ) {
-                NativeMethods.tw( pImage );
+                NativeMethods.Free( pImage );
             }
             if ( bitmap != null && bd != null ) {
                 bitmap.UnlockBits( bd );
@@ -182,6 +182,6 @@ public sealed class ImageHandle : DisposableHandle
         if ( GetHandle( ) == IntPtr.Zero ) {
             return;
         }
-        NativeMethods.to(GetHandle( ));
+        NativeMethods.DestroyImage(GetHandle( ));
     }
 }

@@ -9,67 +9,67 @@ public sealed class ImageInfo2 : DisposableHandle {
 
     public ushort IsDisposed( ) {
       ThrowIfDisposed( );
-    return NativeMethods.ss(GetHandle( ));
+    return NativeMethods.GetComponentAlpha(GetHandle( ));
   }
 
     public uint GetWidth( ) {
       ThrowIfDisposed( );
-    return NativeMethods.uu(GetHandle( ));
+    return NativeMethods.GetComponentBpp(GetHandle( ));
   }
 
     public IntPtr GetDataPointer( ) {
       ThrowIfDisposed( );
-    return NativeMethods.sx(GetHandle( ));
+    return NativeMethods.GetComponentData(GetHandle( ));
   }
 
     public uint OwnsHandle( ) {
       ThrowIfDisposed( );
-    return NativeMethods.uv(GetHandle( ));
+    return NativeMethods.GetComponentDx(GetHandle( ));
   }
 
     public uint GetPlanes( ) {
       ThrowIfDisposed( );
-    return NativeMethods.uw(GetHandle( ));
+    return NativeMethods.GetComponentDy(GetHandle( ));
   }
 
     public uint GetRowBytes( ) {
       ThrowIfDisposed( );
-    return NativeMethods.ux(GetHandle( ));
+    return NativeMethods.GetComponentFactor(GetHandle( ));
   }
 
     public uint GetFrameIndex( ) {
       ThrowIfDisposed( );
-    return NativeMethods.uy(GetHandle( ));
+    return NativeMethods.GetComponentH(GetHandle( ));
   }
 
     public uint GetCompression( ) {
       ThrowIfDisposed( );
-    return NativeMethods.uz(GetHandle( ));
+    return NativeMethods.GetComponentPrec(GetHandle( ));
   }
 
     public uint GetResolutionX( ) {
       ThrowIfDisposed( );
-    return NativeMethods.vr(GetHandle( ));
+    return NativeMethods.GetComponentResnoDecoded(GetHandle( ));
   }
 
     public bool IsValid() {
       ThrowIfDisposed( );
-    return NativeMethods.vs(GetHandle( )) == 1;
+    return NativeMethods.GetComponentSgnd(GetHandle( )) == 1;
   }
 
     public uint GetResolutionY() {
       ThrowIfDisposed( );
-    return NativeMethods.vt(GetHandle( ));
+    return NativeMethods.GetComponentW(GetHandle( ));
   }
 
     public uint GetOrientation() {
       ThrowIfDisposed( );
-    return NativeMethods.vu(GetHandle( ));
+    return NativeMethods.GetComponentX0(GetHandle( ));
   }
 
     public uint GetPageCount() {
       ThrowIfDisposed( );
-    return NativeMethods.J(GetHandle( ));
+    return NativeMethods.GetComponentY0(GetHandle( ));
   }
 
     protected override void OnNativeDispose() {

@@ -208,7 +208,7 @@ public static class NativeWrapper
 {
     private static Encoding encoding = Encoding.UTF8;
 
-    public static SafeNativeHandle CreateHandle(ImageType options) => new SafeNativeHandle(NativeMethods.a(options));
+    public static SafeNativeHandle CreateHandle(ImageType options) => new SafeNativeHandle(NativeMethods.CreateCompressor(options));
 
     /// <summary>
     /// Every wrapper below checks its arguments for null first and for disposal second, before any
@@ -225,7 +225,7 @@ public static class NativeWrapper
         context.ThrowIfDisposed();
         image.ThrowIfDisposed();
         pix.ThrowIfDisposed();
-        return NativeMethods.b(context.GetHandle(), image.GetHandle(), pix.GetHandle());
+        return NativeMethods.StartCompress(context.GetHandle(), image.GetHandle(), pix.GetHandle());
     }
 
     public static bool CheckPair(SafeNativeHandle context, DecoderContext pix)
@@ -236,7 +236,7 @@ public static class NativeWrapper
             throw new ArgumentNullException(StringResources.GetString(1601111001));
         context.ThrowIfDisposed();
         pix.ThrowIfDisposed();
-        return NativeMethods.a(context.GetHandle(), pix.GetHandle());
+        return NativeMethods.Encode(context.GetHandle(), pix.GetHandle());
     }
 
     public static bool CheckPairAlt(SafeNativeHandle context, DecoderContext pix)
@@ -247,7 +247,7 @@ public static class NativeWrapper
             throw new ArgumentNullException(StringResources.GetString(1601110579));
         context.ThrowIfDisposed();
         pix.ThrowIfDisposed();
-        return NativeMethods.b(context.GetHandle(), pix.GetHandle());
+        return NativeMethods.EndCompress(context.GetHandle(), pix.GetHandle());
     }
 
     public static void Release(NativeSettingsHandle settings)
@@ -255,7 +255,7 @@ public static class NativeWrapper
         if (settings == null)
             throw new ArgumentNullException(StringResources.GetString(1601110584));
         settings.ThrowIfDisposed();
-        NativeMethods.si(settings.GetHandle());
+        NativeMethods.SetDefaultEncoderParameters(settings.GetHandle());
     }
 
     public static bool CheckHandleTriple(SafeNativeHandle context, NativeSettingsHandle settings, ImageHandle image)
@@ -269,10 +269,10 @@ public static class NativeWrapper
         context.ThrowIfDisposed();
         settings.ThrowIfDisposed();
         image.ThrowIfDisposed();
-        return NativeMethods.a(context.GetHandle(), settings.GetHandle(), image.GetHandle());
+        return NativeMethods.SetupEncoder(context.GetHandle(), settings.GetHandle(), image.GetHandle());
     }
 
-    public static SafeNativeHandle CreateAlt(ImageType options) => new SafeNativeHandle(NativeMethods.b(options));
+    public static SafeNativeHandle CreateAlt(ImageType options) => new SafeNativeHandle(NativeMethods.CreateDecompressor(options));
 
     public static bool CheckMixedTriple(SafeNativeHandle context, DecoderContext pix, ImageHandle image)
     {
@@ -285,7 +285,7 @@ public static class NativeWrapper
         context.ThrowIfDisposed();
         pix.ThrowIfDisposed();
         image.ThrowIfDisposed();
-        return NativeMethods.c(context.GetHandle(), pix.GetHandle(), image.GetHandle());
+        return NativeMethods.Decode(context.GetHandle(), pix.GetHandle(), image.GetHandle());
     }
 
     public static bool CheckPairCompact(SafeNativeHandle context, DecoderContext pix)
@@ -296,7 +296,7 @@ public static class NativeWrapper
             throw new ArgumentNullException(StringResources.GetString(1601110608));
         context.ThrowIfDisposed();
         pix.ThrowIfDisposed();
-        return NativeMethods.c(context.GetHandle(), pix.GetHandle());
+        return NativeMethods.EndDecompress(context.GetHandle(), pix.GetHandle());
     }
 
     /// <summary>
@@ -310,7 +310,7 @@ public static class NativeWrapper
             throw new ArgumentNullException(StringResources.GetString(1601110698));
         pix.ThrowIfDisposed();
         context.ThrowIfDisposed();
-        var found = NativeMethods.a(pix.GetHandle(), context.GetHandle(), out var handle);
+        var found = NativeMethods.ReadHeader(pix.GetHandle(), context.GetHandle(), out var handle);
         image = found ? new ImageHandle(handle) : null;
         return found;
     }
@@ -323,7 +323,7 @@ public static class NativeWrapper
             throw new ArgumentNullException(StringResources.GetString(1601110716));
         context.ThrowIfDisposed();
         image.ThrowIfDisposed();
-        return NativeMethods.a(context.GetHandle(), image.GetHandle(), first, second, third, fourth);
+        return NativeMethods.SetDecodeArea(context.GetHandle(), image.GetHandle(), first, second, third, fourth);
     }
 
     public static void Free(NativeSettings settings)
@@ -331,7 +331,7 @@ public static class NativeWrapper
         if (settings == null)
             throw new ArgumentNullException(StringResources.GetString(1601110665));
         settings.ThrowIfDisposed();
-        NativeMethods.th(settings.GetHandle());
+        NativeMethods.SetDefaultDecoderParameters(settings.GetHandle());
     }
 
     public static bool CheckWithOd(SafeNativeHandle context, NativeSettings settings)
@@ -342,7 +342,7 @@ public static class NativeWrapper
             throw new ArgumentNullException(StringResources.GetString(1601110755));
         context.ThrowIfDisposed();
         settings.ThrowIfDisposed();
-        return NativeMethods.d(context.GetHandle(), settings.GetHandle());
+        return NativeMethods.SetupDecoder(context.GetHandle(), settings.GetHandle());
     }
 
     public static bool SetStatus(SafeNativeHandle context, int status)
@@ -350,7 +350,7 @@ public static class NativeWrapper
         if (context == null)
             throw new ArgumentNullException(StringResources.GetString(1601110760));
         context.ThrowIfDisposed();
-        return NativeMethods.sm(context.GetHandle(), status);
+        return NativeMethods.SetThreads(context.GetHandle(), status);
     }
 
     /// <summary>
@@ -365,12 +365,12 @@ public static class NativeWrapper
             throw new ArgumentNullException(StringResources.GetString(1601110722));
         context.ThrowIfDisposed();
         pix.ThrowIfDisposed();
-        return NativeMethods.a(context.GetHandle(), (uint) index, data, length, pix.GetHandle());
+        return NativeMethods.WriteTile(context.GetHandle(), (uint) index, data, length, pix.GetHandle());
     }
 
-    public static string GetDefaultText() => Md.a(NativeMethods.d(), true);
+    public static string GetDefaultText() => Md.a(NativeMethods.GetVersion(), true);
 
-    public static string GetAltText() => Md.a(NativeMethods.f(), true);
+    public static string GetAltText() => Md.a(NativeMethods.GetLibraryVersion(), true);
 
     public static Encoding GetEncoding() => NativeWrapper.encoding;
 
@@ -390,7 +390,7 @@ public static class NativeWrapper
         if (callback == null)
             throw new ArgumentNullException(StringResources.GetString(1601110740));
         context.ThrowIfDisposed();
-        NativeMethods.vh(context.GetHandle(), callback.FunctionPointer(), userData);
+        NativeMethods.SetInfoHandler(context.GetHandle(), callback.FunctionPointer(), userData);
     }
 
     public static void UnbindCallback(SafeNativeHandle context, DelegatePointer<Ad> callback, nint userData)
@@ -400,7 +400,7 @@ public static class NativeWrapper
         if (callback == null)
             throw new ArgumentNullException(StringResources.GetString(1601110318));
         context.ThrowIfDisposed();
-        NativeMethods.vj(context.GetHandle(), callback.FunctionPointer(), userData);
+        NativeMethods.SetErrorHandler(context.GetHandle(), callback.FunctionPointer(), userData);
     }
 
     public static void BindCallbackDirect(SafeNativeHandle context, DelegatePointer<Ad> callback, nint userData)
@@ -410,7 +410,7 @@ public static class NativeWrapper
         if (callback == null)
             throw new ArgumentNullException(StringResources.GetString(1601110272));
         context.ThrowIfDisposed();
-        NativeMethods.vi(context.GetHandle(), callback.FunctionPointer(), userData);
+        NativeMethods.SetWarningHandler(context.GetHandle(), callback.FunctionPointer(), userData);
     }
 
     /// <summary>
@@ -425,7 +425,7 @@ public static class NativeWrapper
         foreach (var t in handles)
             t.ThrowIfDisposed();
         var nints = handles.Select(t => t.GetHandle()).ToArray();
-        var nint = NativeMethods.a(count, nints, (uint) nints.Length, info);
+        var nint = NativeMethods.CreateImage(count, nints, (uint) nints.Length, info);
         return nint == IntPtr.Zero ? null : new ImageHandle(nint);
     }
 
@@ -439,13 +439,13 @@ public static class NativeWrapper
         foreach (var t in handles)
             t.ThrowIfDisposed();
         var nints = handles.Select(t => t.GetHandle()).ToArray();
-        var nint = NativeMethods.b(count, nints, (uint) nints.Length, info);
+        var nint = NativeMethods.CreateTileImage(count, nints, (uint) nints.Length, info);
         return nint == IntPtr.Zero ? null : new ImageHandle(nint);
     }
 
-    public static nint ToHandle(long value) => NativeMethods.a(value);
+    public static nint ToHandle(long value) => NativeMethods.AllocImageData(value);
 
-    public static void ReleaseHandle(nint handle) => NativeMethods.tq(handle);
+    public static void ReleaseHandle(nint handle) => NativeMethods.FreeImageData(handle);
 
     public static bool SetMatrix(NativeSettingsHandle settings, float[] rowOffsets, int[] columnOffsets, uint size)
     {
@@ -466,12 +466,12 @@ public static class NativeWrapper
             throw new ArgumentOutOfRangeException(StringResources.GetString(1601110342), StringResources.GetString(1601110355));
         if (columnOffsets.Length < num2)
             throw new ArgumentOutOfRangeException(StringResources.GetString(1601110431), StringResources.GetString(1601110500));
-        return NativeMethods.a(settings.GetHandle(), rowOffsets, columnOffsets, size);
+        return NativeMethods.SetMct(settings.GetHandle(), rowOffsets, columnOffsets, size);
     }
 
-    public static DecoderContext CreateFromBool(bool value) => new DecoderContext(NativeMethods.a(value));
+    public static DecoderContext CreateFromBool(bool value) => new DecoderContext(NativeMethods.CreateDefaultStream(value));
 
-    public static DecoderContext CreateFromUlong(ulong value, bool flag) => new DecoderContext(NativeMethods.a(value, flag));
+    public static DecoderContext CreateFromUlong(ulong value, bool flag) => new DecoderContext(NativeMethods.CreateStream(value, flag));
 
     public static void Attach(DecoderContext pix, DelegatePointer<ReadCallback> callback)
     {
@@ -480,7 +480,7 @@ public static class NativeWrapper
         if (callback == null)
             throw new ArgumentNullException(StringResources.GetString(1601110057));
         pix.ThrowIfDisposed();
-        NativeMethods.vl(pix.GetHandle(), callback.FunctionPointer());
+        NativeMethods.SetStreamReadFunction(pix.GetHandle(), callback.FunctionPointer());
     }
 
     public static void Attach(DecoderContext pix, DelegatePointer<Ld> callback)
@@ -490,7 +490,7 @@ public static class NativeWrapper
         if (callback == null)
             throw new ArgumentNullException(StringResources.GetString(1601110019));
         pix.ThrowIfDisposed();
-        NativeMethods.vn(pix.GetHandle(), callback.FunctionPointer());
+        NativeMethods.SetStreamWriteFunction(pix.GetHandle(), callback.FunctionPointer());
     }
 
     public static void Attach(DecoderContext pix, DelegatePointer<GetPosCallback> callback)
@@ -500,7 +500,7 @@ public static class NativeWrapper
         if (callback == null)
             throw new ArgumentNullException(StringResources.GetString(1601110037));
         pix.ThrowIfDisposed();
-        NativeMethods.vm(pix.GetHandle(), callback.FunctionPointer());
+        NativeMethods.SetStreamSkipFunction(pix.GetHandle(), callback.FunctionPointer());
     }
 
     public static void Attach(DecoderContext pix, DelegatePointer<SeekCallback> callback)
@@ -510,7 +510,7 @@ public static class NativeWrapper
         if (callback == null)
             throw new ArgumentNullException(StringResources.GetString(1601110127));
         pix.ThrowIfDisposed();
-        NativeMethods.vo(pix.GetHandle(), callback.FunctionPointer());
+        NativeMethods.SetStreamSeekFunction(pix.GetHandle(), callback.FunctionPointer());
     }
 
     /// <summary>
@@ -522,7 +522,7 @@ public static class NativeWrapper
             throw new ArgumentNullException(StringResources.GetString(1601110132));
         pix.ThrowIfDisposed();
         var pointer = callback == null ? IntPtr.Zero : callback.FunctionPointer();
-        NativeMethods.vk(pix.GetHandle(), target, pointer);
+        NativeMethods.SetStreamUserData(pix.GetHandle(), target, pointer);
     }
 
     /// <summary>
@@ -533,7 +533,7 @@ public static class NativeWrapper
         if (pix == null)
             throw new ArgumentNullException(StringResources.GetString(1601110081));
         pix.ThrowIfDisposed();
-        NativeMethods.a(pix.GetHandle(), (ulong) level);
+        NativeMethods.SetStreamUserDataLength(pix.GetHandle(), (ulong) level);
     }
 
     public static DecoderContext LoadFromFile(string fileName, bool mustExist)
@@ -547,7 +547,7 @@ public static class NativeWrapper
         // The file name goes to native code as bytes in the current encoding, UTF-8 unless
         // SetEncoding chose another, with an explicit byte length and no terminator added.
         var bytes = GetEncoding().GetBytes(fileName);
-        return new DecoderContext(NativeMethods.a(bytes, (uint) bytes.Length, mustExist));
+        return new DecoderContext(NativeMethods.CreateDefaultFileStream(bytes, (uint) bytes.Length, mustExist));
     }
 
     public static DecoderContext LoadFromFileWithSize(string fileName, ulong size, bool mustExist)
@@ -557,10 +557,10 @@ public static class NativeWrapper
         if (mustExist && !File.Exists(fileName))
             throw new FileNotFoundException(StringResources.GetString(1601110107), fileName);
         var bytes = GetEncoding().GetBytes(fileName);
-        return new DecoderContext(NativeMethods.a(bytes, (uint) bytes.Length, size, mustExist));
+        return new DecoderContext(NativeMethods.CreateFileStream(bytes, (uint) bytes.Length, size, mustExist));
     }
 
-    public static bool HasFeature() => NativeMethods.vp();
+    public static bool HasFeature() => NativeMethods.HasThreadSupport();
 
-    public static int GetVersion() => NativeMethods.vq();
+    public static int GetVersion() => NativeMethods.GetCpuCount();
 }

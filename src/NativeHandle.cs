@@ -3,115 +3,115 @@ public sealed class NativeHandle : DisposableHandle
 {
     public NativeHandle() : base(true)
     {
-        base.SetHandle(NativeMethods.CreateHandle());
+        base.SetHandle(NativeMethods.CreateComponentParameters());
     }
 
     public uint IsDisposed()
     {
         ThrowIfDisposed();
-        return NativeMethods.GetUIntA(GetHandle());
+        return NativeMethods.GetComponentParametersBpp(GetHandle());
     }
 
     public void SetBitDepth(uint value)
     {
         ThrowIfDisposed();
-        NativeMethods.SetUIntA(GetHandle(), value);
+        NativeMethods.SetComponentParametersBpp(GetHandle(), value);
     }
 
     public uint OwnsHandle()
     {
         ThrowIfDisposed();
-        return NativeMethods.GetUIntB(GetHandle());
+        return NativeMethods.GetComponentParametersDx(GetHandle());
     }
 
     public void SetDx(uint value)
     {
         ThrowIfDisposed();
-        NativeMethods.SetUIntB(GetHandle(), value);
+        NativeMethods.SetComponentParametersDx(GetHandle(), value);
     }
 
     public uint GetUIntC()
     {
         ThrowIfDisposed();
-        return NativeMethods.GetUIntC(GetHandle());
+        return NativeMethods.GetComponentParametersDy(GetHandle());
     }
 
     public void SetDy(uint value)
     {
         ThrowIfDisposed();
-        NativeMethods.SetUIntC(GetHandle(), value);
+        NativeMethods.SetComponentParametersDy(GetHandle(), value);
     }
 
     public uint GetUIntD()
     {
         ThrowIfDisposed();
-        return NativeMethods.GetUIntD(GetHandle());
+        return NativeMethods.GetComponentParametersH(GetHandle());
     }
 
     public void SetHeight(uint value)
     {
         ThrowIfDisposed();
-        NativeMethods.SetUIntD(GetHandle(), value);
+        NativeMethods.SetComponentParametersH(GetHandle(), value);
     }
 
     public uint GetUIntE()
     {
         ThrowIfDisposed();
-        return NativeMethods.GetUIntE(GetHandle());
+        return NativeMethods.GetComponentParametersPrec(GetHandle());
     }
 
     public void SetPrecision(uint value)
     {
         ThrowIfDisposed();
-        NativeMethods.SetUIntE(GetHandle(), value);
+        NativeMethods.SetComponentParametersPrec(GetHandle(), value);
     }
 
     public bool GetFlag()
     {
         ThrowIfDisposed();
-        return NativeMethods.GetFlag(GetHandle()) == 1u;
+        return NativeMethods.GetComponentParametersSgnd(GetHandle()) == 1u;
     }
 
     public void SetSigned(bool flag)
     {
         ThrowIfDisposed();
-        NativeMethods.SetFlag(GetHandle(), flag ? 1u : 0u);
+        NativeMethods.SetComponentParametersSgnd(GetHandle(), flag ? 1u : 0u);
     }
 
     public uint GetUIntF()
     {
         ThrowIfDisposed();
-        return NativeMethods.GetUIntF(GetHandle());
+        return NativeMethods.GetComponentParametersW(GetHandle());
     }
 
     public void SetWidth(uint value)
     {
         ThrowIfDisposed();
-        NativeMethods.SetUIntF(GetHandle(), value);
+        NativeMethods.SetComponentParametersW(GetHandle(), value);
     }
 
     public uint GetUIntG()
     {
         ThrowIfDisposed();
-        return NativeMethods.GetUIntG(GetHandle());
+        return NativeMethods.GetComponentParametersX0(GetHandle());
     }
 
     public void SetUIntG(uint value)
     {
         ThrowIfDisposed();
-        NativeMethods.SetUIntG(GetHandle(), value);
+        NativeMethods.SetComponentParametersX0(GetHandle(), value);
     }
 
     public uint GetUIntH()
     {
         ThrowIfDisposed();
-        return NativeMethods.GetUIntH(GetHandle());
+        return NativeMethods.GetComponentParametersY0(GetHandle());
     }
 
     public void SetUIntH(uint value)
     {
         ThrowIfDisposed();
-        NativeMethods.SetUIntH(GetHandle(), value);
+        NativeMethods.SetComponentParametersY0(GetHandle(), value);
     }
 
     protected override void OnNativeDispose()
@@ -121,6 +121,6 @@ public sealed class NativeHandle : DisposableHandle
         {
             return;
         }
-        NativeMethods.DestroyHandle(GetHandle());
+        NativeMethods.DestroyComponentParameters(GetHandle());
     }
 }

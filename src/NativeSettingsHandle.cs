@@ -14,7 +14,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
     public NativeSettingsHandle() : base(true)
     {
         // The native object is created here and stored before any accessor can run.
-        base.SetHandle(NativeMethods.a());
+        base.SetHandle(NativeMethods.CreateEncoderParameters());
     }
 
     /// <summary>
@@ -28,7 +28,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         uint num;
         // The native side returns a pointer and a count; the count is cast to int, so it is only
         // correct while the count fits in an int.
-        NativeMethods.a(this.GetHandle(), out gws, out num);
+        NativeMethods.GetEncoderParametersJpwlHprotTph(this.GetHandle(), out gws, out num);
         // A count of zero gives an empty array, and Marshal.Copy then copies nothing.
         int[] array = new int[(int)num];
         // The copy reads count ints starting at the returned pointer; that memory must hold at
@@ -46,7 +46,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         this.ThrowIfDisposed();
         // Only GeneralOutOfRange is checked, so any other error code returned here is silently
         // ignored.
-        if (NativeMethods.a(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
+        if (NativeMethods.SetEncoderParametersJpwlHprotTph(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
         {
             throw new ArgumentOutOfRangeException(StringResources.GetString(1601110887));
         }
@@ -60,7 +60,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         this.ThrowIfDisposed();
         int* gws;
         uint num;
-        NativeMethods.b(this.GetHandle(), out gws, out num);
+        NativeMethods.GetEncoderParametersJpwlHprotTphTileno(this.GetHandle(), out gws, out num);
         int[] array = new int[(int)num];
         Marshal.Copy((IntPtr)((void*)gws), array, 0, array.Length);
         return array;
@@ -73,7 +73,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
     public void WriteIntBuffer2(int[] value)
     {
         this.ThrowIfDisposed();
-        if (NativeMethods.b(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
+        if (NativeMethods.SetEncoderParametersJpwlHprotTphTileno(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
         {
             throw new ArgumentOutOfRangeException(StringResources.GetString(1601110887));
         }
@@ -88,7 +88,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         this.ThrowIfDisposed();
         int* gws;
         uint num;
-        NativeMethods.c(this.GetHandle(), out gws, out num);
+        NativeMethods.GetEncoderParametersJpwlPprot(this.GetHandle(), out gws, out num);
         int[] array = new int[(int)num];
         Marshal.Copy((IntPtr)((void*)gws), array, 0, array.Length);
         return array;
@@ -101,7 +101,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
     public void WriteIntBuffer3(int[] value)
     {
         this.ThrowIfDisposed();
-        if (NativeMethods.c(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
+        if (NativeMethods.SetEncoderParametersJpwlPprot(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
         {
             throw new ArgumentOutOfRangeException(StringResources.GetString(1601110887));
         }
@@ -112,7 +112,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         this.ThrowIfDisposed();
         int* gws;
         uint num;
-        NativeMethods.d(this.GetHandle(), out gws, out num);
+        NativeMethods.GetEncoderParametersJpwlPprotPackno(this.GetHandle(), out gws, out num);
         int[] array = new int[(int)num];
         Marshal.Copy((IntPtr)((void*)gws), array, 0, array.Length);
         return array;
@@ -121,7 +121,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
     public void WriteIntBuffer4(int[] value)
     {
         this.ThrowIfDisposed();
-        if (NativeMethods.d(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
+        if (NativeMethods.SetEncoderParametersJpwlPprotPackno(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
         {
             throw new ArgumentOutOfRangeException(StringResources.GetString(1601110887));
         }
@@ -132,7 +132,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         this.ThrowIfDisposed();
         int* gws;
         uint num;
-        NativeMethods.e(this.GetHandle(), out gws, out num);
+        NativeMethods.GetEncoderParametersJpwlPprotTileno(this.GetHandle(), out gws, out num);
         int[] array = new int[(int)num];
         Marshal.Copy((IntPtr)((void*)gws), array, 0, array.Length);
         return array;
@@ -141,7 +141,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
     public void WriteIntBuffer5(int[] value)
     {
         this.ThrowIfDisposed();
-        if (NativeMethods.e(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
+        if (NativeMethods.SetEncoderParametersJpwlPprotTileno(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
         {
             throw new ArgumentOutOfRangeException(StringResources.GetString(1601110887));
         }
@@ -152,7 +152,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         this.ThrowIfDisposed();
         int* gws;
         uint num;
-        NativeMethods.f(this.GetHandle(), out gws, out num);
+        NativeMethods.GetEncoderParametersJpwlSensTph(this.GetHandle(), out gws, out num);
         int[] array = new int[(int)num];
         Marshal.Copy((IntPtr)((void*)gws), array, 0, array.Length);
         return array;
@@ -161,7 +161,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
     public void WriteIntBuffer6(int[] value)
     {
         this.ThrowIfDisposed();
-        if (NativeMethods.f(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
+        if (NativeMethods.SetEncoderParametersJpwlSensTph(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
         {
             throw new ArgumentOutOfRangeException(StringResources.GetString(1601110887));
         }
@@ -172,7 +172,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         this.ThrowIfDisposed();
         int* gws;
         uint num;
-        NativeMethods.g(this.GetHandle(), out gws, out num);
+        NativeMethods.GetEncoderParametersJpwlSensTphTileno(this.GetHandle(), out gws, out num);
         int[] array = new int[(int)num];
         Marshal.Copy((IntPtr)((void*)gws), array, 0, array.Length);
         return array;
@@ -181,7 +181,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
     public void WriteIntBuffer7(int[] value)
     {
         this.ThrowIfDisposed();
-        if (NativeMethods.g(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
+        if (NativeMethods.SetEncoderParametersJpwlSensTphTileno(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
         {
             throw new ArgumentOutOfRangeException(StringResources.GetString(1601110887));
         }
@@ -192,7 +192,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         this.ThrowIfDisposed();
         int* gws;
         uint num;
-        NativeMethods.h(this.GetHandle(), out gws, out num);
+        NativeMethods.GetEncoderParametersPrchInit(this.GetHandle(), out gws, out num);
         int[] array = new int[(int)num];
         Marshal.Copy((IntPtr)((void*)gws), array, 0, array.Length);
         return array;
@@ -201,7 +201,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
     public void WriteIntBuffer8(int[] value)
     {
         this.ThrowIfDisposed();
-        if (NativeMethods.h(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
+        if (NativeMethods.SetEncoderParametersPrchInit(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
         {
             throw new ArgumentOutOfRangeException(StringResources.GetString(1601110887));
         }
@@ -212,7 +212,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         this.ThrowIfDisposed();
         int* gws;
         uint num;
-        NativeMethods.i(this.GetHandle(), out gws, out num);
+        NativeMethods.GetEncoderParametersPrcwInit(this.GetHandle(), out gws, out num);
         int[] array = new int[(int)num];
         Marshal.Copy((IntPtr)((void*)gws), array, 0, array.Length);
         return array;
@@ -221,7 +221,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
     public void WriteIntBuffer9(int[] value)
     {
         this.ThrowIfDisposed();
-        if (NativeMethods.i(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
+        if (NativeMethods.SetEncoderParametersPrcwInit(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
         {
             throw new ArgumentOutOfRangeException(StringResources.GetString(1601110887));
         }
@@ -236,7 +236,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         this.ThrowIfDisposed();
         float* gws;
         uint num;
-        NativeMethods.a(this.GetHandle(), out gws, out num);
+        NativeMethods.GetEncoderParametersTcpDistoratio(this.GetHandle(), out gws, out num);
         // The array is sized from the native count in the same way as the int reads.
         float[] array = new float[(int)num];
         Marshal.Copy((IntPtr)((void*)gws), array, 0, array.Length);
@@ -249,7 +249,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
     public void WriteFloatBuffer1(float[] value)
     {
         this.ThrowIfDisposed();
-        if (NativeMethods.a(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
+        if (NativeMethods.SetEncoderParametersTcpDistoratio(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
         {
             throw new ArgumentOutOfRangeException(StringResources.GetString(1601110887));
         }
@@ -260,7 +260,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         this.ThrowIfDisposed();
         float* gws;
         uint num;
-        NativeMethods.b(this.GetHandle(), out gws, out num);
+        NativeMethods.GetEncoderParametersTcpRates(this.GetHandle(), out gws, out num);
         float[] array = new float[(int)num];
         Marshal.Copy((IntPtr)((void*)gws), array, 0, array.Length);
         return array;
@@ -269,7 +269,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
     public void WriteFloatBuffer2(float[] value)
     {
         this.ThrowIfDisposed();
-        if (NativeMethods.b(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
+        if (NativeMethods.SetEncoderParametersTcpRates(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
         {
             throw new ArgumentOutOfRangeException(StringResources.GetString(1601110887));
         }
@@ -282,7 +282,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
     public int ReadCounter()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.ry(this.GetHandle());
+        return NativeMethods.GetEncoderParametersCblockhInit(this.GetHandle());
     }
 
     public void WriteCounter(int value)
@@ -290,211 +290,211 @@ public sealed class NativeSettingsHandle : DisposableHandle
         this.ThrowIfDisposed();
         // Overload resolution on the int argument picks this setter; the ushort, uint, enum, bool
         // and sbyte setters use the same name with other parameter types.
-        NativeMethods.a(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersCblockhInit(this.GetHandle(), value);
     }
 
     public int ReadStart()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.b(this.GetHandle());
+        return NativeMethods.GetEncoderParametersCblockwInit(this.GetHandle());
     }
 
     public void WriteStart(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.b(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersCblockwInit(this.GetHandle(), value);
     }
 
     public int ReadLimit()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.c(this.GetHandle());
+        return NativeMethods.GetEncoderParametersCodFormat(this.GetHandle());
     }
 
     public void WriteLimit(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.c(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersCodFormat(this.GetHandle(), value);
     }
 
     public ConfigKind ReadIdentifier()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.a(this.GetHandle());
+        return NativeMethods.GetEncoderParametersCpCinema(this.GetHandle());
     }
 
     public void WriteIdentifier(ConfigKind value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.a(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersCpCinema(this.GetHandle(), value);
     }
 
     public ushort ReadShortValue()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.rx(this.GetHandle());
+        return NativeMethods.GetEncoderParametersRsiz(this.GetHandle());
     }
 
     public void WriteShortValue(ushort value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.a(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersRsiz(this.GetHandle(), value);
     }
 
     public int ReadPosition()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.d(this.GetHandle());
+        return NativeMethods.GetEncoderParametersCpDistoAlloc(this.GetHandle());
     }
 
     public void WritePosition(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.d(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersCpDistoAlloc(this.GetHandle(), value);
     }
 
     public int ReadLength()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.e(this.GetHandle());
+        return NativeMethods.GetEncoderParametersCpFixedAlloc(this.GetHandle());
     }
 
     public void WriteLength(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.e(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersCpFixedAlloc(this.GetHandle(), value);
     }
 
     public int ReadWidth()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.f(this.GetHandle());
+        return NativeMethods.GetEncoderParametersCpFixedQuality(this.GetHandle());
     }
 
     public void WriteWidth(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.f(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersCpFixedQuality(this.GetHandle(), value);
     }
 
     public ModeFlags ReadMode()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.ru(this.GetHandle());
+        return NativeMethods.GetEncoderParametersCpRsiz(this.GetHandle());
     }
 
     public void WriteMode(ModeFlags value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.a(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersCpRsiz(this.GetHandle(), value);
     }
 
     public int ReadGain()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.g(this.GetHandle());
+        return NativeMethods.GetEncoderParametersCpTdx(this.GetHandle());
     }
 
     public void WriteGain(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.g(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersCpTdx(this.GetHandle(), value);
     }
 
     public int ReadDepth()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.h(this.GetHandle());
+        return NativeMethods.GetEncoderParametersCpTdy(this.GetHandle());
     }
 
     public void WriteDepth(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.h(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersCpTdy(this.GetHandle(), value);
     }
 
     public int ReadRate()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.i(this.GetHandle());
+        return NativeMethods.GetEncoderParametersCpTx0(this.GetHandle());
     }
 
     public void WriteRate(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.i(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersCpTx0(this.GetHandle(), value);
     }
 
     public int ReadTimeout()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.j(this.GetHandle());
+        return NativeMethods.GetEncoderParametersCpTy0(this.GetHandle());
     }
 
     public void WriteTimeout(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.j(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersCpTy0(this.GetHandle(), value);
     }
 
     public int ReadRetries()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.k(this.GetHandle());
+        return NativeMethods.GetEncoderParametersCsty(this.GetHandle());
     }
 
     public void WriteRetries(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.k(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersCsty(this.GetHandle(), value);
     }
 
     public int ReadTiming()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.l(this.GetHandle());
+        return NativeMethods.GetEncoderParametersDecodFormat(this.GetHandle());
     }
 
     public void WriteTiming(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.l(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersDecodFormat(this.GetHandle(), value);
     }
 
     public int ReadBias()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.m(this.GetHandle());
+        return NativeMethods.GetEncoderParametersImageOffsetX0(this.GetHandle());
     }
 
     public void WriteBias(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.m(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersImageOffsetX0(this.GetHandle(), value);
     }
 
     public int ReadScale()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.n(this.GetHandle());
+        return NativeMethods.GetEncoderParametersImageOffsetY0(this.GetHandle());
     }
 
     public void WriteScale(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.n(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersImageOffsetY0(this.GetHandle(), value);
     }
 
     public int ReadFilter()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.o(this.GetHandle());
+        return NativeMethods.GetEncoderParametersIndexOn(this.GetHandle());
     }
 
     public void WriteFilter(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.o(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersIndexOn(this.GetHandle(), value);
     }
 
     /// <summary>
@@ -504,218 +504,218 @@ public sealed class NativeSettingsHandle : DisposableHandle
     public bool ReadEnabled()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.p(this.GetHandle()) == 1;
+        return NativeMethods.GetEncoderParametersIrreversible(this.GetHandle()) == 1;
     }
 
     public void WriteEnabled(bool value)
     {
         this.ThrowIfDisposed();
         // Writes 1 or 0 to match the read rule above.
-        NativeMethods.p(this.GetHandle(), value ? 1 : 0);
+        NativeMethods.SetEncoderParametersIrreversible(this.GetHandle(), value ? 1 : 0);
     }
 
     public int ReadSpeed()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.q(this.GetHandle());
+        return NativeMethods.GetEncoderParametersJpwlHprotMh(this.GetHandle());
     }
 
     public void WriteSpeed(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.q(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersJpwlHprotMh(this.GetHandle(), value);
     }
 
     public int ReadSlope()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.r(this.GetHandle());
+        return NativeMethods.GetEncoderParametersJpwlSensMh(this.GetHandle());
     }
 
     public void WriteSlope(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.r(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersJpwlSensMh(this.GetHandle(), value);
     }
 
     public int ReadDelay()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.s(this.GetHandle());
+        return NativeMethods.GetEncoderParametersJpwlSensAddr(this.GetHandle());
     }
 
     public void WriteDelay(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.s(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersJpwlSensAddr(this.GetHandle(), value);
     }
 
     public int ReadHold()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.t(this.GetHandle());
+        return NativeMethods.GetEncoderParametersJpwlSensRange(this.GetHandle());
     }
 
     public void WriteHold(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.t(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersJpwlSensRange(this.GetHandle(), value);
     }
 
     public int ReadRelease()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.u(this.GetHandle());
+        return NativeMethods.GetEncoderParametersJpwlSensSize(this.GetHandle());
     }
 
     public void WriteRelease(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.u(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersJpwlSensSize(this.GetHandle(), value);
     }
 
     public int ReadAttack()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.v(this.GetHandle());
+        return NativeMethods.GetEncoderParametersMaxCompSize(this.GetHandle());
     }
 
     public void WriteAttack(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.v(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersMaxCompSize(this.GetHandle(), value);
     }
 
     public int ReadSustain()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.w(this.GetHandle());
+        return NativeMethods.GetEncoderParametersMaxCsSize(this.GetHandle());
     }
 
     public void WriteSustain(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.w(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersMaxCsSize(this.GetHandle(), value);
     }
 
     public int ReadThreshold()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.x(this.GetHandle());
+        return NativeMethods.GetEncoderParametersMode(this.GetHandle());
     }
 
     public void WriteThreshold(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.x(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersMode(this.GetHandle(), value);
     }
 
     public uint ReadUnsignedCount()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.rv(this.GetHandle());
+        return NativeMethods.GetEncoderParametersNumpocs(this.GetHandle());
     }
 
     public void WriteUnsignedCount(uint value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.a(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersNumpocs(this.GetHandle(), value);
     }
 
     public int ReadOrder()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.y(this.GetHandle());
+        return NativeMethods.GetEncoderParametersNumresolution(this.GetHandle());
     }
 
     public void WriteOrder(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.y(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersNumresolution(this.GetHandle(), value);
     }
 
     public ProfileKind ReadProfile()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.rw(this.GetHandle());
+        return NativeMethods.GetEncoderParametersProgOrder(this.GetHandle());
     }
 
     public void WriteProfile(ProfileKind value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.a(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersProgOrder(this.GetHandle(), value);
     }
 
     public int ReadPreset()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.z(this.GetHandle());
+        return NativeMethods.GetEncoderParametersResSpec(this.GetHandle());
     }
 
     public void WritePreset(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.z(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersResSpec(this.GetHandle(), value);
     }
 
     public int ReadSlot()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.A(this.GetHandle());
+        return NativeMethods.GetEncoderParametersRoiCompno(this.GetHandle());
     }
 
     public void WriteSlot(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.A(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersRoiCompno(this.GetHandle(), value);
     }
 
     public int ReadGroup()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.B(this.GetHandle());
+        return NativeMethods.GetEncoderParametersRoiShift(this.GetHandle());
     }
 
     public void WriteGroup(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.B(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersRoiShift(this.GetHandle(), value);
     }
 
     public int ReadIndex()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.C(this.GetHandle());
+        return NativeMethods.GetEncoderParametersSubsamplingDx(this.GetHandle());
     }
 
     public void WriteIndex(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.C(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersSubsamplingDx(this.GetHandle(), value);
     }
 
     public int ReadBank()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.D(this.GetHandle());
+        return NativeMethods.GetEncoderParametersSubsamplingDy(this.GetHandle());
     }
 
     public void WriteBank(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.D(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersSubsamplingDy(this.GetHandle(), value);
     }
 
     public int ReadRegister()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.E(this.GetHandle());
+        return NativeMethods.GetEncoderParametersTcpNumlayers(this.GetHandle());
     }
 
     public void WriteRegister(int value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.E(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersTcpNumlayers(this.GetHandle(), value);
     }
 
     /// <summary>
@@ -724,25 +724,25 @@ public sealed class NativeSettingsHandle : DisposableHandle
     public bool ReadFlagA()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.rz(this.GetHandle());
+        return NativeMethods.GetEncoderParametersJpipOn(this.GetHandle());
     }
 
     public void WriteFlagA(bool value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.a(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersJpipOn(this.GetHandle(), value);
     }
 
     public bool ReadFlagB()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.sn(this.GetHandle());
+        return NativeMethods.GetEncoderParametersJpwlEpcOn(this.GetHandle());
     }
 
     public void WriteFlagB(bool value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.b(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersJpwlEpcOn(this.GetHandle(), value);
     }
 
     /// <summary>
@@ -751,49 +751,49 @@ public sealed class NativeSettingsHandle : DisposableHandle
     public sbyte ReadSignedA()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.sh(this.GetHandle());
+        return NativeMethods.GetEncoderParametersTcpMct(this.GetHandle());
     }
 
     public void WriteSignedA(sbyte value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.a(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersTcpMct(this.GetHandle(), value);
     }
 
     public bool ReadFlagC()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.st(this.GetHandle());
+        return NativeMethods.GetEncoderParametersTileSizeOn(this.GetHandle());
     }
 
     public void WriteFlagC(bool value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.c(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersTileSizeOn(this.GetHandle(), value);
     }
 
     public sbyte ReadSignedB()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.so(this.GetHandle());
+        return NativeMethods.GetEncoderParametersTpFlag(this.GetHandle());
     }
 
     public void WriteSignedB(sbyte value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.b(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersTpFlag(this.GetHandle(), value);
     }
 
     public sbyte ReadSignedC()
     {
         this.ThrowIfDisposed();
-        return NativeMethods.su(this.GetHandle());
+        return NativeMethods.GetEncoderParametersTpOn(this.GetHandle());
     }
 
     public void WriteSignedC(sbyte value)
     {
         this.ThrowIfDisposed();
-        NativeMethods.c(this.GetHandle(), value);
+        NativeMethods.SetEncoderParametersTpOn(this.GetHandle(), value);
     }
 
     /// <summary>
@@ -807,6 +807,6 @@ public sealed class NativeSettingsHandle : DisposableHandle
         {
             return;
         }
-        NativeMethods.sp(this.GetHandle());
+        NativeMethods.DestroyEncoderParameters(this.GetHandle());
     }
 }

@@ -14,6 +14,6 @@ public sealed class SafeNativeHandle : DisposableHandle
         {
             return;
         }
-        NativeMethods.sw(this.GetHandle());
+        NativeMethods.DestroyCodec(this.GetHandle());
     }
 }
