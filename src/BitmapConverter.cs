@@ -52,9 +52,9 @@ internal static class BitmapConverter
         using (NativeSettingsHandle BitStreamInstance = new NativeSettingsHandle())
         {
             // The settings must be filled before dx, dy, bias and scale are read from them.
-            NativeWrapper.Release(BitStreamInstance);
-            dx = BitStreamInstance.ReadIndex();
-            dy = BitStreamInstance.ReadBank();
+            NativeWrapper.SetDefaultEncoderParameters(BitStreamInstance);
+            dx = BitStreamInstance.GetSubsamplingDx();
+            dy = BitStreamInstance.GetSubsamplingDy();
 
             // Each channel gets one native plane descriptor, all with the same size, subsampling
             // and unsigned samples.
@@ -72,18 +72,18 @@ internal static class BitmapConverter
             }
 
             // If the native image cannot be created, null is returned rather than throwing.
-            mpPixelSource = NativeWrapper.CreateFromArray((uint)nBitsPerTotalPixel, dlaceptr_par, colorSpace);
+            mpPixelSource = NativeWrapper.CreateImage((uint)nBitsPerTotalPixel, dlaceptr_par, colorSpace);
             if (mpPixelSource == null)
             {
                 return null;
             }
-            mpPixelSource.SetAlignment((uint)BitStreamInstance.ReadBias());
-            mpPixelSource.SetBrightness((uint)BitStreamInstance.ReadScale());
+            mpPixelSource.SetX0((uint)BitStreamInstance.GetImageOffsetX0());
+            mpPixelSource.SetY0((uint)BitStreamInstance.GetImageOffsetY0());
             // This is the last covered column plus one, offset by the alignment when it is set.
             // For example, width 100, dx 1 and alignment 0 give 100.
-            mpPixelSource.SetThreshold((uint)(mpPixelSource.GetAlignment() == 0u ? (width - 1) * dx + 1 : (int)mpPixelSource.GetAlignment() + (width - 1) * dx + 1));
+            mpPixelSource.SetX1((uint)(mpPixelSource.GetX0() == 0u ? (width - 1) * dx + 1 : (int)mpPixelSource.GetX0() + (width - 1) * dx + 1));
             // This works the same way for rows: height 50, dy 1 and brightness 0 give 50.
-            mpPixelSource.SetContrast((uint)(mpPixelSource.GetBrightness() == 0u ? (height - 1) * dy + 1 : (int)mpPixelSource.GetBrightness() + (height - 1) * dy + 1));
+            mpPixelSource.SetY1((uint)(mpPixelSource.GetY0() == 0u ? (height - 1) * dy + 1 : (int)mpPixelSource.GetY0() + (height - 1) * dy + 1));
 
             // Pinning keeps the array from moving during the pointer walk. An empty array throws
             // here, because element 0 does not exist.
@@ -93,7 +93,7 @@ internal static class BitmapConverter
                 {
                     for (j = 0; j < nBitsPerTotalPixel; j++)
                     {
-                        pPixelDest = (int*)mpPixelSource.GetChildren()[j].GetDataPointer().ToPointer();
+                        pPixelDest = (int*)mpPixelSource.GetComponents()[j].GetDataPointer().ToPointer();
                         // Channel j begins j bytes into each pixel and then strides by the channel
                         // count.
                         pPixelSource = xData + j;
@@ -113,7 +113,7 @@ internal static class BitmapConverter
                 {
                     for (j = 0; j < nBitsPerTotalPixel; j++)
                     {
-                        pPixelDest = (int*)mpPixelSource.GetChildren()[j].GetDataPointer().ToPointer();
+                        pPixelDest = (int*)mpPixelSource.GetComponents()[j].GetDataPointer().ToPointer();
                         // Each plane starts DataLength*height bytes after the previous one.
                         pPixelByteStart = xData + j * (DataLength * height);
 
@@ -180,9 +180,9 @@ internal static class BitmapConverter
 
             using (NativeSettingsHandle settings = new NativeSettingsHandle())
             {
-                NativeWrapper.Release(settings);
-                int dx = settings.ReadIndex();
-                int dy = settings.ReadBank();
+                NativeWrapper.SetDefaultEncoderParameters(settings);
+                int dx = settings.GetSubsamplingDx();
+                int dy = settings.GetSubsamplingDy();
 
                 NativeHandle[] componentParams = new NativeHandle[componentCount];
                 for (int i = 0; i < componentCount; i++)
@@ -197,15 +197,15 @@ internal static class BitmapConverter
                     componentParams[i].SetHeight((uint)height);
                 }
 
-                ImageHandle image = NativeWrapper.CreateFromArray((uint)componentCount, componentParams, colorSpace);
+                ImageHandle image = NativeWrapper.CreateImage((uint)componentCount, componentParams, colorSpace);
                 if (image == null)
                 {
                     return null;
                 }
-                image.SetAlignment((uint)settings.ReadBias());
-                image.SetBrightness((uint)settings.ReadScale());
-                image.SetThreshold((uint)(image.GetAlignment() == 0u ? (width - 1) * dx + 1 : (int)image.GetAlignment() + (width - 1) * dx + 1));
-                image.SetContrast((uint)(image.GetBrightness() == 0u ? (height - 1) * dy + 1 : (int)image.GetBrightness() + (height - 1) * dy + 1));
+                image.SetX0((uint)settings.GetImageOffsetX0());
+                image.SetY0((uint)settings.GetImageOffsetY0());
+                image.SetX1((uint)(image.GetX0() == 0u ? (width - 1) * dx + 1 : (int)image.GetX0() + (width - 1) * dx + 1));
+                image.SetY1((uint)(image.GetY0() == 0u ? (height - 1) * dy + 1 : (int)image.GetY0() + (height - 1) * dy + 1));
 
                 for (int c = 0; c < componentCount; c++)
                 {
@@ -216,17 +216,17 @@ internal static class BitmapConverter
                     {
                         // GDI+ stores pixels as BGR(A); swap blue and red planes
                         if (c == 0)
-                            destPtr = image.GetChildren()[2].GetDataPointer();
+                            destPtr = image.GetComponents()[2].GetDataPointer();
                         else if (c == 1)
-                            destPtr = image.GetChildren()[1].GetDataPointer();
+                            destPtr = image.GetComponents()[1].GetDataPointer();
                         else if (c == 2)
-                            destPtr = image.GetChildren()[0].GetDataPointer();
+                            destPtr = image.GetComponents()[0].GetDataPointer();
                         else
-                            destPtr = image.GetChildren()[c].GetDataPointer();
+                            destPtr = image.GetComponents()[c].GetDataPointer();
                     }
                     else
                     {
-                        destPtr = image.GetChildren()[c].GetDataPointer();
+                        destPtr = image.GetComponents()[c].GetDataPointer();
                     }
 
                     int* pPixelDest = (int*)destPtr.ToPointer();

@@ -11,9 +11,9 @@ public abstract class DisposableHandle : IDisposable
 
     private IntPtr handle;
 
-    protected DisposableHandle(bool a = true)
+    protected DisposableHandle(bool ownsHandle = true)
     {
-        this.ownsHandle = a;
+        this.ownsHandle = ownsHandle;
     }
 
     public bool IsDisposed()
@@ -21,9 +21,9 @@ public abstract class DisposableHandle : IDisposable
         return this.disposed;
     }
 
-    private void SetDisposed(bool a)
+    private void SetDisposed(bool value)
     {
-        this.disposed = a;
+        this.disposed = value;
     }
 
     public bool OwnsHandle()
@@ -36,9 +36,9 @@ public abstract class DisposableHandle : IDisposable
         return this.handle;
     }
 
-    internal void SetHandle(IntPtr a)
+    internal void SetHandle(IntPtr handle)
     {
-        this.handle = a;
+        this.handle = handle;
     }
 
     public void ThrowIfDisposed()

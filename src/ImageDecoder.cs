@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 /// <summary>
 /// Decodes one JBIG2 image from an in-memory copy of its bytes; the native decoder pulls data
-/// through the Read, Seek and GetPos callbacks.
+/// through the Read, Seek and Skip callbacks.
 /// </summary>
 public sealed class ImageDecoder : IDisposable
 {
@@ -11,11 +11,11 @@ public sealed class ImageDecoder : IDisposable
     private readonly IntPtr _jBIG2StreamStructPtr;
     private readonly DelegatePointer<ReadCallback> m_readCallback;
     private readonly DelegatePointer<SeekCallback> m_seekCallback;
-    private readonly DelegatePointer<GetPosCallback> m_getPosCallback;
-    private SafeNativeHandle _document;
-    private NativeSettings _pageInfo;
-    private ImageHandle _bitmap;
-    private DecoderContext _nativeAlloc;
+    private readonly DelegatePointer<SkipCallback> m_skipCallback;
+    private SafeNativeHandle _codec;
+    private NativeSettings _parameters;
+    private ImageHandle _image;
+    private DecoderContext _stream;
     private int _height;
     private bool disposed;
     private int _width;
@@ -44,7 +44,7 @@ public sealed class ImageDecoder : IDisposable
         // code may call them.
         m_readCallback = new DelegatePointer<ReadCallback>(Read);
         m_seekCallback = new DelegatePointer<SeekCallback>(Seek);
-        m_getPosCallback = new DelegatePointer<GetPosCallback>(GetPos);
+        m_skipCallback = new DelegatePointer<SkipCallback>(Skip);
     }
 
     public int GetHeight() => _height;
@@ -59,38 +59,38 @@ public sealed class ImageDecoder : IDisposable
 
     private void SetWidth(int value) => _width = value;
 
-    public bool LoadImage(ImageType file)
+    public bool LoadImage(ImageType format)
     {
         // Any previously loaded image is released first, so repeated calls do not leak native
         // handles.
-        _document?.Dispose();
-        _pageInfo?.Dispose();
-        _bitmap?.Dispose();
-        _document = null;
-        _pageInfo = null;
-        _bitmap = null;
+        _codec?.Dispose();
+        _parameters?.Dispose();
+        _image?.Dispose();
+        _codec = null;
+        _parameters = null;
+        _image = null;
         // Each attempt reads from the start of the data on a fresh stream: a failed header read
         // has consumed the previous one, and the caller retries other formats on this decoder.
-        _nativeAlloc?.Dispose();
+        _stream?.Dispose();
         Marshal.StructureToPtr(_jBIG2Stream, _jBIG2StreamStructPtr, false);
-        _nativeAlloc = NativeWrapper.CreateFromBool(true);
-        NativeWrapper.SetTarget(_nativeAlloc, _jBIG2StreamStructPtr, (DelegatePointer<WriteCallback>)null);
-        NativeWrapper.SetLevel(_nativeAlloc, _jBIG2Stream.length);
-        NativeWrapper.Attach(_nativeAlloc, m_readCallback);
-        NativeWrapper.Attach(_nativeAlloc, m_seekCallback);
-        NativeWrapper.Attach(_nativeAlloc, m_getPosCallback);
-        _document = NativeWrapper.CreateAlt(file);
-        _pageInfo = new NativeSettings();
-        NativeWrapper.Free(_pageInfo);
-        if (!NativeWrapper.CheckWithOd(_document, _pageInfo))
+        _stream = NativeWrapper.CreateDefaultStream(true);
+        NativeWrapper.SetUserData(_stream, _jBIG2StreamStructPtr, null);
+        NativeWrapper.SetUserDataLength(_stream, _jBIG2Stream.length);
+        NativeWrapper.SetReadFunction(_stream, m_readCallback);
+        NativeWrapper.SetSeekFunction(_stream, m_seekCallback);
+        NativeWrapper.SetSkipFunction(_stream, m_skipCallback);
+        _codec = NativeWrapper.CreateDecompressor(format);
+        _parameters = new NativeSettings();
+        NativeWrapper.SetDefaultDecoderParameters(_parameters);
+        if (!NativeWrapper.SetupDecoder(_codec, _parameters))
             return false;
-        if (!NativeWrapper.TryMatch(_nativeAlloc, _document, out ImageHandle searchResult))
+        if (!NativeWrapper.ReadHeader(_stream, _codec, out ImageHandle image))
             return false;
-        // Width and height are taken as differences of the two bounds reported by the search
-        // result, e.g. 612 - 12 gives 600.
-        SetWidth((int)(searchResult.OwnsHandle() - searchResult.GetAlignment()));
-        SetHeight((int)(searchResult.GetContrast() - searchResult.GetBrightness()));
-        _bitmap = searchResult;
+        // Width and height are taken as differences of the two bounds reported by the image
+        // header, e.g. 612 - 12 gives 600.
+        SetWidth((int)(image.GetX1() - image.GetX0()));
+        SetHeight((int)(image.GetY1() - image.GetY0()));
+        _image = image;
         return true;
     }
 
@@ -100,32 +100,32 @@ public sealed class ImageDecoder : IDisposable
     /// </summary>
     public System.Drawing.Bitmap ToBitmap()
     {
-        if (_bitmap == null || ((DisposableHandle)_bitmap).IsDisposed())
+        if (_image == null || _image.IsDisposed())
         {
             throw new InvalidOperationException();
         }
 
-        if (!NativeWrapper.CheckMixedTriple(_document, _nativeAlloc, _bitmap))
+        if (!NativeWrapper.Decode(_codec, _stream, _image))
         {
             throw new InvalidOperationException();
         }
 
-        return _bitmap.ToBitmap();
+        return _image.ToBitmap();
     }
 
     public byte[] GetRawData()
     {
-        if (_bitmap == null || ((DisposableHandle)_bitmap).IsDisposed())
+        if (_image == null || _image.IsDisposed())
         {
             throw new InvalidOperationException();
         }
 
-        if (!NativeWrapper.CheckMixedTriple(_document, _nativeAlloc, _bitmap))
+        if (!NativeWrapper.Decode(_codec, _stream, _image))
         {
             throw new InvalidOperationException();
         }
 
-        return _bitmap.GetRawData();
+        return _image.GetIccProfile();
     }
 
     /// <summary>
@@ -154,7 +154,7 @@ public sealed class ImageDecoder : IDisposable
         return 1;
     }
 
-    private static unsafe long GetPos(ulong offset, IntPtr state)
+    private static unsafe long Skip(ulong offset, IntPtr state)
     {
         var pHandle = (JBIG2StreamStruct*)state;
         var size = (int)Math.Min((ulong)((*pHandle).length - (*pHandle).position), offset);
@@ -179,10 +179,10 @@ public sealed class ImageDecoder : IDisposable
         SetDisposed(true);
         if (disposing)
         {
-            _document?.Dispose();
-            _pageInfo?.Dispose();
-            _bitmap?.Dispose();
-            _nativeAlloc?.Dispose();
+            _codec?.Dispose();
+            _parameters?.Dispose();
+            _image?.Dispose();
+            _stream?.Dispose();
             Marshal.FreeHGlobal(_jBIG2Stream.data);
             Marshal.FreeHGlobal(_jBIG2StreamStructPtr);
         }

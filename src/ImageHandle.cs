@@ -10,83 +10,83 @@ public sealed class ImageHandle : DisposableHandle
         SetHandle( handle );
     }
 
-    public uint GetAlignment( ) {
+    public uint GetX0( ) {
         ThrowIfDisposed( );
         return NativeMethods.GetImageX0(GetHandle( ));
     }
 
-    public void SetAlignment( uint value ) {
+    public void SetX0( uint value ) {
         ThrowIfDisposed( );
         NativeMethods.SetImageX0(GetHandle( ), value);
     }
 
-    public uint OwnsHandle( ) {
+    public uint GetX1( ) {
         ThrowIfDisposed( );
         return NativeMethods.GetImageX1(GetHandle( ));
     }
 
-    public void SetThreshold( uint value ) {
+    public void SetX1( uint value ) {
         ThrowIfDisposed( );
         NativeMethods.SetImageX1(GetHandle( ), value);
     }
 
-    public uint GetBrightness( ) {
+    public uint GetY0( ) {
         ThrowIfDisposed( );
         return NativeMethods.GetImageY0(GetHandle( ));
     }
 
-    public void SetBrightness( uint value ) {
+    public void SetY0( uint value ) {
         ThrowIfDisposed( );
         NativeMethods.SetImageY0(GetHandle( ), value);
     }
 
-    public uint GetContrast( ) {
+    public uint GetY1( ) {
         ThrowIfDisposed( );
         return NativeMethods.GetImageY1(GetHandle( ));
     }
 
-    public void SetContrast( uint value ) {
+    public void SetY1( uint value ) {
         ThrowIfDisposed( );
         NativeMethods.SetImageY1(GetHandle( ), value);
     }
 
-    public uint GetGamma( ) {
+    public uint GetComponentCount( ) {
         ThrowIfDisposed( );
         return NativeMethods.GetImageComponentCount(GetHandle( ));
     }
 
-    public FrameInfo GetInfo( ) {
+    public FrameInfo GetColorSpace( ) {
         ThrowIfDisposed( );
         return NativeMethods.GetImageColorSpace(GetHandle( ));
     }
 
-    public void SetInfo( FrameInfo info ) {
+    public void SetColorSpace( FrameInfo info ) {
         ThrowIfDisposed( );
         NativeMethods.SetImageColorSpace(GetHandle( ), info);
     }
 
-    public ImageInfo2[] GetChildren( ) {
+    public ImageInfo2[] GetComponents( ) {
         ThrowIfDisposed( );
-        List<ImageInfo2> filters = new List<ImageInfo2>();
+        List<ImageInfo2> components = new List<ImageInfo2>();
         for ( int i = 0; true; i++ ) {
-            IntPtr childPtr = NativeMethods.GetImageComponent(GetHandle( ), (uint)i);
-            if ( childPtr == IntPtr.Zero ) {
+            IntPtr component = NativeMethods.GetImageComponent(GetHandle( ), (uint)i);
+            if ( component == IntPtr.Zero ) {
                 break;
             }
-            filters.Add( new ImageInfo2( childPtr ) );
+            components.Add( new ImageInfo2( component ) );
         }
-        return filters.ToArray( );
+        return components.ToArray( );
     }
 
-    public byte[] GetRawData( ) {
+    public byte[] GetIccProfile( ) {
         ThrowIfDisposed( );
         uint size = NativeMethods.GetImageIccProfileLen(GetHandle( ));
-        IntPtr initialization = NativeMethods.GetImageIccProfileBuf(GetHandle( ));
-        if ( initialization == IntPtr.Zero || size == 0 ) {
+        IntPtr profile = NativeMethods.GetImageIccProfileBuf(GetHandle( ));
+        if ( profile == IntPtr.Zero || size == 0 ) {
             return null;
         }
         var buffer = new byte[size];
-        Marshal.Copy( initialization, buffer, 0, ( int ) size );
+        Marshal.Copy( profile, buffer, 0, ( int ) size );
         return buffer;
     }
 

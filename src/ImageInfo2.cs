@@ -7,12 +7,12 @@ public sealed class ImageInfo2 : DisposableHandle {
       SetHandle( handle );
     }
 
-    public ushort IsDisposed( ) {
+    public ushort GetAlpha( ) {
       ThrowIfDisposed( );
     return NativeMethods.GetComponentAlpha(GetHandle( ));
   }
 
-    public uint GetWidth( ) {
+    public uint GetBitDepth( ) {
       ThrowIfDisposed( );
     return NativeMethods.GetComponentBpp(GetHandle( ));
   }
@@ -22,52 +22,52 @@ public sealed class ImageInfo2 : DisposableHandle {
     return NativeMethods.GetComponentData(GetHandle( ));
   }
 
-    public uint OwnsHandle( ) {
+    public uint GetDx( ) {
       ThrowIfDisposed( );
     return NativeMethods.GetComponentDx(GetHandle( ));
   }
 
-    public uint GetPlanes( ) {
+    public uint GetDy( ) {
       ThrowIfDisposed( );
     return NativeMethods.GetComponentDy(GetHandle( ));
   }
 
-    public uint GetRowBytes( ) {
+    public uint GetFactor( ) {
       ThrowIfDisposed( );
     return NativeMethods.GetComponentFactor(GetHandle( ));
   }
 
-    public uint GetFrameIndex( ) {
+    public uint GetHeight( ) {
       ThrowIfDisposed( );
     return NativeMethods.GetComponentH(GetHandle( ));
   }
 
-    public uint GetCompression( ) {
+    public uint GetPrecision( ) {
       ThrowIfDisposed( );
     return NativeMethods.GetComponentPrec(GetHandle( ));
   }
 
-    public uint GetResolutionX( ) {
+    public uint GetDecodedResolutions( ) {
       ThrowIfDisposed( );
     return NativeMethods.GetComponentResnoDecoded(GetHandle( ));
   }
 
-    public bool IsValid() {
+    public bool IsSigned() {
       ThrowIfDisposed( );
     return NativeMethods.GetComponentSgnd(GetHandle( )) == 1;
   }
 
-    public uint GetResolutionY() {
+    public uint GetWidth() {
       ThrowIfDisposed( );
     return NativeMethods.GetComponentW(GetHandle( ));
   }
 
-    public uint GetOrientation() {
+    public uint GetX0() {
       ThrowIfDisposed( );
     return NativeMethods.GetComponentX0(GetHandle( ));
   }
 
-    public uint GetPageCount() {
+    public uint GetY0() {
       ThrowIfDisposed( );
     return NativeMethods.GetComponentY0(GetHandle( ));
   }

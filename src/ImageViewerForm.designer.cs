@@ -292,7 +292,7 @@ public sealed class ImageViewerForm : Form
                 output = String.Format(@"{0}{1}{2}", dir, file, Path.DirectorySeparatorChar);
             ReinitiImg(this.label, "转换" + Path.GetFileName(imgpath) + "为Tiff文件中...");
             PdfProcessor processor = new PdfProcessor();
-            processor.AddProgressHandler(SetWriterWriter);
+            processor.AddProgressHandler(SetDescriptionText);
             watch.Restart();
             string count = processor.ExtractImagesToFolder(imgpath, output);
             watch.Stop();
@@ -855,10 +855,6 @@ public sealed class ImageViewerForm : Form
     }
 
 
-    private void SetWriterWriter(string value)
-    {
-        ReinitiImg(this.description, value);
-    }
     private void SetDescriptionText(string value)
     {
         ReinitiImg(this.description, value);

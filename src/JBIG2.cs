@@ -208,49 +208,49 @@ public static class NativeWrapper
 {
     private static Encoding encoding = Encoding.UTF8;
 
-    public static SafeNativeHandle CreateHandle(ImageType options) => new SafeNativeHandle(NativeMethods.CreateCompressor(options));
+    public static SafeNativeHandle CreateCompressor(ImageType format) => new SafeNativeHandle(NativeMethods.CreateCompressor(format));
 
     /// <summary>
     /// Every wrapper below checks its arguments for null first and for disposal second, before any
     /// native call, so a bad argument never reaches the native library.
     /// </summary>
-    public static bool CheckTriple(SafeNativeHandle context, ImageHandle image, DecoderContext pix)
+    public static bool StartCompress(SafeNativeHandle context, ImageHandle image, DecoderContext stream)
     {
         if (context == null)
             throw new ArgumentNullException(StringResources.GetString(1601111021));
         if (image == null)
             throw new ArgumentNullException(StringResources.GetString(1601111034));
-        if (pix == null)
+        if (stream == null)
             throw new ArgumentNullException(StringResources.GetString(1601110983));
         context.ThrowIfDisposed();
         image.ThrowIfDisposed();
-        pix.ThrowIfDisposed();
-        return NativeMethods.StartCompress(context.GetHandle(), image.GetHandle(), pix.GetHandle());
+        stream.ThrowIfDisposed();
+        return NativeMethods.StartCompress(context.GetHandle(), image.GetHandle(), stream.GetHandle());
     }
 
-    public static bool CheckPair(SafeNativeHandle context, DecoderContext pix)
+    public static bool Encode(SafeNativeHandle context, DecoderContext stream)
     {
         if (context == null)
             throw new ArgumentNullException(StringResources.GetString(1601110988));
-        if (pix == null)
+        if (stream == null)
             throw new ArgumentNullException(StringResources.GetString(1601111001));
         context.ThrowIfDisposed();
-        pix.ThrowIfDisposed();
-        return NativeMethods.Encode(context.GetHandle(), pix.GetHandle());
+        stream.ThrowIfDisposed();
+        return NativeMethods.Encode(context.GetHandle(), stream.GetHandle());
     }
 
-    public static bool CheckPairAlt(SafeNativeHandle context, DecoderContext pix)
+    public static bool EndCompress(SafeNativeHandle context, DecoderContext stream)
     {
         if (context == null)
             throw new ArgumentNullException(StringResources.GetString(1601110566));
-        if (pix == null)
+        if (stream == null)
             throw new ArgumentNullException(StringResources.GetString(1601110579));
         context.ThrowIfDisposed();
-        pix.ThrowIfDisposed();
-        return NativeMethods.EndCompress(context.GetHandle(), pix.GetHandle());
+        stream.ThrowIfDisposed();
+        return NativeMethods.EndCompress(context.GetHandle(), stream.GetHandle());
     }
 
-    public static void Release(NativeSettingsHandle settings)
+    public static void SetDefaultEncoderParameters(NativeSettingsHandle settings)
     {
         if (settings == null)
             throw new ArgumentNullException(StringResources.GetString(1601110584));
@@ -258,7 +258,7 @@ public static class NativeWrapper
         NativeMethods.SetDefaultEncoderParameters(settings.GetHandle());
     }
 
-    public static bool CheckHandleTriple(SafeNativeHandle context, NativeSettingsHandle settings, ImageHandle image)
+    public static bool SetupEncoder(SafeNativeHandle context, NativeSettingsHandle settings, ImageHandle image)
     {
         if (context == null)
             throw new ArgumentNullException(StringResources.GetString(1601110533));
@@ -272,50 +272,50 @@ public static class NativeWrapper
         return NativeMethods.SetupEncoder(context.GetHandle(), settings.GetHandle(), image.GetHandle());
     }
 
-    public static SafeNativeHandle CreateAlt(ImageType options) => new SafeNativeHandle(NativeMethods.CreateDecompressor(options));
+    public static SafeNativeHandle CreateDecompressor(ImageType format) => new SafeNativeHandle(NativeMethods.CreateDecompressor(format));
 
-    public static bool CheckMixedTriple(SafeNativeHandle context, DecoderContext pix, ImageHandle image)
+    public static bool Decode(SafeNativeHandle context, DecoderContext stream, ImageHandle image)
     {
         if (context == null)
             throw new ArgumentNullException(StringResources.GetString(1601110628));
-        if (pix == null)
+        if (stream == null)
             throw new ArgumentNullException(StringResources.GetString(1601110641));
         if (image == null)
             throw new ArgumentNullException(StringResources.GetString(1601110654));
         context.ThrowIfDisposed();
-        pix.ThrowIfDisposed();
+        stream.ThrowIfDisposed();
         image.ThrowIfDisposed();
-        return NativeMethods.Decode(context.GetHandle(), pix.GetHandle(), image.GetHandle());
+        return NativeMethods.Decode(context.GetHandle(), stream.GetHandle(), image.GetHandle());
     }
 
-    public static bool CheckPairCompact(SafeNativeHandle context, DecoderContext pix)
+    public static bool EndDecompress(SafeNativeHandle context, DecoderContext stream)
     {
         if (context == null)
             throw new ArgumentNullException(StringResources.GetString(1601110603));
-        if (pix == null)
+        if (stream == null)
             throw new ArgumentNullException(StringResources.GetString(1601110608));
         context.ThrowIfDisposed();
-        pix.ThrowIfDisposed();
-        return NativeMethods.EndDecompress(context.GetHandle(), pix.GetHandle());
+        stream.ThrowIfDisposed();
+        return NativeMethods.EndDecompress(context.GetHandle(), stream.GetHandle());
     }
 
     /// <summary>
     /// image is set only when the native call reports a match; otherwise it is null.
     /// </summary>
-    public static bool TryMatch(DecoderContext pix, SafeNativeHandle context, out ImageHandle image)
+    public static bool ReadHeader(DecoderContext stream, SafeNativeHandle context, out ImageHandle image)
     {
-        if (pix == null)
+        if (stream == null)
             throw new ArgumentNullException(StringResources.GetString(1601110621));
         if (context == null)
             throw new ArgumentNullException(StringResources.GetString(1601110698));
-        pix.ThrowIfDisposed();
+        stream.ThrowIfDisposed();
         context.ThrowIfDisposed();
-        var found = NativeMethods.ReadHeader(pix.GetHandle(), context.GetHandle(), out var handle);
+        var found = NativeMethods.ReadHeader(stream.GetHandle(), context.GetHandle(), out var handle);
         image = found ? new ImageHandle(handle) : null;
         return found;
     }
 
-    public static bool CheckWithFlags(SafeNativeHandle context, ImageHandle image, uint first, uint second, uint third, uint fourth)
+    public static bool SetDecodeArea(SafeNativeHandle context, ImageHandle image, uint x0, uint y0, uint x1, uint y1)
     {
         if (context == null)
             throw new ArgumentNullException(StringResources.GetString(1601110711));
@@ -323,10 +323,10 @@ public static class NativeWrapper
             throw new ArgumentNullException(StringResources.GetString(1601110716));
         context.ThrowIfDisposed();
         image.ThrowIfDisposed();
-        return NativeMethods.SetDecodeArea(context.GetHandle(), image.GetHandle(), first, second, third, fourth);
+        return NativeMethods.SetDecodeArea(context.GetHandle(), image.GetHandle(), x0, y0, x1, y1);
     }
 
-    public static void Free(NativeSettings settings)
+    public static void SetDefaultDecoderParameters(NativeSettings settings)
     {
         if (settings == null)
             throw new ArgumentNullException(StringResources.GetString(1601110665));
@@ -334,7 +334,7 @@ public static class NativeWrapper
         NativeMethods.SetDefaultDecoderParameters(settings.GetHandle());
     }
 
-    public static bool CheckWithOd(SafeNativeHandle context, NativeSettings settings)
+    public static bool SetupDecoder(SafeNativeHandle context, NativeSettings settings)
     {
         if (context == null)
             throw new ArgumentNullException(StringResources.GetString(1601110678));
@@ -345,32 +345,32 @@ public static class NativeWrapper
         return NativeMethods.SetupDecoder(context.GetHandle(), settings.GetHandle());
     }
 
-    public static bool SetStatus(SafeNativeHandle context, int status)
+    public static bool SetThreads(SafeNativeHandle context, int threads)
     {
         if (context == null)
             throw new ArgumentNullException(StringResources.GetString(1601110760));
         context.ThrowIfDisposed();
-        return NativeMethods.SetThreads(context.GetHandle(), status);
+        return NativeMethods.SetThreads(context.GetHandle(), threads);
     }
 
     /// <summary>
     /// index is cast to uint, so a negative index reaches native code as a large value. length is
     /// passed as given and is not checked against data.Length.
     /// </summary>
-    public static bool Transfer(SafeNativeHandle context, int index, byte[] data, uint length, DecoderContext pix)
+    public static bool WriteTile(SafeNativeHandle context, int tileIndex, byte[] data, uint length, DecoderContext stream)
     {
         if (context == null)
             throw new ArgumentNullException(StringResources.GetString(1601110773));
-        if (pix == null)
+        if (stream == null)
             throw new ArgumentNullException(StringResources.GetString(1601110722));
         context.ThrowIfDisposed();
-        pix.ThrowIfDisposed();
-        return NativeMethods.WriteTile(context.GetHandle(), (uint) index, data, length, pix.GetHandle());
+        stream.ThrowIfDisposed();
+        return NativeMethods.WriteTile(context.GetHandle(), (uint) tileIndex, data, length, stream.GetHandle());
     }
 
-    public static string GetDefaultText() => Md.a(NativeMethods.GetVersion(), true);
+    public static string GetVersion() => NativeString.Read(NativeMethods.GetVersion(), true);
 
-    public static string GetAltText() => Md.a(NativeMethods.GetLibraryVersion(), true);
+    public static string GetLibraryVersion() => NativeString.Read(NativeMethods.GetLibraryVersion(), true);
 
     public static Encoding GetEncoding() => NativeWrapper.encoding;
 
@@ -383,7 +383,7 @@ public static class NativeWrapper
     /// The callback object must stay reachable while it is bound, because native code keeps only
     /// its function pointer.
     /// </summary>
-    public static void BindCallback(SafeNativeHandle context, DelegatePointer<Ad> callback, nint userData)
+    public static void SetInfoHandler(SafeNativeHandle context, DelegatePointer<MessageCallback> callback, nint userData)
     {
         if (context == null)
             throw new ArgumentNullException(StringResources.GetString(1601110735));
@@ -393,7 +393,7 @@ public static class NativeWrapper
         NativeMethods.SetInfoHandler(context.GetHandle(), callback.FunctionPointer(), userData);
     }
 
-    public static void UnbindCallback(SafeNativeHandle context, DelegatePointer<Ad> callback, nint userData)
+    public static void SetErrorHandler(SafeNativeHandle context, DelegatePointer<MessageCallback> callback, nint userData)
     {
         if (context == null)
             throw new ArgumentNullException(StringResources.GetString(1601110305));
@@ -403,7 +403,7 @@ public static class NativeWrapper
         NativeMethods.SetErrorHandler(context.GetHandle(), callback.FunctionPointer(), userData);
     }
 
-    public static void BindCallbackDirect(SafeNativeHandle context, DelegatePointer<Ad> callback, nint userData)
+    public static void SetWarningHandler(SafeNativeHandle context, DelegatePointer<MessageCallback> callback, nint userData)
     {
         if (context == null)
             throw new ArgumentNullException(StringResources.GetString(1601110331));
@@ -418,36 +418,36 @@ public static class NativeWrapper
     /// call gets the array length separately from count, and a zero result yields null instead of a
     /// handle.
     /// </summary>
-    public static ImageHandle CreateFromArray(uint count, NativeHandle[] handles, FrameInfo info)
+    public static ImageHandle CreateImage(uint count, NativeHandle[] handles, FrameInfo colorSpace)
     {
         if (handles == null)
             throw new ArgumentNullException(StringResources.GetString(1601110285));
         foreach (var t in handles)
             t.ThrowIfDisposed();
-        var nints = handles.Select(t => t.GetHandle()).ToArray();
-        var nint = NativeMethods.CreateImage(count, nints, (uint) nints.Length, info);
-        return nint == IntPtr.Zero ? null : new ImageHandle(nint);
+        var pointers = handles.Select(t => t.GetHandle()).ToArray();
+        var image = NativeMethods.CreateImage(count, pointers, (uint) pointers.Length, colorSpace);
+        return image == IntPtr.Zero ? null : new ImageHandle(image);
     }
 
     /// <summary>
-    /// Same rules as CreateFromArray, but it goes through a different native entry point.
+    /// Same rules as CreateImage, but it goes through a different native entry point.
     /// </summary>
-    public static ImageHandle CreateFromArrayAlt(uint count, NativeHandle[] handles, FrameInfo info)
+    public static ImageHandle CreateTileImage(uint count, NativeHandle[] handles, FrameInfo colorSpace)
     {
         if (handles == null)
             throw new ArgumentNullException(StringResources.GetString(1601110298));
         foreach (var t in handles)
             t.ThrowIfDisposed();
-        var nints = handles.Select(t => t.GetHandle()).ToArray();
-        var nint = NativeMethods.CreateTileImage(count, nints, (uint) nints.Length, info);
-        return nint == IntPtr.Zero ? null : new ImageHandle(nint);
+        var pointers = handles.Select(t => t.GetHandle()).ToArray();
+        var image = NativeMethods.CreateTileImage(count, pointers, (uint) pointers.Length, colorSpace);
+        return image == IntPtr.Zero ? null : new ImageHandle(image);
     }
 
-    public static nint ToHandle(long value) => NativeMethods.AllocImageData(value);
+    public static nint AllocImageData(long size) => NativeMethods.AllocImageData(size);
 
-    public static void ReleaseHandle(nint handle) => NativeMethods.FreeImageData(handle);
+    public static void FreeImageData(nint data) => NativeMethods.FreeImageData(data);
 
-    public static bool SetMatrix(NativeSettingsHandle settings, float[] rowOffsets, int[] columnOffsets, uint size)
+    public static bool SetMct(NativeSettingsHandle settings, float[] rowOffsets, int[] columnOffsets, uint size)
     {
         if (settings == null)
             throw new ArgumentNullException(StringResources.GetString(1601110375));
@@ -459,84 +459,82 @@ public static class NativeWrapper
         // rowOffsets needs at least size*size entries and columnOffsets at least size; e.g. size 3
         // needs 9 and 3. Longer arrays pass the check. The product is uint arithmetic, so a size
         // above 65535 wraps and the bound for rowOffsets shrinks.
-        var num1 = size * size;
-        var num2 = size;
         // The native call receives size, not the array lengths, so shorter arrays must not reach it.
-        if (rowOffsets.Length < num1)
+        if (rowOffsets.Length < size * size)
             throw new ArgumentOutOfRangeException(StringResources.GetString(1601110342), StringResources.GetString(1601110355));
-        if (columnOffsets.Length < num2)
+        if (columnOffsets.Length < size)
             throw new ArgumentOutOfRangeException(StringResources.GetString(1601110431), StringResources.GetString(1601110500));
         return NativeMethods.SetMct(settings.GetHandle(), rowOffsets, columnOffsets, size);
     }
 
-    public static DecoderContext CreateFromBool(bool value) => new DecoderContext(NativeMethods.CreateDefaultStream(value));
+    public static DecoderContext CreateDefaultStream(bool input) => new DecoderContext(NativeMethods.CreateDefaultStream(input));
 
-    public static DecoderContext CreateFromUlong(ulong value, bool flag) => new DecoderContext(NativeMethods.CreateStream(value, flag));
+    public static DecoderContext CreateStream(ulong bufferSize, bool input) => new DecoderContext(NativeMethods.CreateStream(bufferSize, input));
 
-    public static void Attach(DecoderContext pix, DelegatePointer<ReadCallback> callback)
+    public static void SetReadFunction(DecoderContext stream, DelegatePointer<ReadCallback> callback)
     {
-        if (pix == null)
+        if (stream == null)
             throw new ArgumentNullException(StringResources.GetString(1601110492));
         if (callback == null)
             throw new ArgumentNullException(StringResources.GetString(1601110057));
-        pix.ThrowIfDisposed();
-        NativeMethods.SetStreamReadFunction(pix.GetHandle(), callback.FunctionPointer());
+        stream.ThrowIfDisposed();
+        NativeMethods.SetStreamReadFunction(stream.GetHandle(), callback.FunctionPointer());
     }
 
-    public static void Attach(DecoderContext pix, DelegatePointer<Ld> callback)
+    public static void SetWriteFunction(DecoderContext stream, DelegatePointer<WriteCallback> callback)
     {
-        if (pix == null)
+        if (stream == null)
             throw new ArgumentNullException(StringResources.GetString(1601110070));
         if (callback == null)
             throw new ArgumentNullException(StringResources.GetString(1601110019));
-        pix.ThrowIfDisposed();
-        NativeMethods.SetStreamWriteFunction(pix.GetHandle(), callback.FunctionPointer());
+        stream.ThrowIfDisposed();
+        NativeMethods.SetStreamWriteFunction(stream.GetHandle(), callback.FunctionPointer());
     }
 
-    public static void Attach(DecoderContext pix, DelegatePointer<GetPosCallback> callback)
+    public static void SetSkipFunction(DecoderContext stream, DelegatePointer<SkipCallback> callback)
     {
-        if (pix == null)
+        if (stream == null)
             throw new ArgumentNullException(StringResources.GetString(1601110024));
         if (callback == null)
             throw new ArgumentNullException(StringResources.GetString(1601110037));
-        pix.ThrowIfDisposed();
-        NativeMethods.SetStreamSkipFunction(pix.GetHandle(), callback.FunctionPointer());
+        stream.ThrowIfDisposed();
+        NativeMethods.SetStreamSkipFunction(stream.GetHandle(), callback.FunctionPointer());
     }
 
-    public static void Attach(DecoderContext pix, DelegatePointer<SeekCallback> callback)
+    public static void SetSeekFunction(DecoderContext stream, DelegatePointer<SeekCallback> callback)
     {
-        if (pix == null)
+        if (stream == null)
             throw new ArgumentNullException(StringResources.GetString(1601110114));
         if (callback == null)
             throw new ArgumentNullException(StringResources.GetString(1601110127));
-        pix.ThrowIfDisposed();
-        NativeMethods.SetStreamSeekFunction(pix.GetHandle(), callback.FunctionPointer());
+        stream.ThrowIfDisposed();
+        NativeMethods.SetStreamSeekFunction(stream.GetHandle(), callback.FunctionPointer());
     }
 
     /// <summary>
     /// A null callback is allowed and is sent to native code as a zero pointer.
     /// </summary>
-    public static void SetTarget(DecoderContext pix, nint target, DelegatePointer<WriteCallback> callback)
+    public static void SetUserData(DecoderContext stream, nint userData, DelegatePointer<FreeUserDataCallback> callback)
     {
-        if (pix == null)
+        if (stream == null)
             throw new ArgumentNullException(StringResources.GetString(1601110132));
-        pix.ThrowIfDisposed();
+        stream.ThrowIfDisposed();
         var pointer = callback == null ? IntPtr.Zero : callback.FunctionPointer();
-        NativeMethods.SetStreamUserData(pix.GetHandle(), target, pointer);
+        NativeMethods.SetStreamUserData(stream.GetHandle(), userData, pointer);
     }
 
     /// <summary>
     /// level is widened to ulong, so a negative level arrives as a very large value.
     /// </summary>
-    public static void SetLevel(DecoderContext pix, int level)
+    public static void SetUserDataLength(DecoderContext stream, int length)
     {
-        if (pix == null)
+        if (stream == null)
             throw new ArgumentNullException(StringResources.GetString(1601110081));
-        pix.ThrowIfDisposed();
-        NativeMethods.SetStreamUserDataLength(pix.GetHandle(), (ulong) level);
+        stream.ThrowIfDisposed();
+        NativeMethods.SetStreamUserDataLength(stream.GetHandle(), (ulong) length);
     }
 
-    public static DecoderContext LoadFromFile(string fileName, bool mustExist)
+    public static DecoderContext CreateDefaultFileStream(string fileName, bool mustExist)
     {
         if (fileName == null)
             throw new ArgumentNullException(StringResources.GetString(1601110094));
@@ -550,7 +548,7 @@ public static class NativeWrapper
         return new DecoderContext(NativeMethods.CreateDefaultFileStream(bytes, (uint) bytes.Length, mustExist));
     }
 
-    public static DecoderContext LoadFromFileWithSize(string fileName, ulong size, bool mustExist)
+    public static DecoderContext CreateFileStream(string fileName, ulong size, bool mustExist)
     {
         if (fileName == null)
             throw new ArgumentNullException(StringResources.GetString(1601110150));
@@ -560,7 +558,7 @@ public static class NativeWrapper
         return new DecoderContext(NativeMethods.CreateFileStream(bytes, (uint) bytes.Length, size, mustExist));
     }
 
-    public static bool HasFeature() => NativeMethods.HasThreadSupport();
+    public static bool HasThreadSupport() => NativeMethods.HasThreadSupport();
 
-    public static int GetVersion() => NativeMethods.GetCpuCount();
+    public static int GetCpuCount() => NativeMethods.GetCpuCount();
 }

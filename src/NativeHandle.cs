@@ -6,7 +6,7 @@ public sealed class NativeHandle : DisposableHandle
         base.SetHandle(NativeMethods.CreateComponentParameters());
     }
 
-    public uint IsDisposed()
+    public uint GetBitDepth()
     {
         ThrowIfDisposed();
         return NativeMethods.GetComponentParametersBpp(GetHandle());
@@ -18,7 +18,7 @@ public sealed class NativeHandle : DisposableHandle
         NativeMethods.SetComponentParametersBpp(GetHandle(), value);
     }
 
-    public uint OwnsHandle()
+    public uint GetDx()
     {
         ThrowIfDisposed();
         return NativeMethods.GetComponentParametersDx(GetHandle());
@@ -30,7 +30,7 @@ public sealed class NativeHandle : DisposableHandle
         NativeMethods.SetComponentParametersDx(GetHandle(), value);
     }
 
-    public uint GetUIntC()
+    public uint GetDy()
     {
         ThrowIfDisposed();
         return NativeMethods.GetComponentParametersDy(GetHandle());
@@ -42,7 +42,7 @@ public sealed class NativeHandle : DisposableHandle
         NativeMethods.SetComponentParametersDy(GetHandle(), value);
     }
 
-    public uint GetUIntD()
+    public uint GetHeight()
     {
         ThrowIfDisposed();
         return NativeMethods.GetComponentParametersH(GetHandle());
@@ -54,7 +54,7 @@ public sealed class NativeHandle : DisposableHandle
         NativeMethods.SetComponentParametersH(GetHandle(), value);
     }
 
-    public uint GetUIntE()
+    public uint GetPrecision()
     {
         ThrowIfDisposed();
         return NativeMethods.GetComponentParametersPrec(GetHandle());
@@ -66,7 +66,7 @@ public sealed class NativeHandle : DisposableHandle
         NativeMethods.SetComponentParametersPrec(GetHandle(), value);
     }
 
-    public bool GetFlag()
+    public bool IsSigned()
     {
         ThrowIfDisposed();
         return NativeMethods.GetComponentParametersSgnd(GetHandle()) == 1u;
@@ -78,7 +78,7 @@ public sealed class NativeHandle : DisposableHandle
         NativeMethods.SetComponentParametersSgnd(GetHandle(), flag ? 1u : 0u);
     }
 
-    public uint GetUIntF()
+    public uint GetWidth()
     {
         ThrowIfDisposed();
         return NativeMethods.GetComponentParametersW(GetHandle());
@@ -90,25 +90,25 @@ public sealed class NativeHandle : DisposableHandle
         NativeMethods.SetComponentParametersW(GetHandle(), value);
     }
 
-    public uint GetUIntG()
+    public uint GetX0()
     {
         ThrowIfDisposed();
         return NativeMethods.GetComponentParametersX0(GetHandle());
     }
 
-    public void SetUIntG(uint value)
+    public void SetX0(uint value)
     {
         ThrowIfDisposed();
         NativeMethods.SetComponentParametersX0(GetHandle(), value);
     }
 
-    public uint GetUIntH()
+    public uint GetY0()
     {
         ThrowIfDisposed();
         return NativeMethods.GetComponentParametersY0(GetHandle());
     }
 
-    public void SetUIntH(uint value)
+    public void SetY0(uint value)
     {
         ThrowIfDisposed();
         NativeMethods.SetComponentParametersY0(GetHandle(), value);

@@ -21,7 +21,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
     /// Copies the native int array into a new managed array, so the result stays valid after the
     /// native buffer changes or the handle is released.
     /// </summary>
-    public unsafe int[] IsDisposed()
+    public unsafe int[] GetJpwlHprotTph()
     {
         this.ThrowIfDisposed();
         int* gws;
@@ -41,7 +41,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
     /// Sends the whole array with its length; a native GeneralOutOfRange result becomes an
     /// ArgumentOutOfRangeException.
     /// </summary>
-    public void WriteIntBuffer1(int[] value)
+    public void SetJpwlHprotTph(int[] value)
     {
         this.ThrowIfDisposed();
         // Only GeneralOutOfRange is checked, so any other error code returned here is silently
@@ -55,7 +55,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
     /// <summary>
     /// Same copy pattern as the first int array read, using the second native array accessor.
     /// </summary>
-    public unsafe int[] OwnsHandle()
+    public unsafe int[] GetJpwlHprotTphTileno()
     {
         this.ThrowIfDisposed();
         int* gws;
@@ -70,7 +70,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
     /// The write counterpart of OwnsHandle; it rejects out-of-range arrays in the same way as
     /// WriteIntBuffer1.
     /// </summary>
-    public void WriteIntBuffer2(int[] value)
+    public void SetJpwlHprotTphTileno(int[] value)
     {
         this.ThrowIfDisposed();
         if (NativeMethods.SetEncoderParametersJpwlHprotTphTileno(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
@@ -83,7 +83,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
     /// The remaining int array reads follow one rule: the count comes from the native side and the
     /// data is copied out immediately.
     /// </summary>
-    public unsafe int[] ReadIntBuffer3()
+    public unsafe int[] GetJpwlPprot()
     {
         this.ThrowIfDisposed();
         int* gws;
@@ -98,7 +98,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
     /// The remaining int array writes follow one rule: the array length is passed along unchanged,
     /// and only the out-of-range result raises an exception.
     /// </summary>
-    public void WriteIntBuffer3(int[] value)
+    public void SetJpwlPprot(int[] value)
     {
         this.ThrowIfDisposed();
         if (NativeMethods.SetEncoderParametersJpwlPprot(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
@@ -107,7 +107,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         }
     }
 
-    public unsafe int[] ReadIntBuffer4()
+    public unsafe int[] GetJpwlPprotPackno()
     {
         this.ThrowIfDisposed();
         int* gws;
@@ -118,7 +118,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         return array;
     }
 
-    public void WriteIntBuffer4(int[] value)
+    public void SetJpwlPprotPackno(int[] value)
     {
         this.ThrowIfDisposed();
         if (NativeMethods.SetEncoderParametersJpwlPprotPackno(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
@@ -127,7 +127,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         }
     }
 
-    public unsafe int[] ReadIntBuffer5()
+    public unsafe int[] GetJpwlPprotTileno()
     {
         this.ThrowIfDisposed();
         int* gws;
@@ -138,7 +138,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         return array;
     }
 
-    public void WriteIntBuffer5(int[] value)
+    public void SetJpwlPprotTileno(int[] value)
     {
         this.ThrowIfDisposed();
         if (NativeMethods.SetEncoderParametersJpwlPprotTileno(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
@@ -147,7 +147,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         }
     }
 
-    public unsafe int[] ReadIntBuffer6()
+    public unsafe int[] GetJpwlSensTph()
     {
         this.ThrowIfDisposed();
         int* gws;
@@ -158,7 +158,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         return array;
     }
 
-    public void WriteIntBuffer6(int[] value)
+    public void SetJpwlSensTph(int[] value)
     {
         this.ThrowIfDisposed();
         if (NativeMethods.SetEncoderParametersJpwlSensTph(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
@@ -167,7 +167,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         }
     }
 
-    public unsafe int[] ReadIntBuffer7()
+    public unsafe int[] GetJpwlSensTphTileno()
     {
         this.ThrowIfDisposed();
         int* gws;
@@ -178,7 +178,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         return array;
     }
 
-    public void WriteIntBuffer7(int[] value)
+    public void SetJpwlSensTphTileno(int[] value)
     {
         this.ThrowIfDisposed();
         if (NativeMethods.SetEncoderParametersJpwlSensTphTileno(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
@@ -187,7 +187,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         }
     }
 
-    public unsafe int[] ReadIntBuffer8()
+    public unsafe int[] GetPrchInit()
     {
         this.ThrowIfDisposed();
         int* gws;
@@ -198,7 +198,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         return array;
     }
 
-    public void WriteIntBuffer8(int[] value)
+    public void SetPrchInit(int[] value)
     {
         this.ThrowIfDisposed();
         if (NativeMethods.SetEncoderParametersPrchInit(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
@@ -207,7 +207,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         }
     }
 
-    public unsafe int[] ReadIntBuffer9()
+    public unsafe int[] GetPrcwInit()
     {
         this.ThrowIfDisposed();
         int* gws;
@@ -218,7 +218,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         return array;
     }
 
-    public void WriteIntBuffer9(int[] value)
+    public void SetPrcwInit(int[] value)
     {
         this.ThrowIfDisposed();
         if (NativeMethods.SetEncoderParametersPrcwInit(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
@@ -231,7 +231,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
     /// The float reads share native method names with the int reads; C# picks the overload from the
     /// float pointer type.
     /// </summary>
-    public unsafe float[] ReadFloatBuffer1()
+    public unsafe float[] GetTcpDistoratio()
     {
         this.ThrowIfDisposed();
         float* gws;
@@ -246,7 +246,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
     /// <summary>
     /// Writes a float array and raises the same out-of-range exception as the int writes.
     /// </summary>
-    public void WriteFloatBuffer1(float[] value)
+    public void SetTcpDistoratio(float[] value)
     {
         this.ThrowIfDisposed();
         if (NativeMethods.SetEncoderParametersTcpDistoratio(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
@@ -255,7 +255,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         }
     }
 
-    public unsafe float[] ReadFloatBuffer2()
+    public unsafe float[] GetTcpRates()
     {
         this.ThrowIfDisposed();
         float* gws;
@@ -266,7 +266,7 @@ public sealed class NativeSettingsHandle : DisposableHandle
         return array;
     }
 
-    public void WriteFloatBuffer2(float[] value)
+    public void SetTcpRates(float[] value)
     {
         this.ThrowIfDisposed();
         if (NativeMethods.SetEncoderParametersTcpRates(this.GetHandle(), value, (uint)value.Length) == NativeMethods.ErrorType.GeneralOutOfRange)
@@ -279,13 +279,13 @@ public sealed class NativeSettingsHandle : DisposableHandle
     /// The scalar accessors below are plain get and set pairs; none of them check the native return
     /// value.
     /// </summary>
-    public int ReadCounter()
+    public int GetCblockhInit()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersCblockhInit(this.GetHandle());
     }
 
-    public void WriteCounter(int value)
+    public void SetCblockhInit(int value)
     {
         this.ThrowIfDisposed();
         // Overload resolution on the int argument picks this setter; the ushort, uint, enum, bool
@@ -293,205 +293,205 @@ public sealed class NativeSettingsHandle : DisposableHandle
         NativeMethods.SetEncoderParametersCblockhInit(this.GetHandle(), value);
     }
 
-    public int ReadStart()
+    public int GetCblockwInit()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersCblockwInit(this.GetHandle());
     }
 
-    public void WriteStart(int value)
+    public void SetCblockwInit(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersCblockwInit(this.GetHandle(), value);
     }
 
-    public int ReadLimit()
+    public int GetCodFormat()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersCodFormat(this.GetHandle());
     }
 
-    public void WriteLimit(int value)
+    public void SetCodFormat(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersCodFormat(this.GetHandle(), value);
     }
 
-    public ConfigKind ReadIdentifier()
+    public ConfigKind GetCpCinema()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersCpCinema(this.GetHandle());
     }
 
-    public void WriteIdentifier(ConfigKind value)
+    public void SetCpCinema(ConfigKind value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersCpCinema(this.GetHandle(), value);
     }
 
-    public ushort ReadShortValue()
+    public ushort GetRsiz()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersRsiz(this.GetHandle());
     }
 
-    public void WriteShortValue(ushort value)
+    public void SetRsiz(ushort value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersRsiz(this.GetHandle(), value);
     }
 
-    public int ReadPosition()
+    public int GetCpDistoAlloc()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersCpDistoAlloc(this.GetHandle());
     }
 
-    public void WritePosition(int value)
+    public void SetCpDistoAlloc(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersCpDistoAlloc(this.GetHandle(), value);
     }
 
-    public int ReadLength()
+    public int GetCpFixedAlloc()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersCpFixedAlloc(this.GetHandle());
     }
 
-    public void WriteLength(int value)
+    public void SetCpFixedAlloc(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersCpFixedAlloc(this.GetHandle(), value);
     }
 
-    public int ReadWidth()
+    public int GetCpFixedQuality()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersCpFixedQuality(this.GetHandle());
     }
 
-    public void WriteWidth(int value)
+    public void SetCpFixedQuality(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersCpFixedQuality(this.GetHandle(), value);
     }
 
-    public ModeFlags ReadMode()
+    public ModeFlags GetCpRsiz()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersCpRsiz(this.GetHandle());
     }
 
-    public void WriteMode(ModeFlags value)
+    public void SetCpRsiz(ModeFlags value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersCpRsiz(this.GetHandle(), value);
     }
 
-    public int ReadGain()
+    public int GetCpTdx()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersCpTdx(this.GetHandle());
     }
 
-    public void WriteGain(int value)
+    public void SetCpTdx(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersCpTdx(this.GetHandle(), value);
     }
 
-    public int ReadDepth()
+    public int GetCpTdy()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersCpTdy(this.GetHandle());
     }
 
-    public void WriteDepth(int value)
+    public void SetCpTdy(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersCpTdy(this.GetHandle(), value);
     }
 
-    public int ReadRate()
+    public int GetCpTx0()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersCpTx0(this.GetHandle());
     }
 
-    public void WriteRate(int value)
+    public void SetCpTx0(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersCpTx0(this.GetHandle(), value);
     }
 
-    public int ReadTimeout()
+    public int GetCpTy0()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersCpTy0(this.GetHandle());
     }
 
-    public void WriteTimeout(int value)
+    public void SetCpTy0(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersCpTy0(this.GetHandle(), value);
     }
 
-    public int ReadRetries()
+    public int GetCsty()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersCsty(this.GetHandle());
     }
 
-    public void WriteRetries(int value)
+    public void SetCsty(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersCsty(this.GetHandle(), value);
     }
 
-    public int ReadTiming()
+    public int GetDecodFormat()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersDecodFormat(this.GetHandle());
     }
 
-    public void WriteTiming(int value)
+    public void SetDecodFormat(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersDecodFormat(this.GetHandle(), value);
     }
 
-    public int ReadBias()
+    public int GetImageOffsetX0()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersImageOffsetX0(this.GetHandle());
     }
 
-    public void WriteBias(int value)
+    public void SetImageOffsetX0(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersImageOffsetX0(this.GetHandle(), value);
     }
 
-    public int ReadScale()
+    public int GetImageOffsetY0()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersImageOffsetY0(this.GetHandle());
     }
 
-    public void WriteScale(int value)
+    public void SetImageOffsetY0(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersImageOffsetY0(this.GetHandle(), value);
     }
 
-    public int ReadFilter()
+    public int GetIndexOn()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersIndexOn(this.GetHandle());
     }
 
-    public void WriteFilter(int value)
+    public void SetIndexOn(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersIndexOn(this.GetHandle(), value);
@@ -501,218 +501,218 @@ public sealed class NativeSettingsHandle : DisposableHandle
     /// The native value is read as an int, and only 1 counts as true; any other nonzero value reads
     /// as false.
     /// </summary>
-    public bool ReadEnabled()
+    public bool GetIrreversible()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersIrreversible(this.GetHandle()) == 1;
     }
 
-    public void WriteEnabled(bool value)
+    public void SetIrreversible(bool value)
     {
         this.ThrowIfDisposed();
         // Writes 1 or 0 to match the read rule above.
         NativeMethods.SetEncoderParametersIrreversible(this.GetHandle(), value ? 1 : 0);
     }
 
-    public int ReadSpeed()
+    public int GetJpwlHprotMh()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersJpwlHprotMh(this.GetHandle());
     }
 
-    public void WriteSpeed(int value)
+    public void SetJpwlHprotMh(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersJpwlHprotMh(this.GetHandle(), value);
     }
 
-    public int ReadSlope()
+    public int GetJpwlSensMh()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersJpwlSensMh(this.GetHandle());
     }
 
-    public void WriteSlope(int value)
+    public void SetJpwlSensMh(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersJpwlSensMh(this.GetHandle(), value);
     }
 
-    public int ReadDelay()
+    public int GetJpwlSensAddr()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersJpwlSensAddr(this.GetHandle());
     }
 
-    public void WriteDelay(int value)
+    public void SetJpwlSensAddr(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersJpwlSensAddr(this.GetHandle(), value);
     }
 
-    public int ReadHold()
+    public int GetJpwlSensRange()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersJpwlSensRange(this.GetHandle());
     }
 
-    public void WriteHold(int value)
+    public void SetJpwlSensRange(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersJpwlSensRange(this.GetHandle(), value);
     }
 
-    public int ReadRelease()
+    public int GetJpwlSensSize()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersJpwlSensSize(this.GetHandle());
     }
 
-    public void WriteRelease(int value)
+    public void SetJpwlSensSize(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersJpwlSensSize(this.GetHandle(), value);
     }
 
-    public int ReadAttack()
+    public int GetMaxCompSize()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersMaxCompSize(this.GetHandle());
     }
 
-    public void WriteAttack(int value)
+    public void SetMaxCompSize(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersMaxCompSize(this.GetHandle(), value);
     }
 
-    public int ReadSustain()
+    public int GetMaxCsSize()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersMaxCsSize(this.GetHandle());
     }
 
-    public void WriteSustain(int value)
+    public void SetMaxCsSize(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersMaxCsSize(this.GetHandle(), value);
     }
 
-    public int ReadThreshold()
+    public int GetMode()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersMode(this.GetHandle());
     }
 
-    public void WriteThreshold(int value)
+    public void SetMode(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersMode(this.GetHandle(), value);
     }
 
-    public uint ReadUnsignedCount()
+    public uint GetNumpocs()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersNumpocs(this.GetHandle());
     }
 
-    public void WriteUnsignedCount(uint value)
+    public void SetNumpocs(uint value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersNumpocs(this.GetHandle(), value);
     }
 
-    public int ReadOrder()
+    public int GetNumresolution()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersNumresolution(this.GetHandle());
     }
 
-    public void WriteOrder(int value)
+    public void SetNumresolution(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersNumresolution(this.GetHandle(), value);
     }
 
-    public ProfileKind ReadProfile()
+    public ProfileKind GetProgOrder()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersProgOrder(this.GetHandle());
     }
 
-    public void WriteProfile(ProfileKind value)
+    public void SetProgOrder(ProfileKind value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersProgOrder(this.GetHandle(), value);
     }
 
-    public int ReadPreset()
+    public int GetResSpec()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersResSpec(this.GetHandle());
     }
 
-    public void WritePreset(int value)
+    public void SetResSpec(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersResSpec(this.GetHandle(), value);
     }
 
-    public int ReadSlot()
+    public int GetRoiCompno()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersRoiCompno(this.GetHandle());
     }
 
-    public void WriteSlot(int value)
+    public void SetRoiCompno(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersRoiCompno(this.GetHandle(), value);
     }
 
-    public int ReadGroup()
+    public int GetRoiShift()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersRoiShift(this.GetHandle());
     }
 
-    public void WriteGroup(int value)
+    public void SetRoiShift(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersRoiShift(this.GetHandle(), value);
     }
 
-    public int ReadIndex()
+    public int GetSubsamplingDx()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersSubsamplingDx(this.GetHandle());
     }
 
-    public void WriteIndex(int value)
+    public void SetSubsamplingDx(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersSubsamplingDx(this.GetHandle(), value);
     }
 
-    public int ReadBank()
+    public int GetSubsamplingDy()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersSubsamplingDy(this.GetHandle());
     }
 
-    public void WriteBank(int value)
+    public void SetSubsamplingDy(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersSubsamplingDy(this.GetHandle(), value);
     }
 
-    public int ReadRegister()
+    public int GetTcpNumlayers()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersTcpNumlayers(this.GetHandle());
     }
 
-    public void WriteRegister(int value)
+    public void SetTcpNumlayers(int value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersTcpNumlayers(this.GetHandle(), value);
@@ -721,25 +721,25 @@ public sealed class NativeSettingsHandle : DisposableHandle
     /// <summary>
     /// Unlike ReadEnabled, this flag comes back from the native side directly as a bool.
     /// </summary>
-    public bool ReadFlagA()
+    public bool GetJpipOn()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersJpipOn(this.GetHandle());
     }
 
-    public void WriteFlagA(bool value)
+    public void SetJpipOn(bool value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersJpipOn(this.GetHandle(), value);
     }
 
-    public bool ReadFlagB()
+    public bool GetJpwlEpcOn()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersJpwlEpcOn(this.GetHandle());
     }
 
-    public void WriteFlagB(bool value)
+    public void SetJpwlEpcOn(bool value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersJpwlEpcOn(this.GetHandle(), value);
@@ -748,49 +748,49 @@ public sealed class NativeSettingsHandle : DisposableHandle
     /// <summary>
     /// The sbyte values go straight through with no range check on either side.
     /// </summary>
-    public sbyte ReadSignedA()
+    public sbyte GetTcpMct()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersTcpMct(this.GetHandle());
     }
 
-    public void WriteSignedA(sbyte value)
+    public void SetTcpMct(sbyte value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersTcpMct(this.GetHandle(), value);
     }
 
-    public bool ReadFlagC()
+    public bool GetTileSizeOn()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersTileSizeOn(this.GetHandle());
     }
 
-    public void WriteFlagC(bool value)
+    public void SetTileSizeOn(bool value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersTileSizeOn(this.GetHandle(), value);
     }
 
-    public sbyte ReadSignedB()
+    public sbyte GetTpFlag()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersTpFlag(this.GetHandle());
     }
 
-    public void WriteSignedB(sbyte value)
+    public void SetTpFlag(sbyte value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersTpFlag(this.GetHandle(), value);
     }
 
-    public sbyte ReadSignedC()
+    public sbyte GetTpOn()
     {
         this.ThrowIfDisposed();
         return NativeMethods.GetEncoderParametersTpOn(this.GetHandle());
     }
 
-    public void WriteSignedC(sbyte value)
+    public void SetTpOn(sbyte value)
     {
         this.ThrowIfDisposed();
         NativeMethods.SetEncoderParametersTpOn(this.GetHandle(), value);

@@ -9,11 +9,11 @@ public delegate ulong ReadCallback(IntPtr buffer, ulong length, IntPtr state);
 
 /// <summary>opj_stream_write_fn.</summary>
 [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-public delegate ulong Ld(IntPtr buffer, ulong length, IntPtr state);
+public delegate ulong WriteCallback(IntPtr buffer, ulong length, IntPtr state);
 
 /// <summary>opj_stream_skip_fn: returns the bytes skipped, or -1.</summary>
 [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-public delegate long GetPosCallback(ulong offset, IntPtr state);
+public delegate long SkipCallback(ulong offset, IntPtr state);
 
 /// <summary>opj_stream_seek_fn: returns 1 on success.</summary>
 [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
@@ -21,8 +21,8 @@ public delegate int SeekCallback(ulong offset, IntPtr state);
 
 /// <summary>opj_stream_free_user_data_fn.</summary>
 [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-public delegate void WriteCallback(IntPtr state);
+public delegate void FreeUserDataCallback(IntPtr state);
 
 /// <summary>opj_msg_callback: message is a NUL-terminated string.</summary>
 [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-public delegate void Ad(IntPtr message, IntPtr userData);
+public delegate void MessageCallback(IntPtr message, IntPtr userData);

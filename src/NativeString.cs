@@ -5,12 +5,12 @@ using System.Text;
 /// <summary>
 /// Reads a NUL-terminated string that native code owns; the pointer is not freed.
 /// </summary>
-internal static class Md
+internal static class NativeString
 {
     /// <summary>
     /// utf8 selects UTF-8 decoding, otherwise the ANSI code page; a null pointer gives null.
     /// </summary>
-    public static string a(IntPtr pointer, bool utf8)
+    public static string Read(IntPtr pointer, bool utf8)
     {
         if (pointer == IntPtr.Zero)
             return null;
