@@ -8,7 +8,7 @@ internal sealed partial class ArrayValue : Variant
     {
     }
 
-    public Array GetKind()
+    public Array GetArray()
     {
         return array;
     }
@@ -21,13 +21,13 @@ internal sealed partial class ArrayValue : Variant
     [global::System.Runtime.CompilerServices.SpecialName]
     public override object GetValue()
     {
-        return GetKind();
+        return GetArray();
     }
 
     [global::System.Runtime.CompilerServices.SpecialName]
-    public override void SetValue(object obj)
+    public override void SetValue(object value)
     {
-        SetArray((Array)obj);
+        SetArray((Array)value);
     }
 
     public override Variant Clone()
@@ -41,12 +41,12 @@ internal sealed partial class ArrayValue : Variant
     public override Variant CopyFrom(Variant other)
     {
         SetTargetType(other.GetTargetType());
-        int num = other.GetKind();
-        if (num != 5)
+        int kind = other.GetKind();
+        if (kind != 5)
         {
-            if (num == 7)
+            if (kind == 7)
             {
-                SetArray((Array)((ValueNode)other).GetKind());
+                SetArray((Array)((ValueNode)other).GetObject());
             }
             else
             {
@@ -55,7 +55,7 @@ internal sealed partial class ArrayValue : Variant
         }
         else
         {
-            SetArray(((ArrayValue)other).GetKind());
+            SetArray(((ArrayValue)other).GetArray());
         }
 
         return this;

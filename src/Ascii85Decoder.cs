@@ -15,7 +15,7 @@ internal static class Ascii85Decoder
         using (MemoryStream outStm = new MemoryStream((s.Length * 4) / 5))
         {
             int tuple = 0;
-            uint bit32 = (uint)0;
+            uint bit32 = 0;
 
             // As we process the string, we keep a count mod 5 of how many
             // characters we've read, because we must read exactly five before

@@ -22,9 +22,9 @@ public abstract class BaseProcessor
     public BaseProcessor(StreamParser parser)
     {
         this.provider = parser;
-        this.reader = this.provider.GetSectionReader();
-        this.writer = this.provider.GetBlockDecoder();
-        this.options = this.provider.GetValueDecoder();
+        this.reader = this.provider.GetHuffmanDecoder();
+        this.writer = this.provider.GetArithmeticDecoder();
+        this.options = this.provider.GetMmrDecoder();
     }
 
     public abstract void Execute();
@@ -37,8 +37,7 @@ public abstract class BaseProcessor
     {
         short value = this.provider.ReadByte();
         short result = value;
-        bool flag = (value & 128) != 0;
-        if (flag)
+        if ((value & 128) != 0)
         {
             // -256 is 0xFF00 as a short, so this sets the upper byte to ones whenever bit 7 is
             // set. Example: 0xFE (254) becomes -2.

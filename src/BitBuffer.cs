@@ -43,7 +43,7 @@ internal sealed class BitBuffer
     }
 
     /// <summary>Bit length of the magnitude.</summary>
-    public int xi()
+    public int GetBitLength()
     {
         byte[] magnitude = this.Magnitude();
         if (magnitude.Length == 0)
@@ -59,13 +59,13 @@ internal sealed class BitBuffer
     }
 
     /// <summary>Byte length of the magnitude.</summary>
-    public int d()
+    public int GetByteLength()
     {
         return this.Magnitude().Length;
     }
 
     /// <summary>Writes the magnitude big-endian at offset and returns the number of bytes written.</summary>
-    public int a(byte[] output, int offset)
+    public int WriteMagnitude(byte[] output, int offset)
     {
         byte[] magnitude = this.Magnitude();
         Buffer.BlockCopy(magnitude, 0, output, offset, magnitude.Length);
@@ -73,7 +73,7 @@ internal sealed class BitBuffer
     }
 
     /// <summary>This value raised to exponent, modulo modulus.</summary>
-    public BitBuffer a(BitBuffer exponent, BitBuffer modulus)
+    public BitBuffer ModPow(BitBuffer exponent, BitBuffer modulus)
     {
         return new BitBuffer(BigInteger.ModPow(this.value, exponent.value, modulus.value));
     }

@@ -1,95 +1,94 @@
 using System;
 
 /// <summary>
-/// Holds the per-row byte offsets at the edges of a 1-bit image row and fills rows into a shared
-/// destination buffer.
+/// Holds a public key with its input and output block sizes, applies the key to one block (modular
+/// exponentiation) and writes the result, left-padded with zeros, to an output buffer.
 /// </summary>
 internal sealed class BitCursor
 {
-    private ChannelPair channels;
+    private ChannelPair key;
 
-    private int colors;
+    private int bitLength;
 
-    private int firstOffset;
+    private int inputBlockSize;
 
-    private int secondOffset;
+    private int outputBlockSize;
 
-    public void Initialize(bool isGeneric, ChannelPair ioPixHelper)
+    public void Initialize(bool encrypting, ChannelPair key)
     {
-        this.channels = ioPixHelper;
-        this.colors = this.channels.GetFirst().xi();
-        // In the non-generic case the first offset rounds colors up to whole bytes and the second
-        // rounds colors minus one down; the generic case swaps them. For example, colors 10 gives
-        // 2 and 1.
-        this.SetFirstOffset(BitCursor.ComputeFirstOffset(this.colors, isGeneric));
-        this.SetSecondOffset(BitCursor.ComputeSecondOffset(this.colors, isGeneric));
+        this.key = key;
+        this.bitLength = this.key.GetModulus().GetBitLength();
+        // When decrypting, the input block size rounds bitLength up to whole bytes and the output
+        // block size rounds bitLength minus one down; encrypting swaps them. For example,
+        // bitLength 10 gives 2 and 1.
+        this.SetInputBlockSize(BitCursor.ComputeInputBlockSize(this.bitLength, encrypting));
+        this.SetOutputBlockSize(BitCursor.ComputeOutputBlockSize(this.bitLength, encrypting));
     }
 
-    public int GetFirstOffset()
+    public int GetInputBlockSize()
     {
-        return this.firstOffset;
+        return this.inputBlockSize;
     }
 
-    private void SetFirstOffset(int value)
+    private void SetInputBlockSize(int value)
     {
-        this.firstOffset = value;
+        this.inputBlockSize = value;
     }
 
-    public int GetSecondOffset()
+    public int GetOutputBlockSize()
     {
-        return this.secondOffset;
+        return this.outputBlockSize;
     }
 
-    private void SetSecondOffset(int value)
+    private void SetOutputBlockSize(int value)
     {
-        this.secondOffset = value;
+        this.outputBlockSize = value;
     }
 
-    private static int ComputeFirstOffset(int colors, bool isGeneric)
+    private static int ComputeInputBlockSize(int bitLength, bool encrypting)
     {
-        if (!isGeneric)
+        if (!encrypting)
         {
-            // (colors + 7) / 8 is the number of whole bytes needed to hold colors bits; for
+            // (bitLength + 7) / 8 is the number of whole bytes needed to hold bitLength bits; for
             // example, 9 gives 2.
-            return (colors + 7) / 8;
+            return (bitLength + 7) / 8;
         }
-        // (colors - 1) / 8 is the index of the byte that holds the last bit; for example, 9 gives
-        // 1. For colors 0, integer division also gives 0.
-        return (colors - 1) / 8;
+        // (bitLength - 1) / 8 is the index of the byte that holds the last bit; for example, 9
+        // gives 1. For bitLength 0, integer division also gives 0.
+        return (bitLength - 1) / 8;
     }
 
-    private static int ComputeSecondOffset(int colors, bool isGeneric)
+    private static int ComputeOutputBlockSize(int bitLength, bool encrypting)
     {
-        if (!isGeneric)
+        if (!encrypting)
         {
-            return (colors - 1) / 8;
+            return (bitLength - 1) / 8;
         }
-        return (colors + 7) / 8;
+        return (bitLength + 7) / 8;
     }
 
-    public BitBuffer CreateBuffer(byte[] padImage, int padLine, int cropX)
+    public BitBuffer CreateBuffer(byte[] input, int offset, int length)
     {
-        // The 1 passed here is the bit depth, which matches the bi-level images this class
-        // handles.
-        return new BitBuffer(1, padImage, padLine, cropX);
+        // The 1 passed here is the sign, so the bytes are read as a non-negative number.
+        return new BitBuffer(1, input, offset, length);
     }
 
-    public int ClearAndWrite(BitBuffer srcPix, byte[] dstImage, int yOffset)
+    public int ClearAndWrite(BitBuffer result, byte[] output, int outputOffset)
     {
-        // The padding size is the second offset minus the data length of the source row; if the
-        // row is longer than the offset, this value is negative and Array.Clear throws.
-        int num = this.GetSecondOffset() - srcPix.d();
-        // Clears the leading padding so that data left from an earlier row does not show through.
-        Array.Clear(dstImage, yOffset, num);
-        yOffset += num;
-        srcPix.a(dstImage, yOffset);
-        // Returns the fixed offset rather than the number of bytes written, so callers step by the
-        // same amount for every row.
-        return this.GetSecondOffset();
+        // The padding size is the output block size minus the byte length of the result; if the
+        // result is longer than the block size, this value is negative and Array.Clear throws.
+        int padding = this.GetOutputBlockSize() - result.GetByteLength();
+        // Clears the leading padding so that data left from an earlier block does not show through.
+        Array.Clear(output, outputOffset, padding);
+        outputOffset += padding;
+        result.WriteMagnitude(output, outputOffset);
+        // Returns the output block size rather than the number of bytes written, so callers step
+        // by the same amount for every block.
+        return this.GetOutputBlockSize();
     }
 
-    public BitBuffer Merge(BitBuffer cropPix)
+    public BitBuffer ProcessBlock(BitBuffer input)
     {
-        return cropPix.a(this.channels.GetSecond(), this.channels.GetFirst());
+        return input.ModPow(this.key.GetExponent(), this.key.GetModulus());
     }
 }

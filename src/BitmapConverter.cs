@@ -101,7 +101,7 @@ internal static class BitmapConverter
                         {
                             for (ii = 0; ii < width; ii++)
                             {
-                                *pPixelDest = (int)(*pPixelSource);
+                                *pPixelDest = *pPixelSource;
                                 pPixelDest++;
                                 pPixelSource += nBitsPerTotalPixel;
                             }

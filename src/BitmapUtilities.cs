@@ -215,24 +215,24 @@ internal sealed class BitmapUtilities
     /// Returns the input itself when it is already 1bpp, so callers must not dispose it as if it
     /// were a copy. A 4bpp input returns null.
     /// </summary>
-    internal static unsafe Bitmap ConvertTo1Bpp(Bitmap a)
+    internal static unsafe Bitmap ConvertTo1Bpp(Bitmap bitmap)
     {
-        int bitsPerPixel = Image.GetPixelFormatSize(a.PixelFormat);
+        int bitsPerPixel = Image.GetPixelFormatSize(bitmap.PixelFormat);
         if (bitsPerPixel == 1)
         {
-            return a;
+            return bitmap;
         }
         if (bitsPerPixel == 4)
         {
             return null;
         }
         const int bytesPerPixel = 3;
-        int width = a.Width;
-        int height = a.Height;
-        Bitmap result = new Bitmap(a.Width, a.Height, PixelFormat.Format1bppIndexed);
+        int width = bitmap.Width;
+        int height = bitmap.Height;
+        Bitmap result = new Bitmap(bitmap.Width, bitmap.Height, PixelFormat.Format1bppIndexed);
         Rectangle rectangle = new Rectangle(0, 0, width, height);
         // Locking as 24bpp makes GDI+ supply three bytes per pixel whatever the source format.
-        BitmapData sourceData = a.LockBits(rectangle, ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
+        BitmapData sourceData = bitmap.LockBits(rectangle, ImageLockMode.ReadOnly, PixelFormat.Format24bppRgb);
         BitmapData targetData = result.LockBits(rectangle, ImageLockMode.ReadWrite, PixelFormat.Format1bppIndexed);
         int sourceStride = sourceData.Stride;
         int targetStride = targetData.Stride;
@@ -272,7 +272,7 @@ internal sealed class BitmapUtilities
                 *target = (byte)accumulator;
             }
         }
-        a.UnlockBits(sourceData);
+        bitmap.UnlockBits(sourceData);
         result.UnlockBits(targetData);
         return result;
     }
@@ -281,11 +281,11 @@ internal sealed class BitmapUtilities
     /// Assumes 3 bytes per pixel in B, G, R order; padding skips the bytes at the end of each
     /// stride.
     /// </summary>
-    internal static Bitmap ToGrayscale(Bitmap a)
+    internal static Bitmap ToGrayscale(Bitmap bitmap)
     {
-        if (a != null)
+        if (bitmap != null)
         {
-            BitmapData bitmapData = a.LockBits(new Rectangle(0, 0, a.Width, a.Height), ImageLockMode.ReadOnly, a.PixelFormat);
+            BitmapData bitmapData = bitmap.LockBits(new Rectangle(0, 0, bitmap.Width, bitmap.Height), ImageLockMode.ReadOnly, bitmap.PixelFormat);
             int width = bitmapData.Width;
             int height = bitmapData.Height;
             int stride = bitmapData.Stride;
@@ -311,7 +311,7 @@ internal sealed class BitmapUtilities
                 row++;
             }
             Marshal.Copy(pixels, 0, scan, size);
-            a.UnlockBits(bitmapData);
+            bitmap.UnlockBits(bitmapData);
             return BitmapUtilities.CreateGrayscaleBitmap(gray, width, height);
         }
         return null;
@@ -365,7 +365,7 @@ internal sealed class BitmapUtilities
     /// One gray byte per pixel, rows back to back (width times height bytes). An 8bpp indexed
     /// bitmap is mapped through its palette; every other format is read as 24bpp B, G, R.
     /// </summary>
-    internal static unsafe byte[] EncodeToJbig(Bitmap bitmap)
+    internal static unsafe byte[] ToGrayBytes(Bitmap bitmap)
     {
         int width = bitmap.Width;
         int height = bitmap.Height;
@@ -415,9 +415,9 @@ internal sealed class BitmapUtilities
     /// <summary>
     /// The same gray bytes made black and white: below threshold 0, otherwise 255.
     /// </summary>
-    internal static byte[] EncodeToJbig(Bitmap bitmap, int threshold)
+    internal static byte[] ToBlackAndWhiteBytes(Bitmap bitmap, int threshold)
     {
-        byte[] gray = BitmapUtilities.EncodeToJbig(bitmap);
+        byte[] gray = BitmapUtilities.ToGrayBytes(bitmap);
         for (int i = 0; i < gray.Length; i++)
         {
             gray[i] = gray[i] < threshold ? (byte)0 : (byte)255;

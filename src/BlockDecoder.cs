@@ -10,51 +10,51 @@ public sealed class BlockDecoder
 
     private BitReader reader;
 
-    public Filter f;
+    public Filter IadhContexts;
 
-    public Filter g;
+    public Filter IadwContexts;
 
-    public Filter h;
+    public Filter IaexContexts;
 
-    public Filter i;
+    public Filter IaaiContexts;
 
-    public Filter n;
+    public Filter IardxContexts;
 
-    public Filter o;
+    public Filter IardyContexts;
 
-    public Filter s;
+    public Filter IaidContexts;
 
     public BlockDecoder(BitReader reader)
     {
         this.reader = reader;
     }
 
-    public void a()
+    public void Start()
     {
         throw new NotSupportedException(Missing);
     }
 
-    public void a(int codeLength)
+    public void ResetIntegerContexts(int codeLength)
     {
         throw new NotSupportedException(Missing);
     }
 
-    public void a(int template, Filter previous)
+    public void ResetGenericContexts(int template, Filter previous)
     {
         throw new NotSupportedException(Missing);
     }
 
-    public void b(int template, Filter previous)
+    public void ResetRefinementContexts(int template, Filter previous)
     {
         throw new NotSupportedException(Missing);
     }
 
-    public FlaggedValue a(Filter contexts)
+    public FlaggedValue DecodeInteger(Filter contexts)
     {
         throw new NotSupportedException(Missing);
     }
 
-    public long a(long codeLength, Filter contexts)
+    public long DecodeSymbolId(long codeLength, Filter contexts)
     {
         throw new NotSupportedException(Missing);
     }

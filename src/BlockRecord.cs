@@ -18,12 +18,12 @@ public sealed class BlockRecord : BaseProcessor
     {
     }
 
-    public ModeRegister ReadFlags()
+    public ModeRegister GetFlags()
     {
         return this.pageFlags;
     }
 
-    public Entry GetTiming()
+    public Entry GetBitmap()
     {
         return this.bitmap;
     }
@@ -84,7 +84,7 @@ public sealed class BlockRecord : BaseProcessor
             System.Console.WriteLine(StringResources.GetString(1601138735) + this.striping.ToString());
         }
 
-        int lowBits = this.pageFlags.GetFlag(ModeRegister.LowBitsKey);
+        int defaultPixel = this.pageFlags.GetFlag(ModeRegister.DefaultPixelKey);
         int bitmapHeight;
 
         if (height == -1)
@@ -97,10 +97,10 @@ public sealed class BlockRecord : BaseProcessor
         }
 
         this.bitmap = new Entry(this.width, bitmapHeight, writer, reader, options);
-        this.bitmap.a(lowBits);
+        this.bitmap.Fill(defaultPixel);
     }
 
-    public int GetSelectCode()
+    public int GetHeight()
     {
         return this.height;
     }

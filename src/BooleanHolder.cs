@@ -11,7 +11,7 @@ internal sealed class BooleanHolder : Variant
     {
     }
 
-    public new double GetKind() => this.value;
+    public double GetDouble() => this.value;
 
     public override object GetValue() => this.value;
 

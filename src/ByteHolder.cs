@@ -6,7 +6,7 @@ internal sealed class ByteHolder : Variant
     {
     }
 
-    public bool GetKind()
+    public bool GetFlag()
     {
         return this.flag;
     }
@@ -18,7 +18,7 @@ internal sealed class ByteHolder : Variant
 
     public override object GetValue()
     {
-        return this.GetKind();
+        return this.GetFlag();
     }
 
     public override void SetValue(object value)
@@ -33,43 +33,43 @@ internal sealed class ByteHolder : Variant
         switch (other.GetKind())
         {
             case 19:
-                this.SetFlag(((ByteHolder)other).GetKind());
+                this.SetFlag(((ByteHolder)other).GetFlag());
                 break;
             case 15:
-                this.SetFlag(System.Convert.ToBoolean(((FloatHolder)other).GetKind()));
+                this.SetFlag(System.Convert.ToBoolean(((FloatHolder)other).GetSingle()));
                 break;
             case 26:
-                this.SetFlag(System.Convert.ToBoolean(((Int64Value2)other).GetKind()));
+                this.SetFlag(System.Convert.ToBoolean(((Int64Value2)other).GetInt64()));
                 break;
             case 20:
-                this.SetFlag(System.Convert.ToBoolean(((Int16Variant)other).GetKind()));
+                this.SetFlag(System.Convert.ToBoolean(((Int16Variant)other).GetInt16()));
                 break;
             case 21:
-                this.SetFlag(System.Convert.ToBoolean(((DecimalHolder)other).GetKind()));
+                this.SetFlag(System.Convert.ToBoolean(((DecimalHolder)other).GetDecimal()));
                 break;
             case 17:
-                this.SetFlag(System.Convert.ToBoolean(((ULongValue)other).GetKind()));
+                this.SetFlag(System.Convert.ToBoolean(((ULongValue)other).GetUInt64()));
                 break;
             case 9:
-                this.SetFlag(System.Convert.ToBoolean(((ByteVariant)other).GetKind()));
+                this.SetFlag(System.Convert.ToBoolean(((ByteVariant)other).GetByte()));
                 break;
             case 22:
-                this.SetFlag(System.Convert.ToBoolean((object)((NativeIntVariant)other).GetKind()));
+                this.SetFlag(System.Convert.ToBoolean((object)((NativeIntVariant)other).GetHandle()));
                 break;
             case 14:
-                this.SetFlag(System.Convert.ToBoolean((object)((NativeUIntValue)other).GetKind()));
+                this.SetFlag(System.Convert.ToBoolean((object)((NativeUIntValue)other).GetUIntPtr()));
                 break;
             case 7:
-                this.SetFlag(System.Convert.ToBoolean(((ValueNode)other).GetKind()));
+                this.SetFlag(System.Convert.ToBoolean(((ValueNode)other).GetObject()));
                 break;
             case 18:
-                this.SetFlag(System.Convert.ToBoolean(((CharValue2)other).GetKind()));
+                this.SetFlag(System.Convert.ToBoolean(((CharValue2)other).GetChar()));
                 break;
             case 23:
-                this.SetFlag(System.Convert.ToBoolean(((DateTimeValue)other).GetKind()));
+                this.SetFlag(System.Convert.ToBoolean(((DateTimeValue)other).GetInt32()));
                 break;
             case 10:
-                this.SetFlag(System.Convert.ToBoolean((object)((ConvertibleNumber)other).GetKind()));
+                this.SetFlag(System.Convert.ToBoolean((object)((ConvertibleNumber)other).GetEnum()));
                 break;
             default:
                 throw new System.ArgumentOutOfRangeException();

@@ -20,7 +20,7 @@ internal abstract partial class ByteStreamBase : IDisposable
 
 	public virtual void Close()
 	{
-		Dispose2(true);
+		Dispose(true);
 		GC.SuppressFinalize(this);
 	}
 
@@ -29,7 +29,7 @@ internal abstract partial class ByteStreamBase : IDisposable
 		this.Close();
 	}
 
-	protected virtual void Dispose2(bool a)
+	protected virtual void Dispose(bool a)
 	{
 	}
 

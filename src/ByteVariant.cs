@@ -11,7 +11,7 @@ internal sealed class ByteVariant : Variant
     {
     }
 
-    public new byte GetKind() => this.value;
+    public byte GetByte() => this.value;
 
     public override object GetValue() => this.value;
 

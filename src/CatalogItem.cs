@@ -10,7 +10,7 @@ public sealed class CatalogItem
 {
     private Guid id;
 
-    private Level kind;
+    private Level level;
 
     private Category category;
 
@@ -19,10 +19,10 @@ public sealed class CatalogItem
     /// <summary>
     /// Label defaults to an empty string, not null. Passing null explicitly still stores null.
     /// </summary>
-    public CatalogItem(Guid id, Level kind, Category category, string label = "")
+    public CatalogItem(Guid id, Level level, Category category, string label = "")
     {
         this.SetId(id);
-        this.SetKind(kind);
+        this.SetLevel(level);
         this.SetCategory(category);
         this.SetLabel(label);
     }
@@ -37,14 +37,14 @@ public sealed class CatalogItem
         this.id = value;
     }
 
-    public Level GetKind()
+    public Level GetLevel()
     {
-        return this.kind;
+        return this.level;
     }
 
-    public void SetKind(Level value)
+    public void SetLevel(Level value)
     {
-        this.kind = value;
+        this.level = value;
     }
 
     public Category GetCategory()

@@ -7,7 +7,7 @@ internal sealed class ChainedCipher : KeyDerivedCipher
     {
     }
 
-    public byte[] EncryptWithHeader(ByteStreamBase stream, PacketBase packet)
+    public byte[] DecryptFromStream(ByteStreamBase stream, PacketBase packet)
     {
         byte[] header = new byte[4];
         ChainedCipher.ReadFully(stream, header, 0, new int?(header.Length));

@@ -13,12 +13,12 @@ internal sealed class ChannelPair
         this.exponent = exponent;
     }
 
-    public BitBuffer GetFirst()
+    public BitBuffer GetModulus()
     {
         return this.modulus;
     }
 
-    public BitBuffer GetSecond()
+    public BitBuffer GetExponent()
     {
         return this.exponent;
     }

@@ -11,7 +11,7 @@ internal sealed class CharValue2 : Variant
     {
     }
 
-    public new char GetKind() => this.value;
+    public char GetChar() => this.value;
 
     public override object GetValue() => this.value;
 

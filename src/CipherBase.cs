@@ -2,7 +2,7 @@ using System.Security.Cryptography;
 
 /// <summary>
 /// A block transform with fixed input and output block sizes, shared by RetryingTransform,
-/// RsaPkcs1Encryptor, PkcsDecryptor and Va.
+/// RsaPkcs1Encryptor, PkcsDecryptor and ManagedRsaTransform.
 /// </summary>
 internal interface CipherBase
 {

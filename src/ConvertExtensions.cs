@@ -754,8 +754,7 @@ internal static partial class ConvertExtensions
             var l = new char[2];
             for (int i = 0; i <= 255; i++)
             {
-                byte q = default;
-                q = (byte)(i >> 4);
+                byte q = (byte)(i >> 4);
                 l[0] = q > 9 ? (char)(q + u) : (char)(q + 48);
                 q = (byte)(i & 15);
                 l[1] = q > 9 ? (char)(q + u) : (char)(q + 48);

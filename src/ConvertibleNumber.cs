@@ -12,7 +12,7 @@ internal sealed class ConvertibleNumber : Variant
         this.value = value;
     }
 
-    public new Enum GetKind() => this.value;
+    public Enum GetEnum() => this.value;
 
     public override object GetValue() => this.value;
 

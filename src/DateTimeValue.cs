@@ -11,7 +11,7 @@ internal sealed class DateTimeValue : Variant
     {
     }
 
-    public new int GetKind() => this.value;
+    public int GetInt32() => this.value;
 
     public override object GetValue() => this.value;
 

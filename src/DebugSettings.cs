@@ -17,7 +17,7 @@ internal sealed class DebugSettings
         this.handle = handle;
     }
 
-    internal static DebugSettings a(byte[] library)
+    internal static DebugSettings Load(byte[] library)
     {
         string path = Path.GetTempFileName();
         File.WriteAllBytes(path, library);
@@ -33,7 +33,7 @@ internal sealed class DebugSettings
     /// <summary>
     /// Binds the export with the given name as a delegate of type T.
     /// </summary>
-    internal T a<T>(string name)
+    internal T GetExport<T>(string name)
     {
         return Marshal.GetDelegateForFunctionPointer<T>(dlsym(handle, name));
     }

@@ -11,7 +11,7 @@ internal sealed class DecimalHolder : Variant
     {
     }
 
-    public new decimal GetKind() => this.value;
+    public decimal GetDecimal() => this.value;
 
     public override object GetValue() => this.value;
 

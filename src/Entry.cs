@@ -18,7 +18,7 @@ public sealed class Entry
 
     private OptionSet mmrDecoder;
 
-    public BitSet e;
+    public BitSet Bits;
 
     public Entry(long width, long height, BlockDecoder arithmeticDecoder, CodeTableDecoder huffmanDecoder, OptionSet mmrDecoder)
     {
@@ -27,15 +27,15 @@ public sealed class Entry
         this.arithmeticDecoder = arithmeticDecoder;
         this.huffmanDecoder = huffmanDecoder;
         this.mmrDecoder = mmrDecoder;
-        e = new BitSet(width * height);
+        Bits = new BitSet(width * height);
     }
 
-    public long a()
+    public long GetWidth()
     {
         return width;
     }
 
-    public long b()
+    public long GetHeight()
     {
         return height;
     }
@@ -45,7 +45,7 @@ public sealed class Entry
         return number;
     }
 
-    public void b(int value)
+    public void SetNumber(int value)
     {
         number = value;
     }
@@ -53,27 +53,27 @@ public sealed class Entry
     /// <summary>
     /// Sets every pixel to the given default pixel value (0 or 1).
     /// </summary>
-    public void a(int pixel)
+    public void Fill(int pixel)
     {
-        e.SetAll(pixel == 1);
+        Bits.SetAll(pixel == 1);
     }
 
-    public void a(long x, long y, long pixel)
+    public void SetPixel(long x, long y, long pixel)
     {
-        e.AssignBit(y * width + x, pixel != 0L);
+        Bits.AssignBit(y * width + x, pixel != 0L);
     }
 
     /// <summary>
     /// Returns a copy of the part with its top left corner at x, y.
     /// </summary>
-    public Entry a(long x, long y, long partWidth, long partHeight)
+    public Entry CopyPart(long x, long y, long partWidth, long partHeight)
     {
         Entry part = new Entry(partWidth, partHeight, arithmeticDecoder, huffmanDecoder, mmrDecoder);
         for (long row = 0L; row < partHeight; row++)
         {
             for (long column = 0L; column < partWidth; column++)
             {
-                part.e.AssignBit(row * partWidth + column, e.TestBit((y + row) * width + x + column));
+                part.Bits.AssignBit(row * partWidth + column, Bits.TestBit((y + row) * width + x + column));
             }
         }
         return part;
@@ -83,7 +83,7 @@ public sealed class Entry
     /// Combines the region into this bitmap at x, y with the combination operator: 0 OR, 1 AND,
     /// 2 XOR, 3 XNOR, 4 REPLACE. Pixels outside this bitmap are dropped.
     /// </summary>
-    public void a(Entry region, long x, long y, long combination)
+    public void Combine(Entry region, long x, long y, long combination)
     {
         for (long row = 0L; row < region.height; row++)
         {
@@ -94,8 +94,8 @@ public sealed class Entry
                     continue;
                 }
                 long index = (y + row) * width + x + column;
-                bool source = region.e.TestBit(row * region.width + column);
-                bool target = e.TestBit(index);
+                bool source = region.Bits.TestBit(row * region.width + column);
+                bool target = Bits.TestBit(index);
                 switch (combination)
                 {
                     case 0L: target |= source; break;
@@ -104,7 +104,7 @@ public sealed class Entry
                     case 3L: target = target == source; break;
                     case 4L: target = source; break;
                 }
-                e.AssignBit(index, target);
+                Bits.AssignBit(index, target);
             }
         }
     }
@@ -114,7 +114,7 @@ public sealed class Entry
     /// its pixels in the low bits. With invert set each pixel is flipped (1 is black here, while a
     /// 1bpp bitmap's default palette has 0 as black).
     /// </summary>
-    public byte[] a(bool invert)
+    public byte[] PackRows(bool invert)
     {
         byte[] data = new byte[(width + 7L) / 8L * height];
         long index = 0L;
@@ -124,7 +124,7 @@ public sealed class Entry
             int count = 0;
             for (long column = 0L; column < width; column++)
             {
-                current = current << 1 | (e.TestBit(row * width + column) != invert ? 1 : 0);
+                current = current << 1 | (Bits.TestBit(row * width + column) != invert ? 1 : 0);
                 count++;
                 if (count == 8)
                 {
@@ -144,7 +144,7 @@ public sealed class Entry
     /// <summary>
     /// Generic region decoding (arithmetic or MMR).
     /// </summary>
-    public void a(bool mmr, int template, bool typicalPrediction, bool useSkip, Entry skipBitmap, short[] adaptiveX, short[] adaptiveY, long mmrDataLength)
+    public void DecodeGenericRegion(bool mmr, int template, bool typicalPrediction, bool useSkip, Entry skipBitmap, short[] adaptiveX, short[] adaptiveY, long mmrDataLength)
     {
         throw new NotSupportedException("JBIG2 generic region decoding (arithmetic and MMR) is not part of this source.");
     }
@@ -152,7 +152,7 @@ public sealed class Entry
     /// <summary>
     /// Generic refinement region decoding against a reference bitmap.
     /// </summary>
-    public void a(long template, bool typicalPrediction, Entry reference, long offsetX, long offsetY, short[] adaptiveX, short[] adaptiveY)
+    public void DecodeRefinementRegion(long template, bool typicalPrediction, Entry reference, long offsetX, long offsetY, short[] adaptiveX, short[] adaptiveY)
     {
         throw new NotSupportedException("JBIG2 refinement region decoding is not part of this source.");
     }
@@ -160,7 +160,7 @@ public sealed class Entry
     /// <summary>
     /// Text region decoding: places symbols from the dictionaries.
     /// </summary>
-    public void a(bool huffman, bool refine, long instanceCount, long stripSizeLog, long symbolCount, long[][] symbolCodeTable, long codeLength, Entry[] symbols, int cornerMode, int operatorMode, bool transposed, int defaultPixel, int offsetValue, long[,] firstSTable, long[,] deltaSTable, long[,] deltaTTable, long[,] refDWTable, long[,] refDHTable, long[,] refDXTable, long[,] refDYTable, long[,] refSizeTable, int refinementTemplate, short[] adaptiveX, short[] adaptiveY, StreamParser parser)
+    public void DecodeTextRegion(bool huffman, bool refine, long instanceCount, long stripSizeLog, long symbolCount, long[][] symbolCodeTable, long codeLength, Entry[] symbols, int cornerMode, int operatorMode, bool transposed, int defaultPixel, int offsetValue, long[,] firstSTable, long[,] deltaSTable, long[,] deltaTTable, long[,] refDWTable, long[,] refDHTable, long[,] refDXTable, long[,] refDYTable, long[,] refSizeTable, int refinementTemplate, short[] adaptiveX, short[] adaptiveY, StreamParser parser)
     {
         throw new NotSupportedException("JBIG2 text region decoding is not part of this source.");
     }

@@ -24,7 +24,7 @@ internal sealed partial class FieldValue : UnsupportedValueNode
         SetParentValue(parent);
     }
 
-    public object GetKind()
+    public object GetOwner()
     {
         return owner;
     }
@@ -60,7 +60,7 @@ internal sealed partial class FieldValue : UnsupportedValueNode
         if (other.GetKind() == 6)
         {
             FieldValue source = (FieldValue)other;
-            SetOwner(source.GetKind());
+            SetOwner(source.GetOwner());
             SetFieldInfo(source.GetFieldInfo());
         }
         else
@@ -73,7 +73,7 @@ internal sealed partial class FieldValue : UnsupportedValueNode
     public override Variant Clone()
     {
         FieldValue fieldValue = new FieldValue();
-        fieldValue.SetOwner(GetKind());
+        fieldValue.SetOwner(GetOwner());
         fieldValue.SetFieldInfo(GetFieldInfo());
         fieldValue.SetParentValue(GetParentValue());
         fieldValue.SetTargetType(GetTargetType());

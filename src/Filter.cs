@@ -15,7 +15,7 @@ public sealed class Filter
     /// <summary>
     /// Returns an independent copy of the statistics.
     /// </summary>
-    public Filter aaf()
+    public Filter Copy()
     {
         Filter copy = new Filter(contexts.Length);
         Array.Copy(contexts, copy.contexts, contexts.Length);

@@ -7,10 +7,10 @@ public sealed class FlaggedValue
     /// <summary>
     /// The value and flag never change after construction.
     /// </summary>
-    public FlaggedValue(long a, bool b)
+    public FlaggedValue(long value, bool flagged)
     {
-        value = a;
-        flagged = b;
+        this.value = value;
+        this.flagged = flagged;
     }
 
     public long GetValue()

@@ -11,7 +11,7 @@ internal sealed class FloatHolder : Variant
     {
     }
 
-    public new float GetKind() => this.value;
+    public float GetSingle() => this.value;
 
     public override object GetValue() => this.value;
 

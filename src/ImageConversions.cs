@@ -1,8 +1,7 @@
 public static class ImageConversions {
 	
 	public static System.Drawing.Bitmap ToBitmap(this byte[] data) {
-		byte[] buffer = data;
-		return new System.Drawing.Bitmap(new System.IO.MemoryStream(buffer));
+		return new System.Drawing.Bitmap(new System.IO.MemoryStream(data));
 	}
 	
 	public static byte[] ToJpegBytes(this System.Drawing.Bitmap bitmap) {
@@ -10,8 +9,7 @@ public static class ImageConversions {
 		using (System.IO.MemoryStream stream = new System.IO.MemoryStream()) {
 			bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Jpeg);
 			stream.Close();
-			byte[] bytes = stream.ToArray();;
-			result = bytes;
+			result = stream.ToArray();
 		}
 		return result;
 	}

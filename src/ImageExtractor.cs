@@ -77,8 +77,8 @@ internal sealed partial class ImageExtractor {
 		using (System.IO.FileStream stream = new System.IO.FileStream(filePath, System.IO.FileMode.Create)) {
 			stream.Write(data, 0, data.Length);
 		}
-		image.SetColorSpaceName(filePath);
-		image.IsPlaceholder = true;
+		image.SetExportedPath(filePath);
+		image.IsExported = true;
 	}
 	
 	private void CollectImages(iTextSharp.text.pdf.PdfDictionary resources, System.Collections.Generic.List<ImageInfo> found, bool processFormXObject, string path) {
@@ -174,8 +174,8 @@ internal sealed partial class ImageExtractor {
 			}
 			bitmap.Save(filePath, System.Drawing.Imaging.ImageFormat.Png);
 		}
-		image.SetColorSpaceName(filePath);
-		image.IsPlaceholder = true;
+		image.SetExportedPath(filePath);
+		image.IsExported = true;
 	}
 	
 	private byte[] PrependHeader(int width, int height, int bitsPerComponent, byte[] data, out string extension) {
@@ -184,7 +184,6 @@ internal sealed partial class ImageExtractor {
 		int i;
 		byte[] result;
 		int pixelsPerByte;
-		string headerText;
 		int bytesPerPixel = ((data.Length / width) / height);
 		pixelsPerByte = ((width * height) / data.Length);
 		header = string.Format(StringResources.GetString(1601128612), width, height);
@@ -207,9 +206,8 @@ internal sealed partial class ImageExtractor {
 		}
 		result = new byte[data.Length + header.Length];
 		position = 0;
-		headerText = header;
-		for (i = 0; i < headerText.Length; i++) {
-			char character = headerText[i];
+		for (i = 0; i < header.Length; i++) {
+			char character = header[i];
 			result[position] = ((byte)(character));
 			position++;
 		}

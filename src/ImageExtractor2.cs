@@ -144,7 +144,7 @@ internal sealed class ImageExtractor2
     /// Returns how many images on the page were replaced; images without Length or with a filter in
     /// unsupportedFilters are skipped.
     /// </summary>
-    internal int ExtractPageImages(PdfReader reader, int page, string directoryName)
+    internal int ReplacePageImages(PdfReader reader, int page, string directoryName)
     {
         var pageResources = PdfExtensions.GetTyped<PdfDictionary>(reader.GetPageNRelease(page), new[] { PdfName.Resources, PdfName.Xobject });
         if (pageResources == null)
@@ -169,14 +169,14 @@ internal sealed class ImageExtractor2
                 continue;
             // The leading character of the PDF name is dropped to form the extension.
             imageRef.extension = fileExName.Substring(1);
-            if (!ExportPdfStreamJBIG2(reader, directoryName, page, imageRef))
+            if (!ReplaceImageData(reader, directoryName, page, imageRef))
                 continue;
             ++result;
         }
         return result;
     }
 
-    private bool ExportPdfStreamJBIG2(PdfReader reader, string directory,
+    private bool ReplaceImageData(PdfReader reader, string directory,
         int page, ImageRef imageRef)
     {
         var stream = imageRef.stream;
@@ -379,7 +379,7 @@ internal sealed class ImageExtractor2
         var rgb = new byte[imageWidth * imageHeight * 3 + imageHeight];
         try
         {
-            converter.sourceRow = (byte*)(void*)bitmapData.Scan0;
+            converter.sourceRow = (byte*)bitmapData.Scan0;
             fixed (byte* numPtr1 = rgb)
             {
                 converter.targetRow = numPtr1;

@@ -19,7 +19,7 @@ using System.Text;
 
 internal sealed class ImageInfo
 {
-	internal bool IsPlaceholder;
+	internal bool IsExported;
 
 	private string filter;
 
@@ -27,7 +27,7 @@ internal sealed class ImageInfo
 
 	internal bool IsInverted;
 
-	private string colorSpaceName;
+	private string exportedPath;
 
 	private int width;
 
@@ -98,14 +98,14 @@ internal sealed class ImageInfo
 		return;
 	}
 
-	internal string GetColorSpaceName()
+	internal string GetExportedPath()
 	{
-		return this.colorSpaceName;
+		return this.exportedPath;
 	}
 
-	internal void SetColorSpaceName(string value)
+	internal void SetExportedPath(string value)
 	{
-		this.colorSpaceName = value;
+		this.exportedPath = value;
 		return;
 	}
 
@@ -298,7 +298,7 @@ internal sealed class ImageInfo
 			{
 				list.Add(pdfObject);
 			}
-			else if (pdfObject.Type == 5)
+			else if (pdfObject.Type == PdfObject.ARRAY)
 			{
 				PdfArray pdfArray = pdfObject as PdfArray;
 				for (int num = 0; num < pdfArray.Size; num++)
@@ -335,8 +335,8 @@ internal sealed class ImageInfo
 			return null;
 		}
 		info.SetBitsPerComponent(PdfExtensions.GetIntOrDefault(stream, PdfName.Bitspercomponent, 1));
-		IList<PdfObject> pdfObjects = this.GetObjectsOfType(stream, PdfName.Filter, 4);
-		IList<PdfObject> pdfObjects2 = this.GetObjectsOfType(stream, PdfName.Decodeparms, 6);
+		IList<PdfObject> pdfObjects = this.GetObjectsOfType(stream, PdfName.Filter, PdfObject.NAME);
+		IList<PdfObject> pdfObjects2 = this.GetObjectsOfType(stream, PdfName.Decodeparms, PdfObject.DICTIONARY);
 		string text = (pdfObjects.Count > 0) ? (pdfObjects[pdfObjects.Count - 1] as PdfName ?? PdfName.Default).ToString() : StringResources.GetString(1601128774);
 		info.SetFilter(text.Substring(1));
 		PdfObject directObject = stream.GetDirectObject(PdfName.Colorspace);
@@ -473,7 +473,7 @@ internal sealed class ImageInfo
 				}
 			}
 			IntPtr handle;
-			data = ((NativeBitmap)Marshal.PtrToStructure(NativeBridge.Instance.ProcessBlock(globals, data, out handle).pixData, typeof(NativeBitmap))).ToByteArray();
+			data = ((NativeBitmap)Marshal.PtrToStructure(NativeBridge.Instance.DecodeJbig2(globals, data, out handle).pixData, typeof(NativeBitmap))).ToByteArray();
 			NativeBridge.Instance.FreeHandle(handle);
 			if (inverted)
 			{
@@ -687,7 +687,7 @@ internal sealed class ImageInfo
 		PdfArray decode = dictionary.GetAsArray(PdfName.Decode);
 		if (decode != null)
 		{
-			if (decode.Size == 2 && decode[0].Type == 2)
+			if (decode.Size == 2 && decode[0].Type == PdfObject.NUMBER)
 			{
 				inverted = ((PdfNumber)decode[0]).IntValue == (inverted ? 0 : 1);
 			}
@@ -847,7 +847,7 @@ internal sealed class ImageInfo
 		{
 			return;
 		}
-		if (colorSpaceObject.Type != 5)
+		if (colorSpaceObject.Type != PdfObject.ARRAY)
 		{
 			return;
 		}

@@ -141,13 +141,13 @@ public sealed class ImageViewerForm : Form
             }
             watch.Restart();
             IntPtr flag;
-            JBIG2Image Jbig2Image = NativeBridge.Instance.ProcessBlock(buf, null, out flag);
+            JBIG2Image Jbig2Image = NativeBridge.Instance.DecodeJbig2(buf, null, out flag);
             if (Jbig2Image != null)
             {
                 NativeBitmap image = (NativeBitmap)Marshal.PtrToStructure(Jbig2Image.pixData, typeof(NativeBitmap));
                 byte[] bmp = image.ToByteArray();
                 NativeBridge.Instance.FreeHandle(flag);
-                byte[] buffer = PnmCodec.CreateHeaderBytes(bmp, image.Flags, image.Width);
+                byte[] buffer = PnmCodec.PrependPbmHeader(bmp, image.Width, image.Height);
                 watch.Stop();
                 Image lastImage = PnmCodec.DecodePnm(buffer);
                 SetWorkImg(new Bitmap(lastImage));//转码为bitmap
@@ -253,13 +253,13 @@ public sealed class ImageViewerForm : Form
             {
                 watch.Restart();
                 IntPtr flag;
-                JBIG2Image Jbig2Image = NativeBridge.Instance.ProcessBlock(pageData, globalData, out flag);
+                JBIG2Image Jbig2Image = NativeBridge.Instance.DecodeJbig2(pageData, globalData, out flag);
                 if (Jbig2Image != null)
                 {
                     NativeBitmap image = (NativeBitmap)Marshal.PtrToStructure(Jbig2Image.pixData, typeof(NativeBitmap));
                     byte[] bmp = image.ToByteArray();
                     NativeBridge.Instance.FreeHandle(flag);
-                    byte[] buffer = PnmCodec.CreateHeaderBytes(bmp, image.Flags, image.Width);
+                    byte[] buffer = PnmCodec.PrependPbmHeader(bmp, image.Width, image.Height);
                     watch.Stop();
                     ReinitiImg(this.label, string.Format("耗时:{0:f4}秒.", (float)watch.ElapsedTicks / (float)Stopwatch.Frequency));
                     Image lastImage = PnmCodec.DecodePnm(buffer);
@@ -416,18 +416,18 @@ public sealed class ImageViewerForm : Form
         if (s == ".jbg")
         {
             Bitmap bitmap = new Bitmap(this.pictureBox.Image);
-            byte[] encoder = BitmapUtilities.EncodeToJbig(bitmap, 118);
+            byte[] encoder = BitmapUtilities.ToBlackAndWhiteBytes(bitmap, 118);
             bitmap.Dispose();
             int width = this.pictureBox.Image.Width;
             int height = this.pictureBox.Image.Height;
-            if (NativeBridge.Instance.ValidateBlock(encoder, width, height, savefile.FileName))
+            if (NativeBridge.Instance.EncodeJbig2File(encoder, width, height, savefile.FileName))
                 ReinitiImg(this.label, "编码保存 成功……");
             else ReinitiImg(this.label, "文件覆盖保存失败……");
         }
         else if (s == ".tiff")
         {
             Bitmap bitmap = new Bitmap(this.pictureBox.Image);
-            byte[] encoder = BitmapUtilities.EncodeToJbig(bitmap);
+            byte[] encoder = BitmapUtilities.ToGrayBytes(bitmap);
             bitmap.Dispose();
             byte[] tobmp = PnmCodec.PrependPnmHeader(encoder, this.pictureBox.Image.Width, this.pictureBox.Image.Height);//内存既是位图
             using (FileStream fs = new FileStream(savefile.FileName, FileMode.Create))
@@ -500,7 +500,7 @@ public sealed class ImageViewerForm : Form
     private void Writer(String output)
     {
         pictureBox.Image = (Image)GetWorkImg().Clone();
-        byte[] buffer = PnmCodec.PrependPnmHeader(BitmapUtilities.EncodeToJbig((Bitmap)pictureBox.Image), this.pictureBox.Image.Width, this.pictureBox.Image.Height);
+        byte[] buffer = PnmCodec.PrependPnmHeader(BitmapUtilities.ToGrayBytes((Bitmap)pictureBox.Image), this.pictureBox.Image.Width, this.pictureBox.Image.Height);
         using (FileStream fs = new FileStream(output, FileMode.Create))
             fs.Write(buffer, 0, buffer.Length);
     }
@@ -540,7 +540,7 @@ public sealed class ImageViewerForm : Form
             ReinitiImg(this.label, "加载中……");
             Stopwatch watch = new Stopwatch();
             watch.Start();
-            NativeInterop.Instance.Blit(ptr, data.Width, data.Height, data.Stride, GetIntegrationValue(), GetAlpha(), GetCode(), GetBinary(), CodeType.SelectedIndex);
+            NativeInterop.Instance.Binarize(ptr, data.Width, data.Height, data.Stride, GetIntegrationValue(), GetAlpha(), GetCode(), GetBinary(), CodeType.SelectedIndex);
             watch.Stop();
             ReinitiImg(this.label, string.Format("耗时:{0:f4}秒.", (float)watch.ElapsedTicks / (float)Stopwatch.Frequency));
         }

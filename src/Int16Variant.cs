@@ -11,7 +11,7 @@ internal sealed class Int16Variant : Variant
     {
     }
 
-    public new short GetKind() => this.value;
+    public short GetInt16() => this.value;
 
     public override object GetValue() => this.value;
 

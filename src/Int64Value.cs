@@ -11,7 +11,7 @@ internal sealed class Int64Value : Variant
     {
     }
 
-    public new long GetKind() => this.value;
+    public long GetInt64() => this.value;
 
     public override object GetValue() => this.value;
 

@@ -5,21 +5,21 @@ using System;
 /// </summary>
 internal struct Interval
 {
-    public int nx;
+    public int Start;
 
-    public int b;
+    public int End;
 
     public Interval(int start, int end)
     {
-        nx = start;
-        b = end;
+        Start = start;
+        End = end;
     }
 
     /// <summary>
     /// The number of values covered, counting both ends.
     /// </summary>
-    public int a()
+    public int Length()
     {
-        return Math.Abs(b - nx) + 1;
+        return Math.Abs(End - Start) + 1;
     }
 }

@@ -10,27 +10,23 @@ internal sealed class IntervalList : List<Interval>
 {
     public int TotalLength()
     {
-        Interval interval = default(Interval);
         int num = 0;
-        foreach (Interval item in this)
+        foreach (Interval interval in this)
         {
-            interval = item;
-            num += interval.a();
+            num += interval.Length();
         }
         return num;
     }
 
     public bool Contains(int value)
     {
-        Interval interval = default(Interval);
-        foreach (Interval item in this)
+        foreach (Interval interval in this)
         {
-            interval = item;
             // Checks against whichever end is lower, so both ends count as inside for either
             // direction.
-            if (interval.nx < interval.b
-                ? (value >= interval.nx && value <= interval.b)
-                : (value >= interval.b && value <= interval.nx))
+            if (interval.Start < interval.End
+                ? (value >= interval.Start && value <= interval.End)
+                : (value >= interval.End && value <= interval.Start))
             {
                 return true;
             }
@@ -55,55 +51,55 @@ internal sealed class IntervalList : List<Interval>
             Interval interval = base[num];
             // Negative ends count from end: with end 10, -1 becomes 10 and -3 becomes 8. They are
             // written back at once, so an interval that needs no clipping keeps them too.
-            NormalizeIndex(ref interval.nx, end);
-            NormalizeIndex(ref interval.b, end);
+            NormalizeIndex(ref interval.Start, end);
+            NormalizeIndex(ref interval.End, end);
             base[num] = interval;
-            if (interval.nx < interval.b)
+            if (interval.Start < interval.End)
             {
-                if (interval.b < start || end < interval.nx)
+                if (interval.End < start || end < interval.Start)
                 {
                     RemoveAt(num);
                     continue;
                 }
 
-                if (start <= interval.nx && interval.b <= end)
+                if (start <= interval.Start && interval.End <= end)
                 {
                     continue;
                 }
 
-                if (interval.nx < start)
+                if (interval.Start < start)
                 {
-                    interval.nx = start;
+                    interval.Start = start;
                 }
 
-                if (interval.b > end)
+                if (interval.End > end)
                 {
-                    interval.b = end;
+                    interval.End = end;
                 }
             }
             else
             {
-                // For a reversed interval nx is the upper end; any part outside the bounds drops
+                // For a reversed interval Start is the upper end; any part outside the bounds drops
                 // it entirely rather than clipping.
-                if (interval.nx < start || end < interval.b)
+                if (interval.Start < start || end < interval.End)
                 {
                     RemoveAt(num);
                     continue;
                 }
 
-                if (end >= interval.nx && interval.b >= start)
+                if (end >= interval.Start && interval.End >= start)
                 {
                     continue;
                 }
 
-                if (interval.b < start)
+                if (interval.End < start)
                 {
-                    interval.b = start;
+                    interval.End = start;
                 }
 
-                if (interval.nx > end)
+                if (interval.Start > end)
                 {
-                    interval.nx = end;
+                    interval.Start = end;
                 }
             }
 

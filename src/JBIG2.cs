@@ -12,7 +12,7 @@ internal sealed class CharValue : Variant
     {
     }
 
-    public char GetKind()
+    public char GetChar()
     {
         return this.value;
     }
@@ -23,7 +23,7 @@ internal sealed class CharValue : Variant
     }
 
     [SpecialName]
-    public override object GetValue() => ((object)this.GetKind());
+    public override object GetValue() => this.GetChar();
 
     [SpecialName]
     public override void SetValue(object value) => this.SetValue(Convert.ToChar(value));
@@ -39,51 +39,51 @@ internal sealed class CharValue : Variant
         switch (source.GetKind())
         {
             case 4:
-                SetValue(((CharValue)source).GetKind());
+                SetValue(((CharValue)source).GetChar());
                 break;
             case 7:
                 // Convert.ToChar throws OverflowException for values outside 0..65535, while the
                 // plain casts below wrap silently; e.g. (char)65601 gives 'A'.
-                SetValue(Convert.ToChar(((ValueNode)source).GetKind()));
+                SetValue(Convert.ToChar(((ValueNode)source).GetObject()));
                 break;
             case 9:
-                SetValue((char)((ByteVariant)source).GetKind());
+                SetValue((char)((ByteVariant)source).GetByte());
                 break;
             case 10:
-                SetValue(Convert.ToChar(((ConvertibleNumber)source).GetKind()));
+                SetValue(Convert.ToChar(((ConvertibleNumber)source).GetEnum()));
                 break;
             case 14:
-                SetValue((char)((NativeUIntValue)source).GetKind());
+                SetValue((char)((NativeUIntValue)source).GetUIntPtr());
                 break;
             case 15:
                 // A float cast to char truncates toward zero; e.g. 65.9 becomes 'A'.
-                SetValue((char)((FloatHolder)source).GetKind());
+                SetValue((char)((FloatHolder)source).GetSingle());
                 break;
             case 17:
-                SetValue((char)((ULongValue)source).GetKind());
+                SetValue((char)((ULongValue)source).GetUInt64());
                 break;
             case 18:
-                SetValue((char)((CharValue2)source).GetKind());
+                SetValue((char)((CharValue2)source).GetChar());
                 break;
             case 19:
-                SetValue(Convert.ToChar(((ByteHolder)source).GetKind()));
+                SetValue(Convert.ToChar(((ByteHolder)source).GetFlag()));
                 break;
             case 20:
-                SetValue((char)((Int16Variant)source).GetKind());
+                SetValue((char)((Int16Variant)source).GetInt16());
                 break;
             case 21:
                 // Casting a decimal to char throws OverflowException when the value is outside the
                 // char range.
-                SetValue((char)((DecimalHolder)source).GetKind());
+                SetValue((char)((DecimalHolder)source).GetDecimal());
                 break;
             case 22:
-                SetValue((char)((NativeIntVariant)source).GetKind());
+                SetValue((char)((NativeIntVariant)source).GetHandle());
                 break;
             case 23:
-                SetValue((char)((DateTimeValue)source).GetKind());
+                SetValue((char)((DateTimeValue)source).GetInt32());
                 break;
             case 26:
-                SetValue((char)((Int64Value2)source).GetKind());
+                SetValue((char)((Int64Value2)source).GetInt64());
                 break;
             case 5:
             case 6:
@@ -122,7 +122,7 @@ internal sealed class ArrayElement : TypedEntry
     {
     }
 
-    public Array GetKind()
+    public Array GetArray()
     {
         return this.array;
     }
@@ -146,10 +146,10 @@ internal sealed class ArrayElement : TypedEntry
     /// Reads the cell live, so it reflects later writes to the shared array.
     /// </summary>
     [SpecialName]
-    public override object GetValue() => GetKind().GetValue(GetIndices());
+    public override object GetValue() => GetArray().GetValue(GetIndices());
 
     [SpecialName]
-    public override void SetValue(object value) => GetKind().SetValue(value, GetIndices());
+    public override void SetValue(object value) => GetArray().SetValue(value, GetIndices());
 
     /// <summary>
     /// Copies both target types: the entry's own, kept in the TypedEntry base, and the Variant one.
@@ -157,34 +157,34 @@ internal sealed class ArrayElement : TypedEntry
     public override Variant Clone()
     {
         var copy = new ArrayElement();
-        copy.SetArray(GetKind());
+        copy.SetArray(GetArray());
         copy.SetIndices(GetIndices());
-        ((TypedEntry)copy).SetTargetType(base.GetKind());
-        ((Variant)copy).SetTargetType(GetTargetType());
+        copy.SetEntryTargetType(base.GetEntryTargetType());
+        copy.SetTargetType(GetTargetType());
         return copy;
     }
 
     public override Variant CopyFrom(Variant source)
     {
-        ((Variant)this).SetTargetType(source.GetTargetType());
+        this.SetTargetType(source.GetTargetType());
         // Only another ArrayElement, kind 13, can be copied in.
         if (source.GetKind() != 13)
             throw new ArgumentOutOfRangeException();
         var other = (ArrayElement)source;
-        this.SetArray(other.GetKind());
+        this.SetArray(other.GetArray());
         this.SetIndices(other.GetIndices());
-        base.SetTargetType(((TypedEntry)other).GetKind());
+        base.SetEntryTargetType(other.GetEntryTargetType());
         return this;
     }
 
     /// <summary>
-    /// Equal only when both refer to the very same array instance and Da.a accepts the two index
+    /// Equal only when both refer to the very same array instance and IndexArrays.AreEqual accepts the two index
     /// arrays. The cast throws if entry is another TypedEntry type.
     /// </summary>
     public override bool IsCompatibleWith(TypedEntry entry)
     {
         var other = (ArrayElement)entry;
-        return this.GetKind() == other.GetKind() && Da.a(GetIndices(), other.GetIndices());
+        return this.GetArray() == other.GetArray() && IndexArrays.AreEqual(GetIndices(), other.GetIndices());
     }
 }
 

@@ -7,18 +7,18 @@ internal abstract class KeyDerivedCipher
     public KeyDerivedCipher(byte[] password, byte[] salt)
     {
         FallbackDeriveBytes deriveBytes = new FallbackDeriveBytes(password, salt, 1);
-        SymmetricAlgorithm[] array = new SymmetricAlgorithm[5];
+        SymmetricAlgorithm[] algorithms = new SymmetricAlgorithm[5];
         for (int i = 0; i < 5; i++)
         {
-            Oa cipher = new Oa(new SymmetricAlgorithm[]
+            CompositeSymmetricAlgorithm cipher = new CompositeSymmetricAlgorithm(new SymmetricAlgorithm[]
             {
                         new BlockCipher()
             });
             cipher.Key = deriveBytes.GetBytes(cipher.KeySize / 8);
             cipher.IV = deriveBytes.GetBytes(cipher.BlockSize / 8);
-            array[i] = cipher;
+            algorithms[i] = cipher;
         }
-        this.ciphers = array;
+        this.ciphers = algorithms;
     }
 
     protected static int RoundUpToFour(int value)
@@ -52,7 +52,7 @@ internal abstract class KeyDerivedCipher
 
     protected static int ReadInt32(byte[] buffer, int offset)
     {
-        return (int)(buffer[offset] | buffer[offset + 1] << 8 | buffer[offset + 2] << 16 | buffer[offset + 3] << 24);
+        return buffer[offset] | buffer[offset + 1] << 8 | buffer[offset + 2] << 16 | buffer[offset + 3] << 24;
     }
 
     protected static void WriteInt32(int value, byte[] buffer, int offset)
@@ -67,10 +67,9 @@ internal abstract class KeyDerivedCipher
     {
             if (encrypt)
             {
-                SymmetricAlgorithm[] array = this.ciphers;
-                for (int i = 0; i < array.Length; i++)
+                for (int i = 0; i < this.ciphers.Length; i++)
                 {
-                    SymmetricAlgorithm symmetricAlgorithm = array[i];
+                    SymmetricAlgorithm symmetricAlgorithm = this.ciphers[i];
                     if (encrypt)
                     {
                         ICryptoTransform cryptoTransform = symmetricAlgorithm.CreateEncryptor();

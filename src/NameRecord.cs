@@ -43,7 +43,7 @@ public sealed class NameRecord : BaseProcessor
 		int[] recordIds = handler.GetReferredSegments();
 		for (index = 0L; index < recordCount; index++)
 		{
-			BaseProcessor record = provider.FindRecordByKind(recordIds[index]);
+			BaseProcessor record = provider.FindSegment(recordIds[index]);
 			if (record.GetHandler().GetSegmentType() == 0)
 			{
 				importedCount += ((NameRecord)record).segmentCount;
@@ -65,7 +65,7 @@ public sealed class NameRecord : BaseProcessor
 		NameRecord lastImported = null;
 		for (index = 0L; index < recordCount; index++)
 		{
-			BaseProcessor record = provider.FindRecordByKind(recordIds[index]);
+			BaseProcessor record = provider.FindSegment(recordIds[index]);
 			if (record.GetHandler().GetSegmentType() == 0)
 			{
 				lastImported = (NameRecord)record;
@@ -117,14 +117,14 @@ public sealed class NameRecord : BaseProcessor
 		{
 			if (contextUsed != 0 && lastImported != null)
 			{
-				writer.a(template, lastImported.filter);
+				writer.ResetGenericContexts(template, lastImported.filter);
 			}
 			else
 			{
-				writer.a(template, (Filter)null);
+				writer.ResetGenericContexts(template, null);
 			}
-			writer.a(codeLength);
-			writer.a();
+			writer.ResetIntegerContexts(codeLength);
+			writer.Start();
 		}
 		int refinementAggregate = headerFlags.GetFlag(StringResources.GetString(1601140645));
 		int refinementTemplate = headerFlags.GetFlag(StringResources.GetString(1601140229));
@@ -132,11 +132,11 @@ public sealed class NameRecord : BaseProcessor
 		{
 			if (contextUsed != 0 && lastImported != null)
 			{
-				writer.b(refinementTemplate, lastImported.refinementFilter);
+				writer.ResetRefinementContexts(refinementTemplate, lastImported.refinementFilter);
 			}
 			else
 			{
-				writer.b(refinementTemplate, (Filter)null);
+				writer.ResetRefinementContexts(refinementTemplate, null);
 			}
 		}
 		long[] newWidths = new long[blockCount];
@@ -150,7 +150,7 @@ public sealed class NameRecord : BaseProcessor
 			}
 			else
 			{
-				delta = writer.a(writer.f).GetValue();
+				delta = writer.DecodeInteger(writer.IadhContexts).GetValue();
 			}
 			if (delta < 0 && -delta >= height && StreamParser.Verbose)
 			{
@@ -173,7 +173,7 @@ public sealed class NameRecord : BaseProcessor
 				}
 				else
 				{
-					value = writer.a(writer.g);
+					value = writer.DecodeInteger(writer.IadwContexts);
 				}
 				if (!value.IsFlagged())
 				{
@@ -207,7 +207,7 @@ public sealed class NameRecord : BaseProcessor
 					}
 					else
 					{
-						instanceCount = writer.a(writer.i).GetValue();
+						instanceCount = writer.DecodeInteger(writer.IaaiContexts).GetValue();
 					}
 					if (instanceCount == 1L)
 					{
@@ -216,17 +216,17 @@ public sealed class NameRecord : BaseProcessor
 						long offsetY;
 						if (huffman)
 						{
-							symbolId = provider.ReadBits((long)codeLength);
+							symbolId = provider.ReadBits(codeLength);
 							offsetX = reader.DecodeSymbol(CodeTableDecoder.CodeTableFifteen).GetValue();
 							offsetY = reader.DecodeSymbol(CodeTableDecoder.CodeTableFifteen).GetValue();
 							provider.ConsumeRemainingBits();
-							writer.a();
+							writer.Start();
 						}
 						else
 						{
-							symbolId = (int)writer.a((long)codeLength, writer.s);
-							offsetX = writer.a(writer.n).GetValue();
-							offsetY = writer.a(writer.o).GetValue();
+							symbolId = (int)writer.DecodeSymbolId(codeLength, writer.IaidContexts);
+							offsetX = writer.DecodeInteger(writer.IardxContexts).GetValue();
+							offsetY = writer.DecodeInteger(writer.IardyContexts).GetValue();
 						}
 						if (symbolId < 0 || symbolId >= importedCount + index)
 						{
@@ -234,20 +234,20 @@ public sealed class NameRecord : BaseProcessor
 						}
 						Entry referred = symbols[symbolId];
 						Entry refined = new Entry(width, height, writer, reader, options);
-						refined.a((long)refinementTemplate, false, referred, offsetX, offsetY, refinementPixelX, refinementPixelY);
+						refined.DecodeRefinementRegion(refinementTemplate, false, referred, offsetX, offsetY, refinementPixelX, refinementPixelY);
 						symbols[importedCount + index] = refined;
 					}
 					else
 					{
 						Entry aggregate = new Entry(width, height, writer, reader, options);
-						aggregate.a(huffman, true, instanceCount, 0L, importedCount + index, (long[][])null, (long)codeLength, symbols, 0, 0, false, 1, 0, CodeTableDecoder.CodeTableSix, CodeTableDecoder.CodeTableEight, CodeTableDecoder.CodeTableEleven, CodeTableDecoder.CodeTableFifteen, CodeTableDecoder.CodeTableFifteen, CodeTableDecoder.CodeTableFifteen, CodeTableDecoder.CodeTableFifteen, CodeTableDecoder.CodeTableOne, refinementTemplate, refinementPixelX, refinementPixelY, provider);
+						aggregate.DecodeTextRegion(huffman, true, instanceCount, 0L, importedCount + index, null, codeLength, symbols, 0, 0, false, 1, 0, CodeTableDecoder.CodeTableSix, CodeTableDecoder.CodeTableEight, CodeTableDecoder.CodeTableEleven, CodeTableDecoder.CodeTableFifteen, CodeTableDecoder.CodeTableFifteen, CodeTableDecoder.CodeTableFifteen, CodeTableDecoder.CodeTableFifteen, CodeTableDecoder.CodeTableOne, refinementTemplate, refinementPixelX, refinementPixelY, provider);
 						symbols[importedCount + index] = aggregate;
 					}
 				}
 				else
 				{
 					Entry symbol = new Entry(width, height, writer, reader, options);
-					symbol.a(false, template, false, false, (Entry)null, pixelX, pixelY, 0L);
+					symbol.DecodeGenericRegion(false, template, false, false, null, pixelX, pixelY, 0L);
 					symbols[importedCount + index] = symbol;
 				}
 				index++;
@@ -289,7 +289,7 @@ public sealed class NameRecord : BaseProcessor
 							{
 								short mask = (short)(1 << bit);
 								int pixel = (current & mask) >> bit;
-								collective.a((long)x, (long)y, (long)pixel);
+								collective.SetPixel(x, y, pixel);
 								x++;
 							}
 							y++;
@@ -302,7 +302,7 @@ public sealed class NameRecord : BaseProcessor
 							{
 								short mask = (short)(1 << bit);
 								int pixel = (current & mask) >> bit;
-								collective.a((long)x, (long)y, (long)pixel);
+								collective.SetPixel(x, y, pixel);
 								x++;
 							}
 						}
@@ -311,12 +311,12 @@ public sealed class NameRecord : BaseProcessor
 			}
 			else
 			{
-				collective.a(true, 0, false, false, (Entry)null, (short[])null, (short[])null, bitmapSize);
+				collective.DecodeGenericRegion(true, 0, false, false, null, null, null, bitmapSize);
 			}
 			long offset = 0L;
 			for (; classStart < index; classStart++)
 			{
-				symbols[importedCount + classStart] = collective.a(offset, 0L, newWidths[classStart], height);
+				symbols[importedCount + classStart] = collective.CopyPart(offset, 0L, newWidths[classStart], height);
 				offset += newWidths[classStart];
 			}
 		}
@@ -332,7 +332,7 @@ public sealed class NameRecord : BaseProcessor
 			}
 			else
 			{
-				runLength = writer.a(writer.h).GetValue();
+				runLength = writer.DecodeInteger(writer.IaexContexts).GetValue();
 			}
 			if (runLength < 0 || runLength > importedCount + blockCount - index)
 			{
@@ -358,10 +358,10 @@ public sealed class NameRecord : BaseProcessor
 		int contextRetained = headerFlags.GetFlag(StringResources.GetString(1601140696));
 		if (!huffman && contextRetained == 1)
 		{
-			filter = filter.aaf();
+			filter = filter.Copy();
 			if (refinementAggregate == 1)
 			{
-				refinementFilter = refinementFilter.aaf();
+				refinementFilter = refinementFilter.Copy();
 			}
 		}
 		provider.ConsumeRemainingBits();

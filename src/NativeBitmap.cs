@@ -4,11 +4,11 @@ using System.Runtime.InteropServices;
 [StructLayout(LayoutKind.Sequential)]
 internal sealed class NativeBitmap
 {
-    public readonly int Flags;
-
     public readonly int Width;
 
     public readonly int Height;
+
+    public readonly int Stride;
 
     private readonly IntPtr data;
 
@@ -16,7 +16,7 @@ internal sealed class NativeBitmap
 
     public byte[] ToByteArray()
     {
-        byte[] array = new byte[this.Width * this.Height];
+        byte[] array = new byte[this.Height * this.Stride];
         Marshal.Copy(this.data, array, 0, array.Length);
         return array;
     }

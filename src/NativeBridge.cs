@@ -20,20 +20,20 @@ internal sealed class NativeBridge
 
     [HandleProcessCorruptedStateExceptions]
     [MethodImpl(MethodImplOptions.NoOptimization | MethodImplOptions.NoInlining)]
-    internal bool ValidateBlock(byte[] data, int offset, int count, string name)
+    internal bool EncodeJbig2File(byte[] data, int width, int height, string fileName)
     {
         object[] array = new object[5];
         array[0] = this;
         array[1] = data;
-        array[2] = offset;
-        array[3] = count;
-        array[4] = name;
+        array[2] = width;
+        array[3] = height;
+        array[4] = fileName;
         return (bool)ResourceLoader.Wd().acf(ResourceLoader.Xd(), "", array);
     }
 
     [HandleProcessCorruptedStateExceptions]
     [MethodImpl(MethodImplOptions.NoOptimization | MethodImplOptions.NoInlining)]
-    internal JBIG2Image ProcessBlock(byte[] input, byte[] output, out IntPtr handle)
+    internal JBIG2Image DecodeJbig2(byte[] input, byte[] output, out IntPtr handle)
     {
         object[] array = new object[4];
         array[0] = this;

@@ -9,7 +9,7 @@ using Microsoft.Win32.SafeHandles;
 internal static class NativeCrypto
 {
     /// <summary>Throws when a native call returns a failure status.</summary>
-    public static void a(int status)
+    public static void ThrowOnFailure(int status)
     {
         if (status != 0)
         {
@@ -18,13 +18,13 @@ internal static class NativeCrypto
     }
 
     [DllImport("ncrypt.dll", EntryPoint = "NCryptOpenStorageProvider", CharSet = CharSet.Unicode)]
-    public static extern int a(out NativeContext provider, string providerName, uint flags);
+    public static extern int OpenStorageProvider(out NativeContext provider, string providerName, uint flags);
 
     [DllImport("ncrypt.dll", EntryPoint = "NCryptImportKey", CharSet = CharSet.Unicode)]
-    public static extern int a(NativeContext provider, IntPtr importKey, string blobType, IntPtr parameterList, out NativeKeyHandle key, byte[] data, int dataLength, uint flags);
+    public static extern int ImportKey(NativeContext provider, IntPtr importKey, string blobType, IntPtr parameterList, out NativeKeyHandle key, byte[] data, int dataLength, uint flags);
 
     [DllImport("ncrypt.dll", EntryPoint = "NCryptEncrypt")]
-    public static extern int a(NativeKeyHandle key, byte[] input, int inputLength, IntPtr paddingInfo, byte[] output, int outputLength, out int resultLength, uint flags);
+    public static extern int Encrypt(NativeKeyHandle key, byte[] input, int inputLength, IntPtr paddingInfo, byte[] output, int outputLength, out int resultLength, uint flags);
 
     [DllImport("ncrypt.dll", EntryPoint = "NCryptFreeObject")]
     private static extern int FreeObject(IntPtr handle);
@@ -55,21 +55,21 @@ internal static class NativeCrypto
 
     /// <summary>
     /// Header of a public-key blob: magic, bit length, exponent length, modulus length, then the
-    /// two prime lengths (k, l), which stay zero for a public key.
+    /// two prime lengths (Prime1Length, Prime2Length), which stay zero for a public key.
     /// </summary>
     [StructLayout(LayoutKind.Sequential)]
     public struct NativeKeyHeader
     {
-        public uint g;
+        public uint Magic;
 
-        public int h;
+        public int BitLength;
 
-        public int i;
+        public int PublicExponentLength;
 
-        public int j;
+        public int ModulusLength;
 
-        public int k;
+        public int Prime1Length;
 
-        public int l;
+        public int Prime2Length;
     }
 }

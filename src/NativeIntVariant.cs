@@ -6,7 +6,7 @@ internal sealed class NativeIntVariant : Variant
     {
     }
 
-    public nint GetKind()
+    public nint GetHandle()
     {
         return handle;
     }
@@ -29,7 +29,7 @@ internal sealed class NativeIntVariant : Variant
 
     public override object GetValue()
     {
-        return GetKind();
+        return GetHandle();
     }
 
     public override void SetValue(object value)
@@ -47,53 +47,53 @@ internal sealed class NativeIntVariant : Variant
         switch (source.GetKind())
         {
             case 22:
-                SetHandle(((NativeIntVariant)source).GetKind());
+                SetHandle(((NativeIntVariant)source).GetHandle());
                 break;
             case 23:
                 // Values narrower than a pointer pass through int before widening to nint.
-                SetHandle((nint)(int)((DateTimeValue)source).GetKind());
+                SetHandle((nint)(int)((DateTimeValue)source).GetInt32());
                 break;
             case 20:
-                SetHandle((nint)(int)((Int16Variant)source).GetKind());
+                SetHandle((nint)(int)((Int16Variant)source).GetInt16());
                 break;
             case 15:
-                SetHandle((nint)((FloatHolder)source).GetKind());
+                SetHandle((nint)((FloatHolder)source).GetSingle());
                 break;
             case 18:
-                SetHandle((nint)(int)((CharValue2)source).GetKind());
+                SetHandle((nint)(int)((CharValue2)source).GetChar());
                 break;
             case 9:
-                SetHandle((nint)(int)((ByteVariant)source).GetKind());
+                SetHandle((nint)(int)((ByteVariant)source).GetByte());
                 break;
             case 21:
                 // Values go through long, so on a 32-bit process a result beyond the int range can
                 // overflow or be truncated depending on checked context.
-                SetHandle((nint)(long)((DecimalHolder)source).GetKind());
+                SetHandle((nint)(long)((DecimalHolder)source).GetDecimal());
                 break;
             case 26:
-                SetHandle((nint)((Int64Value2)source).GetKind());
+                SetHandle((nint)((Int64Value2)source).GetInt64());
                 break;
             case 17:
-                SetHandle((nint)(long)((ULongValue)source).GetKind());
+                SetHandle((nint)(long)((ULongValue)source).GetUInt64());
                 break;
             case 7:
-                SetHandle((nint)((ValueNode)source).GetKind());
+                SetHandle((nint)((ValueNode)source).GetObject());
                 break;
             case 24:
-                SetHandle((nint)(long)((BooleanHolder)source).GetKind());
+                SetHandle((nint)(long)((BooleanHolder)source).GetDouble());
                 break;
             case 10:
                 // Convert.ToInt64 throws for values that are not convertible or do not fit in a
                 // long.
-                SetHandle(new System.IntPtr(System.Convert.ToInt64(((ConvertibleNumber)source).GetKind())));
+                SetHandle(new System.IntPtr(System.Convert.ToInt64(((ConvertibleNumber)source).GetEnum())));
                 break;
             case 11:
-                SetHandle((nint)(long)((Int64Value)source).GetKind());
+                SetHandle((nint)(long)((Int64Value)source).GetInt64());
                 break;
             case 12:
                 {
                     ValueHolder holder = (ValueHolder)source;
-                    SetHandle(holder.aad());
+                    SetHandle(holder.GetIntPtr());
                     break;
                 }
             case 8:

@@ -9,7 +9,7 @@ internal sealed class NativeInterop
     [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
     [SuppressUnmanagedCodeSecurity]
     [SecurityCritical]
-    public delegate IntPtr NativePointerDelegate(IntPtr image, int arg1, int arg2, int arg3, int arg4, float factor, int arg6, int arg7, int arg8);
+    public delegate IntPtr NativePointerDelegate(IntPtr image, int width, int height, int stride, int integration, float alpha, int reverse, int autoBinary, int codeType);
 
     public static readonly NativeInterop Instance = new NativeInterop();
 
@@ -19,7 +19,7 @@ internal sealed class NativeInterop
 
     private static readonly NativeStringDelegate getVersion;
 
-    private static readonly NativePointerDelegate blit;
+    private static readonly NativePointerDelegate binarize;
 
     private static readonly GrayscaleConvertDelegate convertToGrayscale;
 
@@ -37,10 +37,10 @@ internal sealed class NativeInterop
         }
         // All three entry points are bound once in the static constructor; a missing resource or
         // export makes every later use of this type fail.
-        library = DebugSettings.a(libraryBytes);
-        getVersion = library.a<NativeStringDelegate>(StringResources.GetString(1601129461));
-        blit = library.a<NativePointerDelegate>(StringResources.GetString(1601129418));
-        convertToGrayscale = library.a<GrayscaleConvertDelegate>(StringResources.GetString(1601128998));
+        library = DebugSettings.Load(libraryBytes);
+        getVersion = library.GetExport<NativeStringDelegate>(StringResources.GetString(1601129461));
+        binarize = library.GetExport<NativePointerDelegate>(StringResources.GetString(1601129418));
+        convertToGrayscale = library.GetExport<GrayscaleConvertDelegate>(StringResources.GetString(1601128998));
     }
 
     internal string GetVersionString()
@@ -55,14 +55,14 @@ internal sealed class NativeInterop
         return version;
     }
 
-    internal void Blit(IntPtr image, int arg1, int arg2, int arg3, int arg4, float factor, int arg6, int arg7, int arg8)
+    internal void Binarize(IntPtr image, int width, int height, int stride, int integration, float alpha, int reverse, int autoBinary, int codeType)
     {
-        blit(image, arg1, arg2, arg3, arg4, factor, arg6, arg7, arg8);
+        binarize(image, width, height, stride, integration, alpha, reverse, autoBinary, codeType);
     }
 
-    internal int ConvertToGrayscale(string input, PnmCodec.GrayscaleConversion conversion, int arg2, float factor, int arg4, int arg5, string output)
+    internal int ConvertToGrayscale(string input, PnmCodec.GrayscaleConversion conversion, int integration, float alpha, int reverse, int autoBinary, string output)
     {
-        return convertToGrayscale(input, conversion, arg2, factor, arg4, arg5, output);
+        return convertToGrayscale(input, conversion, integration, alpha, reverse, autoBinary, output);
     }
 
     private static byte[] LoadResource(string folder, string fileName)
@@ -83,7 +83,7 @@ internal sealed class NativeInterop
     [SecurityCritical]
     [SuppressUnmanagedCodeSecurity]
     [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-    public delegate int GrayscaleConvertDelegate([MarshalAs(UnmanagedType.LPWStr)]string input, PnmCodec.GrayscaleConversion conversion, int arg2, float factor, int arg4, int arg5, [MarshalAs(UnmanagedType.LPWStr)]string output);
+    public delegate int GrayscaleConvertDelegate([MarshalAs(UnmanagedType.LPWStr)]string input, PnmCodec.GrayscaleConversion conversion, int integration, float alpha, int reverse, int autoBinary, [MarshalAs(UnmanagedType.LPWStr)]string output);
 
     [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
     public delegate IntPtr NativeStringDelegate();

@@ -19,7 +19,7 @@ internal sealed class NativeLibraryLoader
             { StringResources.GetString(1601110259), 4 }
         };
 
-    private readonly Dictionary<string, string> keyAppend =
+    private readonly Dictionary<string, string> platformDirectories =
         new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
             { StringResources.GetString(1601127902), StringResources.GetString(1601127902) },
@@ -109,7 +109,7 @@ internal sealed class NativeLibraryLoader
         }
 
         string value;
-        return keyAppend.TryGetValue(currentPlatform, out value) ? value : null;
+        return platformDirectories.TryGetValue(currentPlatform, out value) ? value : null;
     }
 
     public void Preload(IEnumerable<string> files)
@@ -144,14 +144,14 @@ internal sealed class NativeLibraryLoader
                 var archInfo = GetCurrentRuntimeArchitectureInfo();
                 var searchPath = Path.GetDirectoryName(GetType().GetTypeInfo().Assembly.Location);
 
-                if (Initialize(fileNamePattern, searchPath, archInfo) != IntPtr.Zero)
+                if (LoadFromDirectory(fileNamePattern, searchPath, archInfo) != IntPtr.Zero)
                 {
                     return;
                 }
 
                 searchPath = AppContext.BaseDirectory;
 
-                if (Initialize(fileNamePattern, searchPath, archInfo) != IntPtr.Zero)
+                if (LoadFromDirectory(fileNamePattern, searchPath, archInfo) != IntPtr.Zero)
                 {
                     return;
                 }
@@ -173,14 +173,14 @@ internal sealed class NativeLibraryLoader
         }
     }
 
-    private nint Initialize(string libName, string basePath, ProbeReport archInfo)
+    private nint LoadFromDirectory(string libName, string basePath, ProbeReport archInfo)
     {
         var platformSpecificAppend = GetRegisteredPlatformStringValue(archInfo.GetPreferredName());
         var fullDllPath = Path.Combine(Path.Combine(basePath, string.Empty), platformSpecificAppend);
-        return Initialize(libName, fullDllPath);
+        return LoadFromDirectory(libName, fullDllPath);
     }
 
-    private nint Initialize(string libName, string filePathWithoutLibName)
+    private nint LoadFromDirectory(string libName, string filePathWithoutLibName)
     {
         nint loadedDll = IntPtr.Zero;
         var testPath = CorrectDllExtension(Path.Combine(filePathWithoutLibName, libName));

@@ -1,5 +1,5 @@
 /// <summary>
-/// Base of packet records such as PacketHeader; ChainedCipher.EncryptWithHeader takes one.
+/// Base of packet records such as PacketHeader; ChainedCipher.DecryptFromStream takes one.
 /// </summary>
 internal abstract class PacketBase
 {

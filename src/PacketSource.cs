@@ -5,14 +5,14 @@
 internal abstract class PacketSource : ByteStreamBase
 {
     /// <summary>The whole buffer.</summary>
-    public abstract byte[] a();
+    public abstract byte[] GetBuffer();
 
     /// <summary>The current position in the buffer.</summary>
-    public abstract int yi();
+    public abstract int GetPosition();
 
     /// <summary>Moves past up to count bytes and returns how many there were.</summary>
-    public abstract int xz(int count);
+    public abstract int Skip(int count);
 
     /// <summary>Reads a 32-bit integer at the position and moves past it.</summary>
-    public abstract int c();
+    public abstract int ReadInt32();
 }

@@ -47,7 +47,7 @@ internal sealed class PdfProcessor
                 for (int page = 1; page <= reader.NumberOfPages; page++)
                 {
                     ReportPage(page, reader.NumberOfPages);
-                    replaced += replacer.ExtractPageImages(reader, page, outputFolder);
+                    replaced += replacer.ReplacePageImages(reader, page, outputFolder);
                 }
                 using (FileStream output = new FileStream(outputBase + ".pdf", FileMode.Create))
                 {
@@ -83,7 +83,7 @@ internal sealed class PdfProcessor
                 }
                 foreach (ImageInfo image in images)
                 {
-                    if (image.IsPlaceholder)
+                    if (image.IsExported)
                     {
                         written++;
                     }

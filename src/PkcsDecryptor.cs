@@ -11,19 +11,19 @@ internal sealed class PkcsDecryptor : CipherBase, IDisposable
 
     private readonly int maxMessageLength;
 
-    public PkcsDecryptor(RetryingTransform a)
+    public PkcsDecryptor(RetryingTransform transform)
     {
-        if (a == null)
+        if (transform == null)
         {
             throw new ArgumentNullException();
         }
-        if (a.IsEncrypting())
+        if (transform.IsEncrypting())
         {
             throw new NotSupportedException();
         }
-        this.transform = a;
+        this.transform = transform;
         // One buffer of output-block size is reused for every call.
-        this.buffer = new byte[a.GetOutputBlockSize()];
+        this.buffer = new byte[transform.GetOutputBlockSize()];
         this.inputBlockSize = this.ComputeInputBlockSize();
         this.maxMessageLength = this.ComputeMaxMessageLength();
     }

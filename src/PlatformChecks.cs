@@ -16,8 +16,7 @@ internal static class PlatformChecks
         {
             try
             {
-                bool flag = DetectInteractiveSession(osVersion);
-                isInteractiveSession = flag;
+                isInteractiveSession = DetectInteractiveSession(osVersion);
             }
             catch
             {

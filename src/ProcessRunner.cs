@@ -6,9 +6,9 @@ public sealed class ProcessRunner : ScanReaderBase
 {
 	private bool immediate;
 
-	private Lc regionFlags = new Lc();
+	private TextRegionFlags regionFlags = new TextRegionFlags();
 
-	private Mc tableFlags = new Mc();
+	private TextRegionHuffmanFlags tableFlags = new TextRegionHuffmanFlags();
 
 	private short[] adaptiveX = new short[2];
 
@@ -48,7 +48,7 @@ public sealed class ProcessRunner : ScanReaderBase
 
 		for (int i = 0; i < referredCount; i++)
 		{
-			BaseProcessor segment = provider.FindRecordByKind(referredIds[i]);
+			BaseProcessor segment = provider.FindSegment(referredIds[i]);
 			int kind = segment.GetHandler().GetSegmentType();
 			if (kind == 0)
 			{
@@ -235,8 +235,8 @@ public sealed class ProcessRunner : ScanReaderBase
 		else
 		{
 			symbolCodeTable = null;
-			writer.a((int)codeLength);
-			writer.a();
+			writer.ResetIntegerContexts((int)codeLength);
+			writer.Start();
 		}
 
 		bool refine = regionFlags.GetFlag(StringResources.GetString(1601140024)) != 0;
@@ -249,28 +249,28 @@ public sealed class ProcessRunner : ScanReaderBase
 		int refinementTemplate = regionFlags.GetFlag(StringResources.GetString(1601140154));
 		if (refine)
 		{
-			writer.b(refinementTemplate, (Filter)null);
+			writer.ResetRefinementContexts(refinementTemplate, (Filter)null);
 		}
 
-		Entry region = new Entry(originX, originY, writer, reader, options);
-		region.a(useHuffman, refine, instanceCount, stripSizeLog, symbolCount, symbolCodeTable, codeLength, symbols,
+		Entry region = new Entry(regionWidth, regionHeight, writer, reader, options);
+		region.DecodeTextRegion(useHuffman, refine, instanceCount, stripSizeLog, symbolCount, symbolCodeTable, codeLength, symbols,
 			cornerMode, operatorMode, transposed, defaultPixel, offsetValue,
 			firstSTable, deltaSTable, deltaTTable, refDWTable, refDHTable, refDXTable, refDYTable, refSizeTable,
 			refinementTemplate, this.adaptiveX, this.adaptiveY, provider);
 
 		if (this.immediate)
 		{
-			Entry page = provider.FindBlockByOffset(handler.GetPageAssociation()).GetTiming();
+			Entry page = provider.FindPageInformation(handler.GetPageAssociation()).GetBitmap();
 			if (StreamParser.Verbose)
 			{
 				Console.WriteLine(page + StringResources.GetString(1601129648) + region);
 			}
-			int combination = statusBits.GetFlag(Gc.a);
-			page.a(region, (long)extentX, (long)extentY, (long)combination);
+			int combination = regionSegmentFlags.GetFlag(RegionSegmentFlags.CombinationOperatorKey);
+			page.Combine(region, regionX, regionY, combination);
 		}
 		else
 		{
-			region.b(GetHandler().GetSegmentNumber());
+			region.SetNumber(GetHandler().GetSegmentNumber());
 			provider.AddEntry(region);
 		}
 		provider.ConsumeRemainingBits();
@@ -310,12 +310,12 @@ public sealed class ProcessRunner : ScanReaderBase
 		}
 	}
 
-	public Lc GetOptions()
+	public TextRegionFlags GetRegionFlags()
 	{
 		return regionFlags;
 	}
 
-	public Mc GetSettings()
+	public TextRegionHuffmanFlags GetTableFlags()
 	{
 		return tableFlags;
 	}

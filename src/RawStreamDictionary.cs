@@ -31,8 +31,7 @@ internal sealed class RawStreamDictionary : iTextSharp.text.pdf.PdfDictionary {
 	}
 	
 	public int GetMarker() {
-		RawStreamDictionary self = this;
-		return self.marker;
+		return marker;
 	}
 	
 	private void SetMarker(int value) {
@@ -40,13 +39,11 @@ internal sealed class RawStreamDictionary : iTextSharp.text.pdf.PdfDictionary {
 	}
 	
 	public iTextSharp.text.pdf.PdfIndirectReference GetSourceReference() {
-		RawStreamDictionary self = this;
-		return self.sourceReference;
+		return sourceReference;
 	}
 	
 	public byte[] GetRawBytes() {
-		RawStreamDictionary self = this;
-		return self.rawBytes;
+		return rawBytes;
 	}
 	
 	public override string ToString() {

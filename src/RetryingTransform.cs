@@ -25,7 +25,7 @@ internal sealed class RetryingTransform : CipherBase, IDisposable
         this.channels = channels;
         this.preferBlockCipher = preferBlockCipher;
         this.preferBlockCipher = true;
-        int bitLength = channels.GetFirst().xi();
+        int bitLength = channels.GetModulus().GetBitLength();
         this.inputBlockSize = RetryingTransform.ComputeInputBlockSize(bitLength, encrypting);
         this.outputBlockSize = RetryingTransform.ComputeOutputBlockSize(bitLength, encrypting);
     }
@@ -83,8 +83,7 @@ internal sealed class RetryingTransform : CipherBase, IDisposable
 
     private void ResetCipher()
     {
-        object obj = this.syncRoot;
-        lock (obj)
+        lock (this.syncRoot)
         {
             RetryingTransform.CipherHolder current = this.holder;
             if (!current.faulted)
@@ -121,8 +120,7 @@ internal sealed class RetryingTransform : CipherBase, IDisposable
         {
             return;
         }
-        object obj = this.syncRoot;
-        lock (obj)
+        lock (this.syncRoot)
         {
             if (!this.initialized)
             {
@@ -171,7 +169,7 @@ internal sealed class RetryingTransform : CipherBase, IDisposable
 
     protected CipherBase CreateBlockCipher(bool encrypting, ChannelPair channels)
     {
-        return new Va(encrypting, channels);
+        return new ManagedRsaTransform(encrypting, channels);
     }
 
     protected CipherBase CreateFallbackCipher(bool encrypting, ChannelPair channels)

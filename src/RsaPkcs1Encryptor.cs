@@ -20,29 +20,29 @@ internal sealed partial class RsaPkcs1Encryptor : CipherBase, IDisposable
 
     private bool buffersAllocated;
 
-    protected RsaPkcs1Encryptor(bool a, ChannelPair b)
+    protected RsaPkcs1Encryptor(bool encrypting, ChannelPair key)
     {
-        if (b == null)
+        if (key == null)
         {
             throw new ArgumentNullException(StringResources.GetString(1601133984));
         }
-        // The first element's bit length sizes every block below, so this must run before any
+        // The modulus's bit length sizes every block below, so this must run before any
         // native call.
-        int bitLength = b.GetFirst().xi();
+        int bitLength = key.GetModulus().GetBitLength();
         // Rounds bits up to whole bytes, for example 1024 bits gives 128 and 1025 bits gives 129.
         this.KeyByteLength = ToByteLength(bitLength);
-        this.SetInputBlockSize(ComputeInputBlockSize(bitLength, a));
-        this.SetOutputBlockSize(ComputeOutputBlockSize(bitLength, a));
-        // Each native result is passed through NativeCrypto.a, so a failure surfaces as an
+        this.SetInputBlockSize(ComputeInputBlockSize(bitLength, encrypting));
+        this.SetOutputBlockSize(ComputeOutputBlockSize(bitLength, encrypting));
+        // Each native result is passed through NativeCrypto.ThrowOnFailure, so a failure surfaces as an
         // exception from the constructor.
-        NativeCrypto.a(NativeCrypto.a(out this.Context, StringResources.GetString(1601134007), 0u));
+        NativeCrypto.ThrowOnFailure(NativeCrypto.OpenStorageProvider(out this.Context, StringResources.GetString(1601134007), 0u));
         // The key is imported only after the context exists; a failure here releases the context
         // before Create catches it.
         try
         {
             string keyType;
-            byte[] keyBlob = this.GetKeyBlob(b, out keyType);
-            NativeCrypto.a(NativeCrypto.a(this.Context, IntPtr.Zero, keyType, IntPtr.Zero, out this.KeyHandle, keyBlob, keyBlob.Length, 64u));
+            byte[] keyBlob = this.GetKeyBlob(key, out keyType);
+            NativeCrypto.ThrowOnFailure(NativeCrypto.ImportKey(this.Context, IntPtr.Zero, keyType, IntPtr.Zero, out this.KeyHandle, keyBlob, keyBlob.Length, 64u));
         }
         catch
         {
@@ -56,7 +56,7 @@ internal sealed partial class RsaPkcs1Encryptor : CipherBase, IDisposable
     /// </summary>
     private static bool nativeAvailable = true;
 
-    public static RsaPkcs1Encryptor Create(bool a, ChannelPair b)
+    public static RsaPkcs1Encryptor Create(bool encrypting, ChannelPair key)
     {
         if (!nativeAvailable)
         {
@@ -73,7 +73,7 @@ internal sealed partial class RsaPkcs1Encryptor : CipherBase, IDisposable
         // assignment has completed.
         try
         {
-            result = new RsaPkcs1Encryptor(a, b);
+            result = new RsaPkcs1Encryptor(encrypting, key);
         }
         catch
         {
@@ -92,9 +92,9 @@ internal sealed partial class RsaPkcs1Encryptor : CipherBase, IDisposable
         return this.inputBlockSize;
     }
 
-    private void SetInputBlockSize(int a)
+    private void SetInputBlockSize(int value)
     {
-        this.inputBlockSize = a;
+        this.inputBlockSize = value;
     }
 
     public int GetOutputBlockSize()
@@ -102,9 +102,9 @@ internal sealed partial class RsaPkcs1Encryptor : CipherBase, IDisposable
         return this.outputBlockSize;
     }
 
-    private void SetOutputBlockSize(int a)
+    private void SetOutputBlockSize(int value)
     {
-        this.outputBlockSize = a;
+        this.outputBlockSize = value;
     }
 
     /// <summary>
@@ -161,7 +161,7 @@ internal sealed partial class RsaPkcs1Encryptor : CipherBase, IDisposable
         }
         Buffer.BlockCopy(input, inputOffset, padded, padding, inputCount);
         int written;
-        NativeCrypto.a(NativeCrypto.a(this.KeyHandle, padded, padded.Length, IntPtr.Zero, this.outputBuffer, this.KeyByteLength, out written, 1));
+        NativeCrypto.ThrowOnFailure(NativeCrypto.Encrypt(this.KeyHandle, padded, padded.Length, IntPtr.Zero, this.outputBuffer, this.KeyByteLength, out written, 1));
         int count = this.GetOutputBlockSize();
         // Only the last output-block-size bytes of what the native call wrote are copied out, for
         // example 128 of 128.
@@ -170,34 +170,33 @@ internal sealed partial class RsaPkcs1Encryptor : CipherBase, IDisposable
         return count;
     }
 
-    protected byte[] GetKeyBlob(ChannelPair a, out string keyType)
+    protected byte[] GetKeyBlob(ChannelPair key, out string keyType)
     {
         keyType = StringResources.GetString(1601134049);
-        ChannelPair pair = a;
-        return RsaPkcs1Encryptor.BuildKeyBlob(pair);
+        return RsaPkcs1Encryptor.BuildKeyBlob(key);
     }
 
-    protected static byte[] BuildKeyBlob(ChannelPair a)
+    protected static byte[] BuildKeyBlob(ChannelPair key)
     {
         int headerSize = Marshal.SizeOf(typeof(NativeCrypto.NativeKeyHeader));
-        // The blob is the header followed by the second element's bytes and then the first's, in
-        // the same order the offsets advance below.
-        byte[] blob = new byte[headerSize + a.GetSecond().d() + a.GetFirst().d()];
+        // The blob is the header followed by the exponent's bytes and then the modulus's, in the
+        // same order the offsets advance below.
+        byte[] blob = new byte[headerSize + key.GetExponent().GetByteLength() + key.GetModulus().GetByteLength()];
         NativeCrypto.NativeKeyHeader header = default(NativeCrypto.NativeKeyHeader);
         int magic = 826364754;
-        int bitLength = a.GetFirst().xi();
-        header.g = (uint)magic;
-        header.h = bitLength;
-        header.i = a.GetSecond().d();
-        header.j = a.GetFirst().d();
-        RsaPkcs1Encryptor.a(header, blob, 0);
+        int bitLength = key.GetModulus().GetBitLength();
+        header.Magic = (uint)magic;
+        header.BitLength = bitLength;
+        header.PublicExponentLength = key.GetExponent().GetByteLength();
+        header.ModulusLength = key.GetModulus().GetByteLength();
+        RsaPkcs1Encryptor.WriteHeader(header, blob, 0);
         int offset = headerSize;
-        offset += a.GetSecond().a(blob, offset);
-        offset += a.GetFirst().a(blob, offset);
+        offset += key.GetExponent().WriteMagnitude(blob, offset);
+        offset += key.GetModulus().WriteMagnitude(blob, offset);
         return blob;
     }
 
-    private static void a(NativeCrypto.NativeKeyHeader header, byte[] buffer, int offset)
+    private static void WriteHeader(NativeCrypto.NativeKeyHeader header, byte[] buffer, int offset)
     {
         GCHandle pinned = GCHandle.Alloc(buffer, GCHandleType.Pinned);
         try

@@ -2,15 +2,15 @@ using System;
 
 public abstract class ScanReaderBase : BaseProcessor
 {
-    protected int originX;
+    protected int regionWidth;
 
-    protected int originY;
+    protected int regionHeight;
 
-    protected int extentX;
+    protected int regionX;
 
-    protected int extentY;
+    protected int regionY;
 
-    protected Gc statusBits = new Gc();
+    protected RegionSegmentFlags regionSegmentFlags = new RegionSegmentFlags();
 
     public ScanReaderBase(StreamParser parser) : base(parser)
     {
@@ -20,26 +20,26 @@ public abstract class ScanReaderBase : BaseProcessor
     {
         short[] buffer = new short[4];
         this.provider.ReadBytes(buffer);
-        this.originX = ByteConverter.ToInt32(buffer);
+        this.regionWidth = ByteConverter.ToInt32(buffer);
         buffer = new short[4];
         this.provider.ReadBytes(buffer);
-        this.originY = ByteConverter.ToInt32(buffer);
+        this.regionHeight = ByteConverter.ToInt32(buffer);
         if (StreamParser.Verbose)
         {
-            Console.WriteLine(StringResources.GetString(1601139175) + this.originX.ToString() + StringResources.GetString(1601127961) + this.originY.ToString());
+            Console.WriteLine(StringResources.GetString(1601139175) + this.regionWidth.ToString() + StringResources.GetString(1601127961) + this.regionHeight.ToString());
         }
         buffer = new short[4];
         this.provider.ReadBytes(buffer);
-        this.extentX = ByteConverter.ToInt32(buffer);
+        this.regionX = ByteConverter.ToInt32(buffer);
         buffer = new short[4];
         this.provider.ReadBytes(buffer);
-        this.extentY = ByteConverter.ToInt32(buffer);
+        this.regionY = ByteConverter.ToInt32(buffer);
         if (StreamParser.Verbose)
         {
-            Console.WriteLine(StringResources.GetString(1601140578) + this.extentX.ToString() + StringResources.GetString(1601141948) + this.extentY.ToString());
+            Console.WriteLine(StringResources.GetString(1601140578) + this.regionX.ToString() + StringResources.GetString(1601141948) + this.regionY.ToString());
         }
         short flags = this.provider.ReadByte();
-        this.statusBits.ApplyFlags((int)flags);
+        this.regionSegmentFlags.ApplyFlags(flags);
         if (StreamParser.Verbose)
         {
             Console.WriteLine(StringResources.GetString(1601140601) + flags.ToString());

@@ -214,8 +214,7 @@ internal sealed class Sha1Hasher {
 	}
 	
 	public Sha1Hasher Clone() {
-		Sha1Hasher self = this;
-		return new Sha1Hasher(self);
+		return new Sha1Hasher(this);
 	}
 	
 	public void CopyFrom(Sha1Hasher other) {

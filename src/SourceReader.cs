@@ -268,15 +268,15 @@ internal sealed class SourceReader : System.IDisposable
             if (this.isPacketSource)
             {
                 PacketSource source = (PacketSource)this.stream;
-                int start = source.yi();
-                numBytes = source.xz(numBytes);
+                int start = source.GetPosition();
+                numBytes = source.Skip(numBytes);
 
                 if (numBytes == 0)
                 {
                     return count - remaining;
                 }
 
-                charsRead = this.decoder.GetChars(source.a(), start, numBytes, chars, index);
+                charsRead = this.decoder.GetChars(source.GetBuffer(), start, numBytes, chars, index);
             }
             else
             {
@@ -519,7 +519,7 @@ internal sealed class SourceReader : System.IDisposable
     {
         if (this.isPacketSource)
         {
-            return ((PacketSource)this.stream).c();
+            return ((PacketSource)this.stream).ReadInt32();
         }
 
         FillBuffer(4);
@@ -573,7 +573,7 @@ internal sealed class SourceReader : System.IDisposable
         return result;
     }
 
-    public float ReadSingle2()
+    public float ReadSingle()
     {
         FillBuffer(4);
         byte[] array = this.buffer;
@@ -585,7 +585,7 @@ internal sealed class SourceReader : System.IDisposable
         return GetBinaryReader(array2).ReadSingle();
     }
 
-    public double ReadDouble2()
+    public double ReadDouble()
     {
         FillBuffer(8);
         byte[] array = this.buffer;

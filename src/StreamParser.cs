@@ -35,7 +35,7 @@ public sealed partial class StreamParser
         reader.Skip(count);
     }
 
-    public void SetKey(byte[] value)
+    public void SetGlobals(byte[] value)
     {
         key = value;
     }
@@ -113,17 +113,17 @@ public sealed partial class StreamParser
         return true;
     }
 
-    public CodeTableDecoder GetSectionReader()
+    public CodeTableDecoder GetHuffmanDecoder()
     {
         return codeTableDecoder;
     }
 
-    public OptionSet GetValueDecoder()
+    public OptionSet GetMmrDecoder()
     {
         return optionSet;
     }
 
-    public BlockDecoder GetBlockDecoder()
+    public BlockDecoder GetArithmeticDecoder()
     {
         return blockDecoder;
     }
@@ -234,7 +234,7 @@ public sealed partial class StreamParser
         }
     }
 
-    public BlockRecord FindBlockByOffset(int page)
+    public BlockRecord FindPageInformation(int page)
     {
         foreach (BaseProcessor current in segments)
         {
@@ -246,7 +246,7 @@ public sealed partial class StreamParser
         return null;
     }
 
-    public BaseProcessor FindRecordByKind(int number)
+    public BaseProcessor FindSegment(int number)
     {
         foreach (BaseProcessor current in segments)
         {
@@ -312,7 +312,7 @@ public sealed partial class StreamParser
     private void ReadReferredSegmentCount(IHandler header)
     {
         short num = reader.ReadByte();
-        int num2 = (int)((num & 224) >> 5);
+        int num2 = (num & 224) >> 5;
         short num3 = (short)(num & 31);
         short[] array2;
         if (num2 <= 4)
@@ -497,9 +497,9 @@ public sealed partial class StreamParser
         return null;
     }
 
-    public Entry GetPageEntry(int page)
+    public Entry GetPageBitmap(int page)
     {
-        return FindBlockByOffset(page).GetTiming();
+        return FindPageInformation(page).GetBitmap();
     }
 
     public bool IsPageCountKnown()

@@ -14,11 +14,11 @@ public sealed class TableCursor
 
     private Entry entry;
 
-    public TableCursor(Entry a)
+    public TableCursor(Entry bitmap)
     {
-        entry = a;
-        rowCount = a.b();
-        columnCount = a.a();
+        entry = bitmap;
+        rowCount = bitmap.GetHeight();
+        columnCount = bitmap.GetWidth();
     }
 
     /// <summary>
@@ -50,11 +50,9 @@ public sealed class TableCursor
             column++;
             return 0;
         }
-        BitSet bits = entry.e;
-        long offset = rowOffset;
         long current = column;
         column = current + 1;
-        if (!bits.TestBit((int)(offset + current)))
+        if (!entry.Bits.TestBit((int)(rowOffset + current)))
         {
             return 0;
         }

@@ -16,13 +16,13 @@ internal abstract class TypedEntry : UnsupportedValueNode
     public abstract override void SetValue(object value);
 
     /// <summary>
-    /// Subclasses decide compatibility; GetKind returns null until SetTargetType is called.
+    /// Subclasses decide compatibility; GetEntryTargetType returns null until SetEntryTargetType is called.
     /// </summary>
     public abstract bool IsCompatibleWith(TypedEntry other);
 
-    public Type GetKind() => targetType;
+    public Type GetEntryTargetType() => targetType;
 
-    public void SetTargetType(Type type)
+    public void SetEntryTargetType(Type type)
     {
         targetType = type;
     }

@@ -9,7 +9,7 @@ internal sealed class ULongValue : Variant
     }
 
 
-    public new ulong GetKind()
+    public ulong GetUInt64()
     {
         return this._value;
     }
@@ -23,7 +23,7 @@ internal sealed class ULongValue : Variant
 
     public override object GetValue()
     {
-        return GetKind();
+        return GetUInt64();
     }
 
 
@@ -81,51 +81,51 @@ internal sealed class ULongValue : Variant
         switch (box.GetKind())
         {
             case 19:
-                SetValue((ulong)Convert.ToByte(((ByteHolder)box).GetKind()));
+                SetValue((ulong)Convert.ToByte(((ByteHolder)box).GetFlag()));
                 break;
             case 23:
-                SetValue((ulong)((DateTimeValue)box).GetKind());
+                SetValue((ulong)((DateTimeValue)box).GetInt32());
                 break;
             case 20:
-                SetValue((ulong)((Int16Variant)box).GetKind());
+                SetValue((ulong)((Int16Variant)box).GetInt16());
                 break;
             case 15:
-                SetValue((ulong)((FloatHolder)box).GetKind());
+                SetValue((ulong)((FloatHolder)box).GetSingle());
                 break;
             case 18:
-                SetValue((ulong)((CharValue2)box).GetKind());
+                SetValue((ulong)((CharValue2)box).GetChar());
                 break;
             case 9:
-                SetValue((ulong)((ByteVariant)box).GetKind());
+                SetValue((ulong)((ByteVariant)box).GetByte());
                 break;
             case 21:
-                SetValue((ulong)((DecimalHolder)box).GetKind());
+                SetValue((ulong)((DecimalHolder)box).GetDecimal());
                 break;
             case 26:
-                SetValue((ulong)((Int64Value2)box).GetKind());
+                SetValue((ulong)((Int64Value2)box).GetInt64());
                 break;
             case 17:
-                SetValue(((ULongValue)box).GetKind());
+                SetValue(((ULongValue)box).GetUInt64());
                 break;
             case 10:
-                SetValue(Convert.ToUInt64((object)((ConvertibleNumber)box).GetKind()));
+                SetValue(Convert.ToUInt64((object)((ConvertibleNumber)box).GetEnum()));
                 break;
             case 7:
-                SetValue(Convert.ToUInt64(((ValueNode)box).GetKind()));
+                SetValue(Convert.ToUInt64(((ValueNode)box).GetObject()));
                 break;
             case 22:
                 // Widens through long first so the native value is read as a signed 64-bit number
                 // before the unsigned cast.
-                SetValue((ulong)(long)((NativeIntVariant)box).GetKind());
+                SetValue((ulong)(long)((NativeIntVariant)box).GetHandle());
                 break;
             case 14:
-                SetValue((ulong)((NativeUIntValue)box).GetKind());
+                SetValue((ulong)((NativeUIntValue)box).GetUIntPtr());
                 break;
             case 24:
-                SetValue((ulong)((BooleanHolder)box).GetKind());
+                SetValue((ulong)((BooleanHolder)box).GetDouble());
                 break;
             case 11:
-                SetValue((ulong)((Int64Value)box).GetKind());
+                SetValue((ulong)((Int64Value)box).GetInt64());
                 break;
             case 8:
             case 12:

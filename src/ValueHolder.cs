@@ -1,5 +1,5 @@
 /// <summary>
-/// Kind 12: a native-sized value, read by NativeIntVariant through aad.
+/// Kind 12: a native-sized value, read by NativeIntVariant through GetIntPtr.
 /// </summary>
 internal sealed class ValueHolder : Variant
 {
@@ -9,7 +9,7 @@ internal sealed class ValueHolder : Variant
     {
     }
 
-    public nint aad() => this.value;
+    public nint GetIntPtr() => this.value;
 
     public override object GetValue() => this.value;
 

@@ -6,37 +6,37 @@ internal sealed class ValueNode : Variant
     {
     }
 
-    public object GetKind()
+    public object GetObject()
     {
         return this.value;
     }
 
-    public void SetValue3(object newValue)
+    public void SetObject(object newValue)
     {
         this.value = newValue;
     }
 
     public override object GetValue()
     {
-        return this.GetKind();
+        return this.GetObject();
     }
 
     public override void SetValue(object newValue)
     {
-        this.SetValue3(newValue);
+        this.SetObject(newValue);
     }
 
     public override Variant CopyFrom(Variant other)
     {
         base.SetTargetType(other.GetTargetType());
-        this.SetValue3(other.GetValue());
+        this.SetObject(other.GetValue());
         return this;
     }
 
     public override Variant Clone()
     {
         ValueNode clone = new ValueNode();
-        clone.SetValue3(this.value);
+        clone.SetObject(this.value);
         clone.SetTargetType(this.GetTargetType());
         return clone;
     }

@@ -34,13 +34,12 @@ abstract class Variant
                 return new ValueNode( );
             }
         }
-        type = TypeHelper.b( type );
+        type = TypeHelper.NormalizeType( type );
         Variant result;
-        switch ( TypeHelper.wq( type ) ) {
+        switch ( TypeHelper.GetKindCode( type ) ) {
             case 0:
-                Variant node = new ValueNode( );
-                node.SetTargetType( type );
-                result = node;
+                result = new ValueNode( );
+                result.SetTargetType( type );
                 break;
             case 2:
                 result = new BooleanValue( );
@@ -58,13 +57,13 @@ abstract class Variant
                 result = new ByteVariant( );
                 break;
             case 10:
-                object obj;
+                object enumValue;
                 if ( value == null ) {
-                    obj = Activator.CreateInstance( type );
+                    enumValue = Activator.CreateInstance( type );
                 } else {
-                    obj = Enum.ToObject( type, value );
+                    enumValue = Enum.ToObject( type, value );
                 }
-                return new ConvertibleNumber( ( Enum ) obj );
+                return new ConvertibleNumber( ( Enum ) enumValue );
             case 11:
                 result = new Int64Value( );
                 break;
@@ -151,7 +150,7 @@ sealed class ArrayElement2 : TypedEntry
     {
     }
 
-    public Array GetKind()
+    public Array GetArray()
     {
         return array;
     }
@@ -183,12 +182,12 @@ sealed class ArrayElement2 : TypedEntry
 
     public override Variant CopyFrom( Variant source )
     {
-        ( ( Variant ) this ).SetTargetType( source.GetTargetType( ) );
+        this.SetTargetType( source.GetTargetType( ) );
         if ( source.GetKind( ) == 1 ) {
             ArrayElement2 other = ( ArrayElement2 ) source;
-            this.SetArray( other.GetKind( ) );
+            this.SetArray( other.GetArray( ) );
             this.SetIndex( other.GetIndex( ) );
-            this.SetTargetType( ( ( TypedEntry ) other ).GetKind( ) );
+            this.SetEntryTargetType( other.GetEntryTargetType( ) );
         } else {
             throw new ArgumentOutOfRangeException( );
         }
@@ -200,15 +199,15 @@ sealed class ArrayElement2 : TypedEntry
         ArrayElement2 copy = new ArrayElement2( );
         copy.SetArray( array );
         copy.SetIndex( index );
-        copy.SetTargetType( base.GetKind( ) );
-        ( ( Variant ) copy ).SetTargetType( this.GetTargetType( ) );
+        copy.SetEntryTargetType( base.GetEntryTargetType( ) );
+        copy.SetTargetType( this.GetTargetType( ) );
         return copy;
     }
 
     public override bool IsCompatibleWith( TypedEntry entry )
     {
         ArrayElement2 target = ( ArrayElement2 ) entry;
-        return GetIndex( ) == target.GetIndex( ) && ( object ) GetKind( ) == ( object ) target.GetKind( );
+        return GetIndex( ) == target.GetIndex( ) && GetArray( ) == target.GetArray( );
     }
 }
 
@@ -246,7 +245,7 @@ sealed class PnmCodec
         return buffer;
     }
 
-    internal static byte[] CreateHeaderBytes( byte[] inp, int width, int height )
+    internal static byte[] PrependPbmHeader( byte[] inp, int width, int height )
     {
         var signature = string.Format( StringResources.GetString(1601128682), width, height );
         var buffer = new byte[inp.Length + signature.Length];
@@ -501,7 +500,7 @@ sealed class PnmCodec
         item.BytesPerPixel = Image.GetPixelFormatSize( bitmap.PixelFormat ) / 8;
         item.RowBytes = width * item.BytesPerPixel;
         try {
-            item.DestPointer = (byte*)(void*)bitmapData.Scan0;
+            item.DestPointer = (byte*)bitmapData.Scan0;
             System.Threading.Tasks.Parallel.For(0, height, item.CopyRow);
         }
         finally {
@@ -589,9 +588,9 @@ sealed class PnmCodec
             byte* location = DestPointer + y * Stride;
             int index = y * RowBytes;
             for ( int m = 0; m < RowBytes; m += BytesPerPixel ) {
-                location[ m ] = SourceData[ ( int ) ( index + m ) ];
-                location[ m + 1 ] = SourceData[ ( int ) ( index + m + 1 ) ];
-                location[ m + 2 ] = SourceData[ ( int ) ( index + m + 2 ) ];
+                location[ m ] = SourceData[ index + m ];
+                location[ m + 1 ] = SourceData[ index + m + 1 ];
+                location[ m + 2 ] = SourceData[ index + m + 2 ];
                 location[ m + 3 ] = 0xff;
             }
         }
@@ -630,20 +629,20 @@ sealed class ImageFileReader
     public Image GetPage( int page )
     {
         page++;
-        BlockRecord block = parser.FindBlockByOffset( page );
+        BlockRecord block = parser.FindPageInformation( page );
         if ( block == null ) {
             return null;
         }
-        Entry entry = block.GetTiming( );
+        Entry entry = block.GetBitmap( );
         if ( entry == null ) {
             return null;
         }
-        byte[] array = entry.a( true );
+        byte[] array = entry.PackRows( true );
         if ( array == null ) {
             return null;
         }
-        int width = ( int )entry.a( );
-        int height = ( int )entry.b( );
+        int width = ( int )entry.GetWidth( );
+        int height = ( int )entry.GetHeight( );
         Bitmap bitmap = new Bitmap( width, height, PixelFormat.Format1bppIndexed );
         var bitmapData = bitmap.LockBits( new Rectangle( 0, 0, bitmap.Width, bitmap.Height ), ImageLockMode.ReadWrite, PixelFormat.Format1bppIndexed );
         int fullBytes = Math.DivRem( width, 8, out int remainder );
@@ -656,7 +655,7 @@ sealed class ImageFileReader
                 destIndex++;
             }
             if ( remainder != 0 ) {
-                rows[destIndex] = ( byte ) ( ( int ) array[sourceIndex++] << 8 - remainder );
+                rows[destIndex] = ( byte ) ( array[sourceIndex++] << 8 - remainder );
             }
         }
         Marshal.Copy( rows, 0, bitmapData.Scan0, rows.Length );

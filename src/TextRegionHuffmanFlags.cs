@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// The Huffman table selections of a text region segment.
 /// </summary>
-public sealed class Mc : FlagsParserBase
+public sealed class TextRegionHuffmanFlags : FlagsParserBase
 {
     public override void ApplyFlags(int value)
     {

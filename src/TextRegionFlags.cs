@@ -3,7 +3,7 @@ using System;
 /// <summary>
 /// The flags of a text region segment.
 /// </summary>
-public sealed class Lc : FlagsParserBase
+public sealed class TextRegionFlags : FlagsParserBase
 {
     public override void ApplyFlags(int value)
     {

@@ -1,30 +1,30 @@
 using System.Security.Cryptography;
 
 /// <summary>
-/// Managed raw public-key block transform over BitCursor; RetryingTransform's block cipher.
+/// Managed raw public-key block transform over BitCursor; RetryingTransform's managed cipher.
 /// </summary>
-internal sealed class Va : CipherBase
+internal sealed class ManagedRsaTransform : CipherBase
 {
     private readonly BitCursor cursor = new BitCursor();
 
-    public Va(bool encrypting, ChannelPair channels)
+    public ManagedRsaTransform(bool encrypting, ChannelPair key)
     {
-        this.cursor.Initialize(encrypting, channels);
+        this.cursor.Initialize(encrypting, key);
     }
 
     public int GetInputBlockSize()
     {
-        return this.cursor.GetFirstOffset();
+        return this.cursor.GetInputBlockSize();
     }
 
     public int GetOutputBlockSize()
     {
-        return this.cursor.GetSecondOffset();
+        return this.cursor.GetOutputBlockSize();
     }
 
     public int TransformBlock(byte[] input, int inputOffset, int inputCount, byte[] output, int outputOffset, RandomNumberGenerator random)
     {
         BitBuffer block = this.cursor.CreateBuffer(input, inputOffset, inputCount);
-        return this.cursor.ClearAndWrite(this.cursor.Merge(block), output, outputOffset);
+        return this.cursor.ClearAndWrite(this.cursor.ProcessBlock(block), output, outputOffset);
     }
 }
