@@ -51,7 +51,7 @@ internal static class BitmapConverter
 
         using (NativeSettingsHandle BitStreamInstance = new NativeSettingsHandle())
         {
-            // The settings must be filled before dx, dy, bias and scale are read from them.
+            // The settings must be filled before the subsampling and image offsets are read from them.
             NativeWrapper.SetDefaultEncoderParameters(BitStreamInstance);
             dx = BitStreamInstance.GetSubsamplingDx();
             dy = BitStreamInstance.GetSubsamplingDy();
@@ -79,10 +79,10 @@ internal static class BitmapConverter
             }
             mpPixelSource.SetX0((uint)BitStreamInstance.GetImageOffsetX0());
             mpPixelSource.SetY0((uint)BitStreamInstance.GetImageOffsetY0());
-            // This is the last covered column plus one, offset by the alignment when it is set.
-            // For example, width 100, dx 1 and alignment 0 give 100.
+            // This is the last covered column plus one, offset by x0 when it is set.
+            // For example, width 100, dx 1 and x0 0 give 100.
             mpPixelSource.SetX1((uint)(mpPixelSource.GetX0() == 0u ? (width - 1) * dx + 1 : (int)mpPixelSource.GetX0() + (width - 1) * dx + 1));
-            // This works the same way for rows: height 50, dy 1 and brightness 0 give 50.
+            // This works the same way for rows: height 50, dy 1 and y0 0 give 50.
             mpPixelSource.SetY1((uint)(mpPixelSource.GetY0() == 0u ? (height - 1) * dy + 1 : (int)mpPixelSource.GetY0() + (height - 1) * dy + 1));
 
             // Pinning keeps the array from moving during the pointer walk. An empty array throws
